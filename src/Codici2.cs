@@ -119,7 +119,7 @@ namespace TorbeVia
             AggiornaSimboli aggsimbDDBB = new AggiornaSimboli();
             aggsimbDDBB.aggiornaSimboli();
 
-            MapForm.ActiveForm.Refresh();
+            MainWindow.formViewQQ.Refresh();
         }
 
         private SqlCeConnection SetCEConnection()

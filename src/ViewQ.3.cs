@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
-using DataPlotter;
-using ZipLib;
 
 namespace TorbeVia{
     public partial class ViewQ : Form

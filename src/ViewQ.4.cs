@@ -8,7 +8,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 
-using DataPlotter;
 using PdfFileWriter;
 
 

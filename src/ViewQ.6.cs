@@ -1,4 +1,3 @@
-using DataPlotter;
 using System;
 using System.Data;
 using System.Data.Common;
@@ -315,9 +314,9 @@ namespace TorbeVia
       int nVerTot = nVert;
       for (int i = 0; i < (nSenSel - 1); i++)
       {
-        int ipt0 = ElencoSentieri.numSelez[i, 0];
+        int iptA = ElencoSentieri.numSelez[i, 0];
         int ipt1 = ElencoSentieri.numSelez[i + 1, 0];
-        int ipL0 = vectShapes[ipt0].pntpL;
+        int ipL0 = vectShapes[iptA].pntpL;
         int ipL1 = vectShapes[ipt1].pntpL;
         int idis = 1;
 
@@ -333,7 +332,7 @@ namespace TorbeVia
         y = (double)PL[ipL1].Y - (double)PL[ipL0].Y;
         double len_i1_f0 = (x * x) + (y * y);
         // distanza fine 0 -- inizio 1
-        nVert = vectShapes[ipt0].nVertices;
+        nVert = vectShapes[iptA].nVertices;
         ipL0 = ipL0 + nVert - 1;
         ipL1 = vectShapes[ipt1].pntpL;
         x = (double)PL[ipL1].X - (double)PL[ipL0].X;

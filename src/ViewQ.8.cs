@@ -1,16 +1,12 @@
 using System;
 using System.Linq;
 using System.Data.SqlServerCe;
-using DataPlotter;
 using System.Drawing;   // system.drawing
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using LibForm;
-using gaussB;
 using System.Windows.Forms;
 using static System.Windows.Forms.MessageBox;
 using System.IO.Compression;
-using Ziplib;
 
 namespace TorbeVia
 {
@@ -78,6 +74,7 @@ namespace TorbeVia
             public int visib, selected;
             public string elemento;
             public string fileName;
+            public string fontDescr;
         };
         public static SimbP[] vectP = new SimbP[max_SimbTb];
 

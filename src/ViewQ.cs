@@ -1,6 +1,5 @@
 namespace TorbeVia
 {
-    using DataPlotter;
     using System;
     using System.ComponentModel;
     using System.Data;
@@ -10,7 +9,6 @@ namespace TorbeVia
     using System.Globalization;
     using System.IO;
     using System.Windows.Forms;
-    using ZipLib;
 
     public partial class ViewQ : Form
     {

@@ -1,4 +1,3 @@
-using DataPlotter;
 using System;
 using System.Drawing;
 using System.IO;
