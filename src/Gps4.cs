@@ -44,8 +44,8 @@ namespace TorbeVia
 
             for (int i = 0; i < nv; i++)
             {
-                GPS.vectG[i].gb_X = (double)ViewQ.PL[ipL0].X;
-                GPS.vectG[i].gb_Y = (double)ViewQ.PL[ipL0].Y;
+                GPS.vectG[i].gb_X = ViewQ.PL[ipL0].X;
+                GPS.vectG[i].gb_Y = ViewQ.PL[ipL0].Y;
 
                 ipL0++;
             }
@@ -212,8 +212,8 @@ namespace TorbeVia
 
             for (int i = 0; i < ipL; i++)
             {
-                GPS.vectG[i].gb_X = (double)ArchivioSent.PL[i].X;
-                GPS.vectG[i].gb_Y = (double)ArchivioSent.PL[i].Y;
+                GPS.vectG[i].gb_X = ArchivioSent.PL[i].X;
+                GPS.vectG[i].gb_Y = ArchivioSent.PL[i].Y;
                 
             }
 

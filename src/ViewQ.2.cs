@@ -121,6 +121,8 @@ namespace TorbeVia
             {
                 
                 fileName = FileName;
+                // notes and waypoints of the previous sheet are dropped before this one's are read
+                vectNote = new NoteSentieri[50]; no_noteSentieri = 0; max_noteSentieri = 50; no_Waypoints = 0;
                 // Each reader runs only if the previous one returned 0; the first nonzero code is
                 // shown and then returned.
                 iret = readFileLine(FileName);

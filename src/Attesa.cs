@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace TorbeVia
+{
+    /// <summary>
+    /// Wait window that the map view runs on its own thread at each paint; it closes itself as
+    /// soon as the paint has ended (ViewQ.attesaFlag back to 0).
+    /// </summary>
+    public class Attesa : Form
+    {
+        private System.Threading.Timer timer1;
+
+        public Attesa()
+        {
+            Label label1 = new Label();
+            label1.Text = "attendere ...";
+            label1.Dock = DockStyle.Fill;
+            label1.TextAlign = ContentAlignment.MiddleCenter;
+            this.Controls.Add(label1);
+            this.ClientSize = new Size(180, 50);
+            this.FormBorderStyle = FormBorderStyle.None;
+            // top left of the screen, away from the map: a window closing over the map would make
+            // it paint again, and so start another wait window
+            this.StartPosition = FormStartPosition.Manual;
+            this.Location = new Point(0, 0);
+            this.ShowInTaskbar = false;
+            this.TopMost = true;
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            // the check runs on a pool thread; the close is handed back to this window's thread
+            timer1 = new System.Threading.Timer(controlla, null, 50, 50);
+        }
+
+        private void controlla(object state)
+        {
+            if (ViewQ.attesaFlag != 0) return;
+            timer1.Dispose();
+            BeginInvoke(new MethodInvoker(Close));
+        }
+    }
+}
