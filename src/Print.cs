@@ -1,0 +1,13 @@
+// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace TorbeVia
+{
+    public class Print : Form
+    {
+        public static int Xorig, Yorig;
+        public static float scalaX, scalaY;
+    }
+}

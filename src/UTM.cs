@@ -1,0 +1,13 @@
+// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace TorbeVia
+{
+    public class UTM
+    {
+        public void geoToUTM() { }
+        public int UTMtoGeo() { return 0; }
+    }
+}

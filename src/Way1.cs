@@ -1,0 +1,12 @@
+// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace TorbeVia
+{
+    public class Way1
+    {
+        public static string Files;
+    }
+}
