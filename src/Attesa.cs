@@ -6,15 +6,22 @@ using System.Windows.Forms;
 namespace TorbeVia
 {
     /// <summary>
-    /// Wait window that the map view runs on its own thread at each paint; it closes itself as
-    /// soon as the paint has ended (ViewQ.attesaFlag back to 0).
+    /// Wait window that the map view runs on its own thread at each paint. It shows only when
+    /// the paint lasts longer than a moment, and closes itself as soon as the paint has ended
+    /// (ViewQ.attesaFlag back to 0); a short paint ends its thread without opening a window.
     /// </summary>
     public class Attesa : Form
     {
         private System.Threading.Timer timer1;
+        private bool finito;
 
         public Attesa()
         {
+            // a short paint is over before any window is made
+            for (int i = 0; i < 25 && ViewQ.attesaFlag != 0; i++) Thread.Sleep(20);
+            finito = ViewQ.attesaFlag == 0;
+            if (finito) return;
+
             Label label1 = new Label();
             label1.Text = "attendere ...";
             label1.Dock = DockStyle.Fill;
@@ -28,6 +35,18 @@ namespace TorbeVia
             this.Location = new Point(0, 0);
             this.ShowInTaskbar = false;
             this.TopMost = true;
+        }
+
+        protected override void SetVisibleCore(bool value)
+        {
+            if (finito && value)
+            {
+                // no window is shown: the form is closed at once, which ends Application.Run
+                CreateHandle();
+                BeginInvoke(new MethodInvoker(Close));
+                return;
+            }
+            base.SetVisibleCore(value);
         }
 
         protected override void OnShown(EventArgs e)
