@@ -1,12 +1,15 @@
-// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
-using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace TorbeVia
 {
+    /// <summary>
+    /// Info &gt; Informazioni: the program's name and version.
+    /// </summary>
     public class InfoBox
     {
-        public void load() { }
+        public void load()
+        {
+            MessageBox.Show(Application.ProductName + "\nversione " + typeof(InfoBox).Assembly.GetName().Version, "Informazioni");
+        }
     }
 }

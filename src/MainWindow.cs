@@ -497,11 +497,18 @@ namespace TorbeVia
         {
             // A relative name, resolved against the current working directory. The default
             // ProcessStartInfo on this framework starts it through the shell, so the program
-            // associated with .doc files opens it.
+            // associated with .doc files opens it; without one (or without the file) Start throws.
             String filename = "TorbeVia Manuale Utenti.doc";
             Process prc = new Process();
             prc.StartInfo = new System.Diagnostics.ProcessStartInfo(filename);
-            prc.Start();
+            try
+            {
+                prc.Start();
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                MessageBox.Show("impossibile aprire " + filename + ": " + ex.Message);
+            }
           }
     }
 }

@@ -1,11 +1,25 @@
-// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
-using System;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace TorbeVia
 {
-    public class TestoDialog : Form
+    /// <summary>
+    /// Temi &gt; testo: shows or hides each symbol of ViewQ.vectT and changes its colour.
+    /// </summary>
+    public class TestoDialog : TemiDialog
     {
+        public TestoDialog()
+        {
+            Text = "temi - testo";
+            for (int i = 0; i < ViewQ.nSimbT; i++)
+            {
+                riga(ViewQ.vectT[i].visib, ViewQ.vectT[i].codice, ViewQ.vectT[i].denom, ViewQ.vectT[i].icolor);
+            }
+        }
+
+        protected override void scrivi(int i, int visib, Color col)
+        {
+            ViewQ.vectT[i].visib = visib;
+            ViewQ.vectT[i].icolor = col;
+        }
     }
 }

@@ -188,8 +188,10 @@ namespace TorbeVia
 
 		private void compute_Alt1(Point Hit)
 		{
-			MessageBox.Show("da completare");
-
+			// compute_Alt gives -1 after telling why no contour line was found
+			double quota = compute_Alt(Hit);
+			if (quota < 0) return;
+			MessageBox.Show("quota " + quota.ToString() + " m", "altitudine");
 		}
 
 		private void drawSquare(Point Hit)

@@ -1003,7 +1003,7 @@ namespace TorbeVia
             }
             else
             {
-              ipt[i] = -ii;
+              ipt[i] = -ii - 1;
             }
           }
         }
@@ -1075,7 +1075,7 @@ namespace TorbeVia
             }
             else
             {
-              ipt[i] = -ii;
+              ipt[i] = -ii - 1;
             }
           }
         }
@@ -1096,7 +1096,7 @@ namespace TorbeVia
       int nMem = 0;
       for (int i = 0; i < isel; i++)
       {
-        if (ipt[i] > 0)
+        if (ipt[i] >= 0)
         {
           nMem++;
         }
