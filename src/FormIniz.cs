@@ -267,7 +267,8 @@ namespace TorbeVia
         private void button6_Click(object sender, EventArgs e)
         {
             Simbol.selectedType = comboBox1.SelectedIndex + 1;
-            new Simbol().ShowDialog();
+            // disposed at once: a Simbol left to the finalizer crashes Mono (its fonts go first)
+            using (Simbol simbol = new Simbol()) simbol.ShowDialog();
         }
     }
 }

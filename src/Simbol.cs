@@ -274,6 +274,9 @@ namespace TorbeVia
         /// </summary>
         private void Simbol_SizeChanged(object sender, EventArgs e)
         {
+            // Mono scales the form for its font inside InitializeComponent, before the constructor
+            // takes the offsets: that first change must not move anything.
+            if (oldSize.IsEmpty) return;
             button1.Location = new Point(this.ClientSize.Width - oldPosX1,
                                          this.ClientSize.Height - oldPosY1);
 
@@ -520,12 +523,13 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Any selection change drops the pick. This includes the change that the grid makes while
-        /// it is being refilled.
+        /// Any selection change drops the pick, unless a whole row is selected, as a row-header
+        /// click does (Mono raises no CellClick for the row header). The change that the grid makes
+        /// while it is being refilled selects a cell, so it drops the pick.
         /// </summary>
         private void dataGridView1_SelectionChanged(object sender, EventArgs e)
         {
-            RowSelected = -1;
+            RowSelected = dataGridView1.SelectedRows.Count == 1 ? dataGridView1.SelectedRows[0].Index : -1;
         }
 
         /// <summary>
@@ -596,6 +600,7 @@ namespace TorbeVia
                         tot += 1;
                     
                     }
+                    rdr.Close();
                 
                     SqlCeDataReader rdr2;
                     cmd.CommandText = "select * from CLASSI ";
