@@ -1271,7 +1271,7 @@ namespace TorbeVia
         {
           // The archive name is compared up to its first dot, without folder and extension. The
           // first restore error stops the whole union.
-          int ip = fileName.LastIndexOf('\\');
+          int ip = fileName.LastIndexOf(Path.DirectorySeparatorChar);
           ip++;
           int ip1 = fileName.Length;
           string tmp = fileName.Substring(ip, ip1 - ip);

@@ -335,15 +335,6 @@ namespace TorbeVia
 
                 double difx, dify, angle, omega;
 
-                // The rotation is computed from vert as it was before the new corners are copied
-                // into it below. Atan2 is called with (dx, dy), so the angle is measured from the
-                // Y axis. dx=dy gives 45 degrees and alpha -45; dx=0 with dy>0 gives alpha 0.
-                difx = vert[1].X - vert[0].X;
-                dify = vert[1].Y - vert[0].Y;
-                angle = Math.Atan2(difx, dify);
-                omega = (float)((180.0 * angle) / Math.PI);
-                alpha = -(float)omega;
-
                 //non tutti quadranti
                 if (noFilesSelected == 3)
                 {
@@ -365,6 +356,15 @@ namespace TorbeVia
                        + ", " + vert4[2].X.ToString() + ", " + vert4[2].Y.ToString()
                        + ", " + vert4[3].X.ToString() + ", " + vert4[3].Y.ToString();
                 computeRet();
+
+                // The rotation is computed from the joined corners. Atan2 is called with (dx, dy),
+                // so the angle is measured from the Y axis. dx=dy gives 45 degrees and alpha -45;
+                // dx=0 with dy>0 gives alpha 0.
+                difx = vert[1].X - vert[0].X;
+                dify = vert[1].Y - vert[0].Y;
+                angle = Math.Atan2(difx, dify);
+                omega = (float)((180.0 * angle) / Math.PI);
+                alpha = -(float)omega;
             }
             //------------------------------
             //reset all
@@ -681,9 +681,8 @@ namespace TorbeVia
 
                 s = words[7].Trim();
                 vectShapesT[i].altezza = Single.Parse(s, nfi); //h testo
-                // Field 9 is read both into id and into ncar_testo.
-                s = words[9].Trim();
-                int id = Int32.Parse(s);
+                vectShapesT[i].numID = Int32.Parse(words[0].Trim());
+                vectShapesT[i].edizione = words[5].Trim();
                 s = words[8].Trim();
                 vectShapesT[i].rotazione = Single.Parse(s, nfi);
                 s = words[9].Trim();
@@ -914,9 +913,7 @@ namespace TorbeVia
             int n = n1 + n2 + n3 + n4;
             nShapesP = n;
             max_nShapesP = n + 100;   // riserva per eventuali aggiunte
-            // Unlike the other loaders, the array is sized n, not max_nShapesP. There are no spare
-            // slots even though max_nShapesP reserves 100.
-            vectShapesP = new vShapesP[n];
+            vectShapesP = new vShapesP[max_nShapesP];
 
             int i;
             int j = 0, nSimb = 0;

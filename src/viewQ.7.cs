@@ -805,9 +805,9 @@ namespace TorbeVia
 						if (iii == 6)
 						{
 							string stmp = stringhe[4].Trim();
-							if (String.IsNullOrEmpty(fileName))
+							if (String.IsNullOrEmpty(stmp))
 							{
-								fileName = "waypoint.jpg";
+								stmp = "waypoint.jpg";
 							}
 
 							vectShapesP[i1].immagine = stmp;
