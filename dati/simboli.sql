@@ -37,6 +37,7 @@ INSERT INTO AREA VALUES ('4A000SM', 'limite area', '0# #1#1 / 0.13', '255 0 0 0'
 INSERT INTO POINT VALUES ('5P000WP', 'waypoint', '2# #waypoint.png#100', '');
 INSERT INTO POINT VALUES ('3P000AL', 'albero isolato', '1# # #100', '');
 INSERT INTO POINT VALUES ('3P000QU', 'punto quotato', '62#1,8,8/# #100', '');
+INSERT INTO POINT VALUES ('1P000QS', 'quota stereo terreno', '62#1,8,8/# #100', '');
 INSERT INTO POINT VALUES ('2P000CH', 'chiesa', '1# # #100', '');
 
 INSERT INTO CLASSI VALUES ('1', 'orografia');

@@ -71,11 +71,11 @@ namespace TorbeVia
 			string directory =FormIniz.quadroUnione5000;
 			int index;
 			// The Temp folder sits beside the parent folder of quadroUnione5000. The search starts
-			// one character before the last backslash, so that path must end with a backslash.
+			// one character before the last separator, so that path must end with a separator.
 			// Example: "C:\a\b\" gives "C:\a\Temp\".
-			index =directory.LastIndexOf('\\');
+			index =directory.LastIndexOf(Path.DirectorySeparatorChar);
             --index;
-            index = directory.LastIndexOf('\\', index);
+            index = directory.LastIndexOf(Path.DirectorySeparatorChar, index);
             ++index;
             string direct = directory.Substring(0, index) + @"Temp\";
 
@@ -127,14 +127,12 @@ namespace TorbeVia
 		//------------------------------------------------------------
 		{
 			int index;
-			// The extension is cut at the first '.' of the full path, so a dot in a folder name
-			// breaks the path.
-			index=fileName.IndexOf('.');
+			index=fileName.LastIndexOf('.');
 			string file_r=fileName.Substring(0,index)+".dbf";
 			string directory =FormIniz.quadroUnione5000;
-            index = directory.LastIndexOf('\\');
+            index = directory.LastIndexOf(Path.DirectorySeparatorChar);
             --index;
-            index = directory.LastIndexOf('\\', index);
+            index = directory.LastIndexOf(Path.DirectorySeparatorChar, index);
 
             ++index;
             string direct = directory.Substring(0, index) + @"Temp\";
@@ -755,14 +753,14 @@ namespace TorbeVia
 		//------------------------------------------------------------
 		{
 			int index;
-			index=fileName.IndexOf('.');
+			index=fileName.LastIndexOf('.');
 			string file=fileName.Substring(0,index);
 			string file_r=file+".shp";
 			string file_rx=file+".shx";
 			string directory =FormIniz.quadroUnione5000;
-            index = directory.LastIndexOf('\\');
+            index = directory.LastIndexOf(Path.DirectorySeparatorChar);
             --index;
-            index = directory.LastIndexOf('\\', index);
+            index = directory.LastIndexOf(Path.DirectorySeparatorChar, index);
 
             ++index;
             string direct = directory.Substring(0, index) + @"Temp\";
@@ -1127,9 +1125,9 @@ namespace TorbeVia
 			FormIniz.nameElement=fogl;
 			string directory =FormIniz.quadroUnione5000;
 			int index;
-			index =directory.LastIndexOf('\\');
+			index =directory.LastIndexOf(Path.DirectorySeparatorChar);
             --index;
-            index = directory.LastIndexOf('\\', index);
+            index = directory.LastIndexOf(Path.DirectorySeparatorChar, index);
 
             ++index;
             string direct = directory.Substring(0, index) + @"Temp\";

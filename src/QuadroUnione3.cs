@@ -82,8 +82,8 @@ namespace TorbeVia
         {
             string nomi = FormIniz.quadroUnione;
             // The image is looked for in the same folder as FormIniz.quadroUnione; if there is no
-            // backslash, n is -1 and the folder part is empty.
-            int n = nomi.LastIndexOf('\\');
+            // separator, n is -1 and the folder part is empty.
+            int n = nomi.LastIndexOf(Path.DirectorySeparatorChar);
             string nomi1 = nomi.Substring(0, n + 1) + "Quadro25000.jpg";
             if (!File.Exists(nomi1))
             {

@@ -72,9 +72,8 @@ namespace TorbeVia
         /// </summary>
         public int convert(string newpath)
         {
-            // Only *.txt entries of the work folder are listed. The same array, holding the names
-            // of files just deleted, is then scanned for table keywords. Each match derives the
-            // .dbf path from it, so the .dbf must sit beside a name that contained the keyword.
+            // The old *.txt output of the work folder is deleted; the tables are then looked for
+            // among the .dbf files of newpath, by the same upper-case keywords as the geometry.
             string[] fileEntries = Directory.GetFileSystemEntries(FormIniz.quadroUnione5000, "*.txt");
 
             foreach (string fileName in fileEntries)
@@ -87,67 +86,68 @@ namespace TorbeVia
 
             // A name matching several keywords is converted once per match. Each conversion
             // overwrites its own <target>_dbf.txtx file.
+            fileEntries = Directory.GetFileSystemEntries(newpath, "*.dbf");
             foreach (string fileName in fileEntries)
             {
-                if (fileName.Contains("curve"))
+                if (fileName.Contains("CURVE"))
                 {
                     convert_dbf2(fileName, "curve");
 
                 }
-                if (fileName.Contains("testi"))
+                if (fileName.Contains("TESTI"))
                 {
                     convert_dbf2(fileName, "testi");
 
                 }
-                if (fileName.Contains("aree_ter"))
+                if (fileName.Contains("AREE_TER"))
                 {
                     convert_dbf2(fileName, "aree_ter");
 
                 }
-                if (fileName.Contains("punti_q"))
+                if (fileName.Contains("PUNTI_Q"))
                 {
                     convert_dbf2(fileName, "punti_q");
 
                 }
-                if (fileName.Contains("veget_a"))
+                if (fileName.Contains("VEGET_A"))
                 {
                     convert_dbf2(fileName, "veget_a");
 
                 }
-                if (fileName.Contains("astevia"))
+                if (fileName.Contains("ASTEVIA"))
                 {
                     convert_dbf2(fileName, "astevia");
 
                 }
-                if (fileName.Contains("idrograf"))
+                if (fileName.Contains("IDROGRAF"))
                 {
                     convert_dbf2(fileName, "idrograf");
 
                 }
-                if (fileName.Contains("discont"))
+                if (fileName.Contains("DISCONT"))
                 {
                     convert_dbf2(fileName, "discont");
 
                 }
-                if (fileName.Contains("asteflu"))
+                if (fileName.Contains("ASTEFLU"))
                 {
                     convert_dbf2(fileName, "asteflu");
 
                 }
-                if (fileName.Contains("viabilit"))
+                if (fileName.Contains("VIABILIT"))
                 {
                     convert_dbf2(fileName, "viabilit");
 
                 }
-                if (fileName.Contains("vegetaz"))
+                if (fileName.Contains("VEGETAZ"))
                 {
                     convert_dbf2(fileName, "vegetaz");
 
                 }
             }
 
-            // Geometry files are matched by upper-case keywords, so a lower-case .shp name is
-            // skipped. Each match writes <target>_shp.txtx in the work folder, not in newpath.
+            // Geometry files are matched by upper-case keywords, like the tables. Each match
+            // writes <target>_shp.txtx in the work folder, not in newpath.
             fileEntries = System.IO.Directory.GetFileSystemEntries(@newpath, "*.shp");
 
             foreach (string fileName in fileEntries)
@@ -228,13 +228,12 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Swaps the extension at the first dot of the full path. A dot anywhere earlier in the
-        /// path cuts the name there and points at a different .dbf.
+        /// Swaps the extension at the last dot of the full path.
         /// </summary>
         public void convert_dbf2(string fileName, string target)
         {
 
-            int in1 = fileName.IndexOf(".");
+            int in1 = fileName.LastIndexOf(".");
             string fileDbf = fileName.Substring(0, in1) + ".dbf";
 
             string file_w = FormIniz.quadroUnione5000 + target + "_dbf.txtx";
@@ -1597,9 +1596,10 @@ namespace TorbeVia
 
             int iExist = 0;
 
-            // The archive name is fixed, so each run replaces or overwrites the same archive in
-            // the elements folder.
-            string fileZip = FormIniz.cartellaElementi_isolati + "047012.zip";
+            // The archive is named after the converted element, the element column of the first
+            // line record; an existing archive of that element is replaced.
+            string elemento = File.ReadAllLines(FormIniz.quadroUnione5000 + "line_dbf.txt")[1].Split('#')[4].Trim();
+            string fileZip = FormIniz.cartellaElementi_isolati + elemento + ".zip";
             if (!File.Exists(fileZip))
             {
                 iExist++;
@@ -3299,12 +3299,12 @@ namespace TorbeVia
 
 
         /// <summary>
-        /// Derives the .shp and .shx names at the first dot of the path, so the path must have no
-        /// dot before the extension. The output goes to &lt;target&gt;_shp.txtx in the work folder.
+        /// Derives the .shp and .shx names at the last dot of the path. The output goes to
+        /// &lt;target&gt;_shp.txtx in the work folder.
         /// </summary>
         public void convert_shp3(string fileName, string target)
         {
-            int in1 = fileName.IndexOf(".");
+            int in1 = fileName.LastIndexOf(".");
             string fileName2 = fileName.Substring(0, in1);
             string fileShp = fileName2 + ".shp";
             string fileShx = fileName2 + ".shx";
