@@ -375,11 +375,11 @@ namespace TorbeVia
         private void puntoToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Symbol and text insertion set Select_flag 0 and insertion mode 1, and show a cross
-            // cursor on the active control.
+            // cursor on the map view.
             ViewQ.tipo_selezione = 4;
             ViewQ.Select_flag = 0;
             ViewQ.inserimento_modo = 1;
-            this.ActiveControl.Cursor = System.Windows.Forms.Cursors.Cross;
+            if (formViewQQ != null) formViewQQ.Cursor = System.Windows.Forms.Cursors.Cross;
             this.puntoToolStripMenuItem.Checked = true;
            
         }
@@ -389,7 +389,7 @@ namespace TorbeVia
             ViewQ.tipo_selezione = 3;
             ViewQ.Select_flag = 0;
             ViewQ.inserimento_modo = 1;
-            this.ActiveControl.Cursor = System.Windows.Forms.Cursors.Cross;
+            if (formViewQQ != null) formViewQQ.Cursor = System.Windows.Forms.Cursors.Cross;
             this.testoToolStripMenuItem2.Checked = true;
         }
 
