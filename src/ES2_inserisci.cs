@@ -125,9 +125,9 @@ namespace TorbeVia
                 foreach (String elem in elementoComp)
                 {
                     sezione = String.Empty;
-                    indComp = elem.LastIndexOf('\\');
+                    indComp = elem.LastIndexOf(Path.DirectorySeparatorChar);
                     int fln = elem.Length;
-                    // Entries whose name part (from the last backslash to the end) is longer than
+                    // Entries whose name part (from the last separator to the end) is longer than
                     // 13 characters are skipped; the name is cut to the first 6 characters below,
                     // so a name under 6 characters would throw here.
                     if ((fln - indComp) > 14) continue;
@@ -211,17 +211,12 @@ namespace TorbeVia
         {
             string destDir;
             int rr;
-            int p1;
 
             destDir = FormIniz.quadroUnione5000;
 
-            // newpath is the first two path levels of quadroUnione5000 plus "Temp", e.g.
-            // "C:\Maps\QU\file" gives "C:\Maps\Temp\"; a path with fewer than two backslashes
-            // makes IndexOf return -1 and Substring throw.
-            p1 = destDir.IndexOf('\\');
-            p1++;
-            p1 = destDir.IndexOf('\\', p1);
-            newpath = destDir.Substring(0, p1);
+            // newpath is the folder "Temp" beside the work folder quadroUnione5000, e.g.
+            // "C:\Maps\QU\" gives "C:\Maps\Temp\".
+            newpath = Path.GetDirectoryName(Path.GetDirectoryName(destDir));
             newpath = newpath + "\\" + "Temp" +"\\";
 
             if (!Directory.Exists(newpath))

@@ -98,7 +98,7 @@ namespace TorbeVia
 				numSelez[inumSel] = int.Parse(valore2);
 				inumSel++;
 			}
-			newpath = FormIniz.quadroUnione5000;
+			newpath = cartellaNote();
 			// svuota la cartella
 			foreach (string file in System.IO.Directory.GetFileSystemEntries(newpath, "*.*"))
 				System.IO.File.Delete(file);
@@ -135,12 +135,11 @@ namespace TorbeVia
 			// linea_selected is the numID looked up in the notes of the segment's archive.
 			linea_selected = int.Parse(valore2);
 			//
-			newpath = FormIniz.quadroUnione5000;
+			newpath = cartellaNote();
 
 			// svuota la cartella
 			foreach (string file in System.IO.Directory.GetFileSystemEntries(newpath, "*.*"))
 				System.IO.File.Delete(file);
-			ViewQ.noFilesSelected = 1;
 			int returncode = RestoreFiles2(sezioneFound);
 			if (returncode != 0)
 				return;
@@ -199,10 +198,10 @@ namespace TorbeVia
 			{
 				string parola1 = words[jjj];
 				string parola2 = string.Empty;
-				// A photo entry with no backslash is a waypoint reference, not a path. Column 1
-				// gets the waypoint marker, and displayfoto later expands the entry from
+				// A photo entry with no directory separator is a waypoint reference, not a path.
+				// Column 1 gets the waypoint marker, and displayfoto later expands the entry from
 				// vectShapesP.
-				posizPunto2PV = parola1.LastIndexOf('\\');
+				posizPunto2PV = parola1.LastIndexOf(Path.DirectorySeparatorChar);
 				if (posizPunto2PV == -1)
 				{
 					parola2 = words[jjj];
@@ -338,14 +337,15 @@ namespace TorbeVia
 
 		private void button3_Click(object sender, EventArgs e)
 		{
-			ibutton3 = 1;
 			dataGridView2.Rows.Clear();
 			int i3;
 			i3 = listBox1.Items.Count;
 			for (int ii = 0; ii < i3; ii++)
 			{
 				string valore;
+				ibutton3 = 1;
 				listBox1.SetSelected(ii, true);
+				ibutton3 = 0;
 				valore = listBox1.SelectedItem.ToString();
 				int posizPunto2PV = valore.IndexOf('/', 0);
 				elementoFound = valore.Substring(0, posizPunto2PV).Trim();
@@ -357,12 +357,11 @@ namespace TorbeVia
 				string valore2 = valore.Substring(posizPunto2PV, len1 - posizPunto2PV);
 				linea_selected = int.Parse(valore2);
 				//
-				string newpath = FormIniz.quadroUnione5000;
+				string newpath = cartellaNote();
 
 				// svuota la cartella
 				foreach (string file in System.IO.Directory.GetFileSystemEntries(newpath, "*.*"))
 					System.IO.File.Delete(file);
-				ViewQ.noFilesSelected = 1;
 				int returncode = RestoreFiles2(sezioneFound);
 				if (returncode != 0)
 					return;
@@ -414,7 +413,7 @@ namespace TorbeVia
 					{
 						string parola1 = words[jjj];
 						string parola2 = string.Empty;
-						posizPunto2PV = parola1.LastIndexOf('\\');
+						posizPunto2PV = parola1.LastIndexOf(Path.DirectorySeparatorChar);
 						if (posizPunto2PV == -1)
 						{
 							string a = parola1;
@@ -465,7 +464,6 @@ namespace TorbeVia
 			// The viewer is opened only once, after every segment's photos have been added to the
 			// grid.
 			displayfoto();
-			ibutton3 = 0;
 		}
 
 		private void displayfoto()
@@ -559,6 +557,17 @@ namespace TorbeVia
 			f.display();
 
 		}
+		/// <summary>
+		/// Folder "TempNote" beside the work folder FormIniz.quadroUnione5000, where the notes and
+		/// waypoints of a segment's archive are unpacked; the work folder holds the open sheet.
+		/// </summary>
+		private static string cartellaNote()
+		{
+			string cartella = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(FormIniz.quadroUnione5000)), "TempNote") + Path.DirectorySeparatorChar;
+			Directory.CreateDirectory(cartella);
+			return cartella;
+		}
+
 		private int RestoreFiles2(string fileName)
 		{
 			int returncode;
