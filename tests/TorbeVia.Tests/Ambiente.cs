@@ -146,15 +146,14 @@ namespace TorbeVia.Tests
             };
         }
 
-        /// <summary>Answer to a file dialog: types the file name and confirms.</summary>
+        /// <summary>Answer to an open or save file dialog: types the file name and confirms.</summary>
         public static Func<Form, bool> NomeFile(string percorso)
         {
             return f =>
             {
-                if (f.GetType().Name != "FileDialogForm") return false;
-                ComboBox nome = Trova<ComboBox>(f, c => c.Name == "fileNameComboBox") ?? Trova<ComboBox>(f, c => true);
-                nome.Text = percorso;
-                Trova<Button>(f, b => b.Text.Contains("Open") || b.Text.Contains("Save")).PerformClick();
+                if (f.GetType().Name != "DialogForm") return false;
+                Trova<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = percorso;
+                Trova<Button>(f, b => b.Text == "Save" || b.Text == "Open").PerformClick();
                 return true;
             };
         }
