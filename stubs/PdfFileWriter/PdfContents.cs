@@ -2,6 +2,7 @@
 // on to PDFsharp; only the members that TorbeVia calls are present. Coordinates are in the
 // document's unit, with the origin at the bottom left of the page as in PDF.
 using System;
+using System.Collections.Generic;
 using PdfSharp.Drawing;
 
 namespace PdfFileWriter
@@ -16,6 +17,47 @@ namespace PdfFileWriter
         CloseFillStroke
     }
 
+    /// <summary>A PDF file of one or more pages of the same size.</summary>
+    public class PdfDocument
+    {
+        internal readonly PdfSharp.Pdf.PdfDocument doc = new PdfSharp.Pdf.PdfDocument();
+        internal readonly double width, height, scale;
+        internal readonly List<XGraphics> contents = new List<XGraphics>();
+
+        /// <summary>Page size in the document's unit; scale is the size of that unit in points.</summary>
+        public PdfDocument(double width, double height, double scale)
+        {
+            DejaVuFontResolver.Register();
+            this.width = width;
+            this.height = height;
+            this.scale = scale;
+        }
+
+        /// <summary>Closes the contents of every page and writes the file.</summary>
+        public void CreateFile(string fileName)
+        {
+            foreach (XGraphics gfx in contents)
+                gfx.Dispose();
+            contents.Clear();
+            doc.Save(fileName);
+        }
+    }
+
+    /// <summary>A new page at the end of the document.</summary>
+    public class PdfPage
+    {
+        internal readonly PdfDocument document;
+        internal readonly PdfSharp.Pdf.PdfPage page;
+
+        public PdfPage(PdfDocument document)
+        {
+            this.document = document;
+            page = document.doc.AddPage();
+            page.Width = XUnit.FromPoint(document.width * document.scale);
+            page.Height = XUnit.FromPoint(document.height * document.scale);
+        }
+    }
+
     public class PdfContents
     {
         private readonly XGraphics gfx;
@@ -24,11 +66,13 @@ namespace PdfFileWriter
         private XPen pen = new XPen(XColors.Black, 1);
         private PaintOp paintOp = PaintOp.Stroke;
 
-        internal PdfContents(XGraphics gfx, double scale, double pageHeight)
+        /// <summary>The drawing of a page.</summary>
+        public PdfContents(PdfPage page)
         {
-            this.gfx = gfx;
-            this.scale = scale;
-            this.pageHeight = pageHeight;
+            gfx = XGraphics.FromPdfPage(page.page);
+            page.document.contents.Add(gfx);
+            scale = page.document.scale;
+            pageHeight = page.document.height * scale;
         }
 
         private XPoint P(double x, double y)
@@ -39,6 +83,18 @@ namespace PdfFileWriter
         public void SetPaintOp(PaintOp op)
         {
             paintOp = op;
+        }
+
+        /// <summary>Width of the lines drawn from now on, in the document's unit.</summary>
+        public void SetLineWidth(double width)
+        {
+            pen.Width = width * scale;
+        }
+
+        /// <summary>Colour of the lines and of the text drawn from now on.</summary>
+        public void SetColorStroking(System.Drawing.Color color)
+        {
+            pen.Color = XColor.FromArgb(color.A, color.R, color.G, color.B);
         }
 
         public void DrawLine(double x1, double y1, double x2, double y2)
@@ -57,6 +113,19 @@ namespace PdfFileWriter
                 gfx.DrawEllipse(pen, new XSolidBrush(pen.Color), r);
             else if (op != PaintOp.NoOperator)
                 gfx.DrawEllipse(pen, r);
+        }
+
+        /// <summary>
+        /// Text in the stroke colour, fontSize in points, starting on its baseline at (x, y) and
+        /// turned by angle degrees anticlockwise.
+        /// </summary>
+        public void DrawText(double fontSize, double x, double y, double angle, string text)
+        {
+            XPoint p = P(x, y);
+            XGraphicsState state = gfx.Save();
+            gfx.RotateAtTransform(-angle, p);
+            gfx.DrawString(text, new XFont("DejaVu Sans", fontSize), new XSolidBrush(pen.Color), p, XStringFormats.BaseLineLeft);
+            gfx.Restore(state);
         }
     }
 }
