@@ -129,7 +129,9 @@ namespace TorbeVia.Tests
             return f =>
             {
                 if (f.GetType().Name != "MessageBoxForm") return false;
-                if (testi != null) testi.Add(TestoDi(f));
+                // Mono keeps the text of a message box in a field, not in a control
+                if (testi != null) testi.Add((string)f.GetType().GetField("msgbox_text",
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f));
                 f.DialogResult = r;
                 return true;
             };
@@ -153,7 +155,9 @@ namespace TorbeVia.Tests
             {
                 if (f.GetType().Name != "DialogForm") return false;
                 Trova<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = percorso;
-                Trova<Button>(f, b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                // clicked once this answer is over, so that a message the click opens gets its own
+                Button b = Trova<Button>(f, x => x.Text == "Save" || x.Text == "Open");
+                f.BeginInvoke(new MethodInvoker(b.PerformClick));
                 return true;
             };
         }

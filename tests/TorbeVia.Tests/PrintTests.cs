@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Reflection;
@@ -24,7 +25,7 @@ namespace TorbeVia.Tests
             ViewQ.TrackPrintArea = 3;
             string pdf = Ambiente.Dati + "stampa.pdf";
             Ambiente.Rispondi(Ambiente.Dialogo<Print>(f => f.BeginInvoke(new Action(() => Ambiente.Clic(f, "button1_Click")))));
-            Ambiente.Rispondi(salvaCome(pdf));
+            Ambiente.Rispondi(Ambiente.NomeFile(pdf));
 
             Assert.Equal(DialogResult.OK, new Print().ShowDialog());
 
@@ -51,19 +52,12 @@ namespace TorbeVia.Tests
         {
             Ambiente.Prepara();
             ViewQ.TrackPrintArea = 0;
-            string testo = null;
-            // the text of a message box is in a field of Mono's MessageBoxForm
-            Ambiente.Rispondi(f =>
-            {
-                if (f.GetType().Name != "MessageBoxForm") return false;
-                testo = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                f.DialogResult = DialogResult.OK;
-                return true;
-            });
+            List<string> testi = new List<string>();
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
 
             new Print().ShowDialog();
 
-            Assert.Contains("nessun elemento aperto", testo);
+            Assert.Contains("nessun elemento aperto", testi[0]);
             Assert.Equal(0, ViewQ.TrackPrintArea);
         }
 
@@ -80,20 +74,6 @@ namespace TorbeVia.Tests
 
             Assert.Equal(1, ViewQ.TrackPrintArea);
             Assert.True(MainWindow.bformViewQQ);
-        }
-
-        // Mono's save dialog (CommonDialog+DialogForm): types the path and clicks Save once the
-        // answer is over
-        private static Func<Form, bool> salvaCome(string percorso)
-        {
-            return f =>
-            {
-                if (f.GetType().Name != "DialogForm") return false;
-                Ambiente.Trova<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = percorso;
-                Button b = Ambiente.Trova<Button>(f, x => x.Text == "Save");
-                f.BeginInvoke(new MethodInvoker(b.PerformClick));
-                return true;
-            };
         }
 
         private static string contenuto(string pdf)

@@ -143,7 +143,7 @@ namespace TorbeVia.Tests
             Ambiente.Prepara();
             LineaInserimento d = dialogo<LineaInserimento>(1, "   ");
             List<string> testi = new List<string>();
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
 
             Ambiente.Clic(d, "button1_Click");
 
@@ -158,7 +158,7 @@ namespace TorbeVia.Tests
             LineaInserimento d = dialogo<LineaInserimento>(1, "5L000SE");
             campo<NumericUpDown>(d, "numericUpDown1").Value = 1;
             List<string> testi = new List<string>();
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
 
             Ambiente.Clic(d, "button1_Click");
 
@@ -220,16 +220,5 @@ namespace TorbeVia.Tests
             Assert.True(aperto.IsDisposed);
         }
 
-        // answer to a message box that keeps its text (Mono keeps it in msgbox_text)
-        private static Func<Form, bool> messaggio(List<string> testi)
-        {
-            return f =>
-            {
-                if (f.GetType().Name != "MessageBoxForm") return false;
-                testi.Add(campo<string>(f, "msgbox_text"));
-                f.DialogResult = DialogResult.OK;
-                return true;
-            };
-        }
     }
 }

@@ -12,18 +12,6 @@ namespace TorbeVia.Tests
     /// <summary>Menus Temi, Scala and Info on an open sheet.</summary>
     public class TemiTests
     {
-        // answer to a message box that keeps its text (Mono keeps it in msgbox_text, not in a control)
-        private static Func<Form, bool> messaggio(List<string> testi)
-        {
-            return f =>
-            {
-                if (f.GetType().Name != "MessageBoxForm") return false;
-                testi.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                f.DialogResult = DialogResult.OK;
-                return true;
-            };
-        }
-
         private static DataGridView griglia(Form f)
         {
             return Ambiente.Trova<DataGridView>(f, g => true);
@@ -140,7 +128,7 @@ namespace TorbeVia.Tests
             List<string> testi = new List<string>();
             AltraScala d = new AltraScala();
             Ambiente.Trova<TextBox>(d, t => true).Text = "abc";
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
 
             Ambiente.Clic(d, "button1_Click");
 
@@ -154,10 +142,10 @@ namespace TorbeVia.Tests
         {
             Ambiente.Prepara("047012");
             List<string> testi = new List<string>();
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
             new stat().load();
             Ambiente.Apri("047012");
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
 
             new stat().load();
 
@@ -174,7 +162,7 @@ namespace TorbeVia.Tests
             Ambiente.Prepara("047012");
             ViewQ v = Ambiente.Apri("047012");
             List<string> testi = new List<string>();
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
 
             typeof(ViewQ).GetMethod("compute_Alt1", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(v, new object[] { new Point(1651925, 5044806) });
@@ -191,7 +179,7 @@ namespace TorbeVia.Tests
             try
             {
                 Environment.CurrentDirectory = Ambiente.Dati;
-                Ambiente.Rispondi(messaggio(testi));
+                Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
                 Ambiente.Clic(new MainWindow(), "aiutoToolStripMenuItem_Click");
             }
             finally
