@@ -17,6 +17,16 @@ namespace TorbeVia
             InitializeComponent();
             this.Show();
         }
+        /// <summary>
+        /// For GPS2 (Qstarz waypoints): the same form, not shown, over the file that GPS2 has
+        /// already chosen and cleaned.
+        /// </summary>
+        protected GPS1(bool fileScelto)
+        {
+            InitializeComponent();
+            this.fileScelto = fileScelto;
+        }
+        bool fileScelto;
         public static int option;
         public struct Find
         {
@@ -36,7 +46,7 @@ namespace TorbeVia
         {
             ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
             ElencoFiles ef1 = new ElencoFiles();
-            if (ef1.ShowDialog() != DialogResult.OK)
+            if (!fileScelto && ef1.ShowDialog() != DialogResult.OK)
             {
                 this.Close(); return;
             }
@@ -575,7 +585,7 @@ namespace TorbeVia
         /// Copies path to path1, dropping a leading '-' from each line and leaving out empty lines.
         /// Returns 1 when path is missing and 2 once the copy is done.
         /// </summary>
-        private int convertFile(string path, string path1)
+        protected int convertFile(string path, string path1)
         {
             //controlla se esiste il file
             if (File.Exists(path) == false)

@@ -1,12 +1,24 @@
-// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
-using System;
-using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 namespace TorbeVia
 {
-    public class GPS2 : Form
+    /// <summary>
+    /// Qstarz waypoints (menu Waypoints): the logger's export, once cleaned of the '-' at the
+    /// start of lines and of blank lines, is listed or inserted by GPS1's code. GPS2.option is
+    /// GPS1's: 1 check, 2 insert.
+    /// </summary>
+    public class GPS2 : GPS1
     {
-        public static int option;
+        public GPS2() : base(true)
+        {
+            ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
+            ElencoFiles ef = new ElencoFiles();
+            string pulito = Path.Combine(Path.GetTempPath(), "qstarz.gpx");
+            if (ef.ShowDialog() != DialogResult.OK || convertFile(ElencoFiles.sezioneFound, pulito) != 2)
+                return;
+            ElencoFiles.sezioneFound = pulito;
+            this.Show();
+        }
     }
 }

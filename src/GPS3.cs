@@ -48,6 +48,17 @@ namespace TorbeVia
             Show();
 
         }
+        /// <summary>
+        /// For GPS (Qstarz tracks): the same form, not shown, over the file that GPS has already
+        /// chosen and cleaned; soloVerifica hides the insert button.
+        /// </summary>
+        protected GPS3(bool soloVerifica)
+        {
+            InitializeComponent();
+            button3.Visible = !soloVerifica;
+            fileScelto = true;
+        }
+        bool fileScelto;
 
         /// <summary>
         /// Asks for a GPS file, then reads it twice. The first pass only counts trk elements; the
@@ -57,7 +68,7 @@ namespace TorbeVia
         {
             ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
             ElencoFiles win = new ElencoFiles();
-            if (win.ShowDialog() != DialogResult.OK)
+            if (!fileScelto && win.ShowDialog() != DialogResult.OK)
             {
                 Close();
                 return;
@@ -214,9 +225,9 @@ namespace TorbeVia
                         {
                             flgTrkseg = 0;
                             firstSeg = true;                         
-                            // GPS.nPoints takes the last stored index, which the loops below use
-                            // as their upper bound.
-                            GPS.nPoints = ntrkSeg;
+                            // GPS.nPoints takes the number of points stored, which the loops
+                            // below use as their upper bound.
+                            GPS.nPoints = ntrkSeg + 1;
                             // conversione in Utm tutta la traccia
                             UTM utmx = new UTM();
                             utmx.geoToUTM();
@@ -230,7 +241,7 @@ namespace TorbeVia
                             }
                             mapx = string.Empty;
                             int multiMap = 0;
-                            for (int pnt = 0; pnt < ntrkSeg; pnt++)
+                            for (int pnt = 0; pnt < GPS.nPoints; pnt++)
                             {
                                 int ii = findFirstElement(GPS.vectG[pnt].gb_X, GPS.vectG[pnt].gb_Y);
                                 if (ii < 0)
@@ -481,7 +492,7 @@ namespace TorbeVia
         /// Copies path to path1, dropping empty lines and removing one leading '-' from each line.
         /// Returns 1 if path does not exist and 2 after copying. Any existing path1 is replaced.
         /// </summary>
-        private int convertFile(string path, string path1)
+        protected int convertFile(string path, string path1)
         {
             if (!File.Exists(path))
             {
@@ -880,6 +891,7 @@ namespace TorbeVia
                         ViewQ.vectShapesPointAB(indshape);
                         ViewQ.vectShapesQuota(indshape);
                         ViewQ.vectShapesLunghezza(indshape);
+                        Save.modificaLinea = 1;
                         ViewQ.nShapes++;
                         int nIDn = ViewQ.vectShapes[indshape - 1].numID;
                         ViewQ.vectShapes[indshape].numID = nIDn + 1;
@@ -900,10 +912,9 @@ namespace TorbeVia
                 // else
                 MessageBox.Show(strWork);
             }
-            // Close() comes before the refresh so the map form, if it becomes active, redraws with
-            // the new shapes.
+            // The map view redraws with the new shapes.
             Close();
-            Form.ActiveForm.Refresh();
+            MainWindow.formViewQQ.Refresh();
         }
 
         private void button2_Click(object sender, EventArgs e)
@@ -1021,7 +1032,7 @@ namespace TorbeVia
                             if (nTrk == nrec)
                             {
                                 flgTrkseg = -1;
-                                GPS.nPoints = ntrkSeg;
+                                GPS.nPoints = ntrkSeg + 1;
                             }
                         }
                         break;
