@@ -34,7 +34,7 @@ INSERT INTO AREA VALUES ('4A000BO', 'bosco', '0# #5#4,2,1/ 0.13', '255 0 140 0')
 INSERT INTO AREA VALUES ('4A000ED', 'edificio', '0# #1#1 / 0.13', '255 0 0 0');
 INSERT INTO AREA VALUES ('4A000SM', 'limite area', '0# #1#1 / 0.13', '255 0 0 0');
 
-INSERT INTO POINT VALUES ('5P000WP', 'waypoint', '2# #waypoint.png#100', '');
+INSERT INTO POINT VALUES ('5P000WP', 'waypoint', '5#16,16/#waypoint.png#100', '');
 INSERT INTO POINT VALUES ('3P000AL', 'albero isolato', '1# # #100', '');
 INSERT INTO POINT VALUES ('3P000QU', 'punto quotato', '62#1,8,8/# #100', '');
 INSERT INTO POINT VALUES ('1P000QS', 'quota stereo terreno', '62#1,8,8/# #100', '');

@@ -14,6 +14,7 @@ namespace TorbeVia
     {
         private System.Threading.Timer timer1;
         private bool finito;
+        private int chiuso;
 
         public Attesa()
         {
@@ -59,6 +60,8 @@ namespace TorbeVia
         private void controlla(object state)
         {
             if (ViewQ.attesaFlag != 0) return;
+            // a later tick may already be running: only one closes the window
+            if (Interlocked.Exchange(ref chiuso, 1) != 0) return;
             timer1.Dispose();
             BeginInvoke(new MethodInvoker(Close));
         }

@@ -31,32 +31,6 @@ namespace TorbeVia.Tests
             });
         }
 
-        // answer to a message box that keeps its text (Mono's MessageBoxForm draws it itself)
-        private static Func<Form, bool> messaggio(List<string> testi)
-        {
-            return f =>
-            {
-                if (f.GetType().Name != "MessageBoxForm") return false;
-                testi.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                f.DialogResult = DialogResult.OK;
-                return true;
-            };
-        }
-
-        // answer to Mono's save dialog (its form is a CommonDialog+DialogForm): types the path,
-        // and clicks Save once the answer is over
-        private static Func<Form, bool> salvaCome(string percorso)
-        {
-            return f =>
-            {
-                if (f.GetType().Name != "DialogForm") return false;
-                Ambiente.Trova<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = percorso;
-                Button b = Ambiente.Trova<Button>(f, x => x.Text == "Save");
-                f.BeginInvoke(new MethodInvoker(b.PerformClick));
-                return true;
-            };
-        }
-
         private static List<string[]> righe(Form f)
         {
             List<string[]> r = new List<string[]>();
@@ -130,7 +104,7 @@ namespace TorbeVia.Tests
             copiaGpx("waypoints.gpx");
             List<string> testi = new List<string>();
             Ambiente.Rispondi(scegli("waypoints.gpx"));
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
             GPS1.option = 2;
 
             GPS1 g = new GPS1();
@@ -153,7 +127,7 @@ namespace TorbeVia.Tests
             copiaGpx("tracce.gpx");
             List<string> testi = new List<string>();
             Ambiente.Rispondi(scegli("tracce.gpx"));
-            Ambiente.Rispondi(messaggio(testi));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
             GPS1.option = 1;
 
             GPS1 g = new GPS1();
@@ -348,7 +322,7 @@ namespace TorbeVia.Tests
             Ambiente.Apri("047012");
             ViewQ.selected_linea = 0;
             string gpx = FormIniz.cartellaGPS + "linea0.gpx";
-            Ambiente.Rispondi(salvaCome(gpx));
+            Ambiente.Rispondi(Ambiente.NomeFile(gpx));
             Ambiente.Rispondi(Ambiente.Dialogo<GPS3_text>(f => Ambiente.Clic(f, "button1_Click")));
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
             new Gps4().SaveFile("linea0");
