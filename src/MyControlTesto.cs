@@ -202,6 +202,8 @@ namespace TorbeVia
             W = new Point();
             //W è la coordinata del punto ruotato intorno a P0, rispetto a F0
             double ang = -ViewQ.alpha * 3.141592653589793 / 180;
+            // il controllo ha il lato inferiore sul punto del testo (ViewQ.selezioneTesto)
+            Y = Y + this.Height;
 
             // Worked case: alpha 0 gives W = (X - Xoff, Y - Yoff); then scalaX 2, Xoff 10, Xmin
             // 1000 and X 110 give F.X = 50 + 1000 = 1050.
@@ -216,8 +218,10 @@ namespace TorbeVia
             // label before the drag ends.
             ViewQ.vectShapesT[ViewQ.i_selected].XX.X = F.X;
             ViewQ.vectShapesT[ViewQ.i_selected].XX.Y = F.Y;
-            // ho modificato il testo
-            ViewQ.vectShapesT[ViewQ.i_selected].modifica = 1;
+            // ho modificato il testo (un testo nuovo resta nuovo)
+            if (ViewQ.vectShapesT[ViewQ.i_selected].modifica != (int)Save.statusMod.newItem)
+                ViewQ.vectShapesT[ViewQ.i_selected].modifica = 1;
+            Save.modificaTesto = 1;
         }
         #endregion
 

@@ -1520,7 +1520,6 @@ namespace TorbeVia
                         break;
                     //
                     case (int)statusMod.unchanged:
-                        file4.ReadLine();
                         int in1 = appo.IndexOf('#');
                         int len = appo.Length;
                         var = appo.Substring(in1, len - in1);
@@ -1531,10 +1530,6 @@ namespace TorbeVia
                     case (int)statusMod.modified:
                     case (int)statusMod.newItem:
                     case (int)statusMod.addedOrDeletedNodi:
-                        if (operaz == (int)statusMod.modified)
-                        {
-                            file4.ReadLine();
-                        }
                         if (operaz == (int)statusMod.addedOrDeletedNodi)
                         {
                             file4.ReadLine();
@@ -1604,7 +1599,6 @@ namespace TorbeVia
                         file5.WriteLine(c);
                         break;
                     case (int)statusMod.deleted:
-                        file4.ReadLine();
                         break;
                 }
             } //for (int i = 0; i < nShapes; i++)

@@ -209,13 +209,8 @@ namespace TorbeVia{
      
       buffer.Graphics.Clip=clipRegion;
       // During a selection, drawing is clipped to RcDraw so only that rectangle gets redrawn.
-      // Modes 1 and 2 clip only while the point ctx lies inside the panel.
-      if(Select_flag==3){
-          buffer.Graphics.Clip=new Region(RcDraw);
-           }
-      if(Select_flag==4){
-          buffer.Graphics.Clip=new Region(RcDraw);
-           }
+      // Modes 1 and 2 clip only while the point ctx lies inside the panel; texts and symbols
+      // (3, 4) are drawn whole, so a dropped handle's text or symbol shows at its new place.
 
       if((Select_flag==2) && (panel1.Contains(ctx))){
           buffer.Graphics.Clip=new Region(RcDraw);
@@ -657,7 +652,7 @@ namespace TorbeVia{
                          }
                         // The selected waypoint gets its marker only on the bitmap path, and only
                         // for types 2 to 60.
-                        if (jj==selectedWaypoint){drawSquare1(pException);}           
+                        if (jj+1==selectedWaypoint){drawSquare1(pException);}   // selectedWaypoint: indice+1, 0 nessuno
                         
                         }
                        

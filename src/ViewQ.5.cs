@@ -545,8 +545,12 @@ namespace TorbeVia
 				w = h; 
 				Size testoSize = new Size((int)w, (int)h);
 				Point testoPoint = new Point(0, 0);
-				testoPoint.X = (int)((vectShapesT[i].XX.X - Xmin) * scalaX) + Xoff;
-				testoPoint.Y = (int)((vectShapesT[i].XX.Y - Ymin) * scalaY) + Yoff;
+				double t1x = (vectShapesT[i].XX.X - Xmin) * scalaX + Xoff;
+				double t1y = (vectShapesT[i].XX.Y - Ymin) * scalaY + Yoff;
+				// ruotato di +alpha come la mappa (MyControlTesto.completedDrag ruota di -alpha)
+				double tAl = alpha * Math.PI / 180.0;
+				testoPoint.X = (int)(t1x * Math.Cos(tAl) - t1y * Math.Sin(tAl));
+				testoPoint.Y = (int)(t1x * Math.Sin(tAl) + t1y * Math.Cos(tAl));
 
 				// The control is moved up by its height so its bottom edge sits on the label's
 				// anchor point.
@@ -963,9 +967,7 @@ namespace TorbeVia
 				if (infoDialog1.ShowDialog() ==
 					DialogResult.OK)
 				{
-					// The list holds plain indices, but 1 is subtracted here, while selezionePoint
-					// uses the value as it is.
-					selected_area = int.Parse(lpt[selElem])-1;
+					selected_area = int.Parse(lpt[selElem]);
 					Select_flag = 1;
 					panel1.Invalidate();
 					isel_selected = 0;

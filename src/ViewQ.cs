@@ -1073,6 +1073,9 @@ namespace TorbeVia
 
                 nRecord = strarr[0].Trim();
                 vectShapesA[row].identif = nRecord;
+                vectShapesA[row].edizione = int.Parse(strarr[5].Trim());
+                vectShapesA[row].area = Single.Parse(strarr[6].Trim());
+                vectShapesA[row].media_Q = Single.Parse(strarr[7].Trim());
             }
             file.Close();
             nSimbA = ii;

@@ -1,11 +1,10 @@
-// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace TorbeVia
 {
-    public class Way1
+    /// <summary>
+    /// The photos of a waypoint (or of a trail note) handed to Foto.display():
+    /// "N ; file1 ; file2 ; " (N file names, " ; " after each).
+    /// </summary>
+    public static class Way1
     {
         public static string Files;
     }
