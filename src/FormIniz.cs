@@ -158,6 +158,7 @@ namespace TorbeVia
             if (MainWindow.formViewQQ != null) MainWindow.formViewQQ.Close();
             UnioneDialog.callOpenUnione = 0;
             ViewQ.noElem = 0;
+            ViewQ.selectedWaypoint = 0;
             Save.modificaLinea = Save.modificaTesto = Save.modificaPunto = 0;
             Save.modificaArea = Save.modificaWaypoint = Save.modificaNote = 0;
 

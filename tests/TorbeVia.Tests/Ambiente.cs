@@ -116,10 +116,19 @@ namespace TorbeVia.Tests
             }
         }
 
+        // the wait window of the view opens and closes forms on its own thread meanwhile
         private static List<Form> FormsAperti()
         {
             List<Form> l = new List<Form>();
-            foreach (Form f in Application.OpenForms) l.Add(f);
+            for (int i = 0; i < Application.OpenForms.Count; i++)
+            {
+                try
+                {
+                    Form f = Application.OpenForms[i];
+                    if (!(f is Attesa)) l.Add(f);
+                }
+                catch (ArgumentOutOfRangeException) { }
+            }
             return l;
         }
 

@@ -52,24 +52,10 @@ namespace TorbeVia.Tests
             return Ambiente.Trova<T>(f, c => c.Name == nome);
         }
 
-        // Mono's file dialog (CommonDialog+DialogForm): types the name and clicks Save once the
-        // answer has returned, so that the overwrite question gets the next answer
-        private static Func<Form, bool> NomeFile(string percorso)
-        {
-            return f =>
-            {
-                if (f.GetType().Name != "DialogForm") return false;
-                Ambiente.Trova<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = percorso;
-                Button b = Ambiente.Trova<Button>(f, x => x.Text == "Save");
-                f.BeginInvoke(new MethodInvoker(b.PerformClick));
-                return true;
-            };
-        }
-
         // File > Salvataggio over the sheet's archive, then the sheet is opened again
         private static ViewQ SalvaERiapri(ViewQ v)
         {
-            Ambiente.Rispondi(NomeFile(FormIniz.cartellaElementi + "047012.zip"));
+            Ambiente.Rispondi(Ambiente.NomeFile(FormIniz.cartellaElementi + "047012.zip"));
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));   // sovrascrivere?
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));    // salvataggio completato
             new Save().SaveFile(v);
