@@ -1,11 +1,10 @@
-// SCAFFOLD: compile-only placeholder, to be replaced by the real class.
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace TorbeVia
 {
-    public class insNodiDlg : Form
+    /// <summary>
+    /// Where the vertices added to ViewQ.selected_linea go: insert_point is the vertex index
+    /// (inside the line) in front of which inserimentoLinea2 puts them; nVertices appends.
+    /// </summary>
+    public static class insNodiDlg
     {
         public static int insert_point;
     }
