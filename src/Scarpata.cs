@@ -93,6 +93,9 @@ namespace TorbeVia
             // after the call.
             iPen.Width = width;
 
+            for (int i = 0; i < nn; i++)
+                dc0.DrawLine(iPen, polyD[i], poly2[i]);
+
             // Disegna le righe solo per il contenuto
             if (type == 13)
                 dc0.DrawCurve(iPen, polyD);

@@ -54,9 +54,9 @@ namespace TorbeVia
 
         /// <summary>
         /// Resamples the line at a fixed step, interp, then builds an offset copy at dash0/dash1
-        /// (type 11 or 13 alternate the two, type 12 uses a fixed offset). Only type 13 strokes
-        /// anything, and it strokes the resampled centre line. The offset copy poly2 is computed
-        /// but not drawn here.
+        /// (type 11 or 13 alternate the two, type 12 uses a fixed offset) and draws a tick from
+        /// every resampled point to its offset partner. Type 13 also strokes the resampled centre
+        /// line.
         /// </summary>
         public void scarpata(Pen iPen, PointF[] polygon, Single width,
         Single dash0, Single dash1, Single interp, BufferedGraphics buffer, Int32 ist, Int32 type)
@@ -120,6 +120,10 @@ namespace TorbeVia
                 puntoAdiacente1(ref poly0, ref poly2, imax, d0, d1, ist);
             }
             iPen.Width = width;
+            for (int i = 0; i < imax; i++)
+            {
+                buffer.Graphics.DrawLine(iPen, poly0[i], poly2[i]);
+            }
             if (type == 13)
             {   //linea normale
                 buffer.Graphics.DrawCurve(iPen, poly0);

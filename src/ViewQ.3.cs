@@ -209,17 +209,14 @@ namespace TorbeVia{
      
       buffer.Graphics.Clip=clipRegion;
       // During a selection, drawing is clipped to RcDraw so only that rectangle gets redrawn.
-      // Modes 1 and 2 clip only while the point ctx lies inside the panel.
+      // Mode 1 clips only while the point ctx lies inside the panel. Mode 2 (line vertex handle)
+      // draws the whole map: RcDraw is then the empty rectangle of the click on the vertex.
       if(Select_flag==3){
           buffer.Graphics.Clip=new Region(RcDraw);
            }
       if(Select_flag==4){
           buffer.Graphics.Clip=new Region(RcDraw);
            }
-
-      if((Select_flag==2) && (panel1.Contains(ctx))){
-          buffer.Graphics.Clip=new Region(RcDraw);
-          }
 
       if((Select_flag==1) && (panel1.Contains(ctx))){
           buffer.Graphics.Clip=new Region(RcDraw);
@@ -1090,12 +1087,13 @@ namespace TorbeVia{
          // Option 4 opens the line-selection dialog from inside the paint, resets the selection
          // state, and repaints only when the dialog returns OK.
          if(option_selected==4){
+            // reset before the dialog: under Mono ShowDialog repaints the view, which would open it again
+            option_selected=0;
             selected_point=-1;
             SelezLinea Formx = new SelezLinea();
             DialogResult ret = Formx.ShowDialog();
             Select_flag=0;
             tipo_selezione=0;
-            option_selected=0;
             this.Cursor=Cursors.Default;
             if(ret==DialogResult.OK)panel1.Invalidate();
             }

@@ -494,6 +494,8 @@ namespace TorbeVia
 			for (int i = selected_linea + 1; i <= ipt; i++)
 				vectShapes[i].pntpL = vectShapes[i].pntpL + newVertices;
 
+			// riquadro della linea: lunghezza_sentiero non lo aggiorna se manca una curva di livello
+			vectShapesPointAB(selected_linea);
 			// ricalcola la lunghezza
 			lunghezza_sentiero();
 		}

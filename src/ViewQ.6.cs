@@ -114,7 +114,7 @@ namespace TorbeVia
         {
           if (is1 < (splitNodo - 1))
           {
-            nVert = split_points[is1] - split_points[is1 - 1] + 1;
+            nVert = split_points[is1 + 1] - split_points[is1] + 1;
           }
           else
           {
@@ -177,7 +177,7 @@ namespace TorbeVia
           vectShapes[ii].pntSimb = vectShapes[selected_linea].pntSimb;
           if (is1 < ik)
           {
-            vectShapes[ii].nVertices = split_points[is1] - split_points[is1 - 1] + 1;
+            vectShapes[ii].nVertices = split_points[is1 + 1] - split_points[is1] + 1;
           }
           else
           {
@@ -697,7 +697,7 @@ namespace TorbeVia
         if (ipSim == -1)
         {
           // se non trovo il codice del simbolo lo aggiungo
-          using (SqlCeConnection cn = SetCEConnection1())
+          using (SqlCeConnection cn = new SqlCeConnection("Data Source=" + FormIniz.cartellaSimbCE + ";"))
           {
             cn.Open();
             using (SqlCeCommand cmd = cn.CreateCommand())
@@ -715,6 +715,8 @@ namespace TorbeVia
                   string sField = dr.GetString(2).ToString();
                   char[] delimField = { '#' };
                   words = sField.Split(delimField);
+                  vectS[ipSim].penType = Int32.Parse(words[0]);
+                  vectS[ipSim].tratto = words[1];
                   string sColor = dr.GetString(3).ToString();
                   byte[] argb = new byte[4];
                   // Column 3 holds the colour as text, and byteExtract turns it into alpha, red,
