@@ -9,4 +9,6 @@ for db in simboli quadrounione; do
   fi
 done
 export MONO_IOMAP=all
+# no X input methods: the map view's wait window opens windows on a second thread
+export MONO_WINFORMS_XIM_STYLE=disabled
 exec mono src/bin/Debug/net48/TorbeVia.exe "$@"
