@@ -6,23 +6,16 @@ using System.Windows.Forms;
 namespace TorbeVia
 {
     /// <summary>
-    /// Wait window that the map view runs on its own thread at each paint. It shows only when
-    /// the paint lasts longer than a moment, and closes itself as soon as the paint has ended
-    /// (ViewQ.attesaFlag back to 0); a short paint ends its thread without opening a window.
+    /// Wait window that the map view runs with Application.Run on its own thread at each paint.
+    /// It shows only when the paint lasts longer than a moment and closes as soon as the paint has
+    /// ended (ViewQ.attesaFlag back to 0); then its thread ends. Everything happens on this
+    /// thread without messages from outside, which Mono's toolkit does not deliver reliably
+    /// between threads.
     /// </summary>
     public class Attesa : Form
     {
-        private System.Threading.Timer timer1;
-        private bool finito;
-        private int chiuso;
-
         public Attesa()
         {
-            // a short paint is over before any window is made
-            for (int i = 0; i < 25 && ViewQ.attesaFlag != 0; i++) Thread.Sleep(20);
-            finito = ViewQ.attesaFlag == 0;
-            if (finito) return;
-
             Label label1 = new Label();
             label1.Text = "attendere ...";
             label1.Dock = DockStyle.Fill;
@@ -40,30 +33,25 @@ namespace TorbeVia
 
         protected override void SetVisibleCore(bool value)
         {
-            if (finito && value)
+            if (!value)
             {
-                // no window is shown: the form is closed at once, which ends Application.Run
-                CreateHandle();
-                BeginInvoke(new MethodInvoker(Close));
+                base.SetVisibleCore(value);
                 return;
             }
-            base.SetVisibleCore(value);
-        }
-
-        protected override void OnShown(EventArgs e)
-        {
-            base.OnShown(e);
-            // the check runs on a pool thread; the close is handed back to this window's thread
-            timer1 = new System.Threading.Timer(controlla, null, 50, 50);
-        }
-
-        private void controlla(object state)
-        {
-            if (ViewQ.attesaFlag != 0) return;
-            // a later tick may already be running: only one closes the window
-            if (Interlocked.Exchange(ref chiuso, 1) != 0) return;
-            timer1.Dispose();
-            BeginInvoke(new MethodInvoker(Close));
+            // a short paint is over before any window is made
+            for (int i = 0; i < 25 && ViewQ.attesaFlag != 0; i++) Thread.Sleep(20);
+            if (ViewQ.attesaFlag != 0)
+            {
+                base.SetVisibleCore(true);
+                while (ViewQ.attesaFlag != 0)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Dispose();
+            }
+            // the paint has ended: Application.Run of this thread ends here
+            Thread.CurrentThread.Abort();
         }
     }
 }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using TorbeVia;
 using Xunit;
 
@@ -54,6 +56,20 @@ namespace TorbeVia.Tests
             Assert.True(File.Exists(FormIniz.quadroUnione5000 + "area_shp2.txt"));
             Assert.True(File.Exists(FormIniz.quadroUnione5000 + "notesentieri2.txt"));
             Assert.True(File.Exists(FormIniz.quadroUnione5000 + "waypoints2.txt"));
+        }
+
+        [Fact]
+        public void Attesa_siChiudeEFinisceIlThreadQuandoIlDisegnoFinisce()
+        {
+            ViewQ.attesaFlag = 1;                       // a paint that lasts
+            Thread t = new Thread(() => Application.Run(new Attesa()));
+            t.Start();
+            Thread.Sleep(1500);
+            Assert.True(t.IsAlive);
+
+            ViewQ.attesaFlag = 0;                       // the paint ends
+
+            Assert.True(t.Join(3000));
         }
     }
 }
