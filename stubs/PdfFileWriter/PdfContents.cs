@@ -64,7 +64,6 @@ namespace PdfFileWriter
         private readonly double scale;
         private readonly double pageHeight;
         private XPen pen = new XPen(XColors.Black, 1);
-        private PaintOp paintOp = PaintOp.Stroke;
 
         /// <summary>The drawing of a page.</summary>
         public PdfContents(PdfPage page)
@@ -80,9 +79,9 @@ namespace PdfFileWriter
             return new XPoint(x * scale, pageHeight - y * scale);
         }
 
+        /// <summary>DrawLine always strokes its segment, so there is nothing to keep.</summary>
         public void SetPaintOp(PaintOp op)
         {
-            paintOp = op;
         }
 
         /// <summary>Width of the lines drawn from now on, in the document's unit.</summary>
