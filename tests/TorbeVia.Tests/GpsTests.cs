@@ -210,7 +210,7 @@ namespace TorbeVia.Tests
             selezionaTraccia(g, 0);
             ViewQ.noFilesSelected = 2;
             UnioneDialog.noFiles = 2;
-            UnioneDialog.fileUnione = new[] { "047012.zip", "047021.zip", "", "" };
+            UnioneDialog.fileUnione = new[] { "047012", "047021", "", "" };
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
             try
             {
