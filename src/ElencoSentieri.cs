@@ -21,7 +21,7 @@ namespace TorbeVia
             InitializeComponent();
             for (int i = 0; i < ViewQ.nShapes; i++)
             {
-                if (ViewQ.vectShapes[i].modifica == 2 || ViewQ.vectShapes[i].modifica == 5) continue;
+                if (ViewQ.vectShapes[i].modifica == 2 || ViewQ.vectShapes[i].modifica == 5 || ViewQ.vectShapes[i].modifica == 7) continue;
                 string codice = ViewQ.vectS[ViewQ.vectShapes[i].pntSimb].codice.Trim();
                 if (Array.IndexOf(codiciSentieri, codice) < 0) continue;
                 int numID = ViewQ.vectShapes[i].numID;

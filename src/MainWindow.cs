@@ -194,7 +194,7 @@ namespace TorbeVia
             ViewQ.scalaXY = ViewQ.scalaIniziale / 5000F;
             if (formViewQQ != null)
             {
-                this.Refresh();
+                formViewQQ.Refresh();
             }
 
         }

@@ -100,9 +100,9 @@ namespace TorbeVia
 
             ViewQ.PL[nxx].X = F.X;
             ViewQ.PL[nxx].Y = F.Y;
-            // Both the line and Save.modificaLinea are flagged, so the change is seen for this
-            // line and at the save level.
-            ViewQ.vectShapes[ViewQ.selected_linea].modifica = 1;
+            // An unchanged line (0) becomes modified (1); a new line (3) or one whose vertex
+            // count changed (4) keeps its state. Save.modificaLinea flags the unsaved edit.
+            if (ViewQ.vectShapes[ViewQ.selected_linea].modifica == 0) ViewQ.vectShapes[ViewQ.selected_linea].modifica = 1;
             // ho modificato la linea
             Save.modificaLinea = 1;
         }

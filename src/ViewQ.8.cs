@@ -248,10 +248,10 @@ namespace TorbeVia
                                     if (ret == DialogResult.Yes)
                                     {
                                         elimina_nodi(points_deleted, deleted_points);
-                                        // Modifica 4 marks the line as changed, and
-                                        // Save.modificaLinea flags that there are unsaved line
-                                        // edits.
-                                        vectShapes[ViewQ.selected_linea].modifica = 4;
+                                        // Modifica 4 marks the line as changed (a new line keeps
+                                        // its 3), and Save.modificaLinea flags that there are
+                                        // unsaved line edits.
+                                        if (vectShapes[ViewQ.selected_linea].modifica != 3) vectShapes[ViewQ.selected_linea].modifica = 4;
                                         Save.modificaLinea = 1;
                                     }
                                 }

@@ -383,6 +383,34 @@ namespace TorbeVia.Tests
         }
 
         [Fact]
+        public void NuovaLinea_verticeSpostato_salvataERiaperta()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            Ambiente.Clic(new MainWindow(), "tracciamentoNuovaLineaToolStripMenuItem_Click");
+            Point[] p = new[] { new Point(1649000, 5046500), new Point(1649400, 5046700), new Point(1649800, 5046600) }
+                .Select(q => Mouse(v, "panel1_MouseDown", q)).ToArray();
+            Ambiente.Rispondi(Attributi("5L000SE", "sentiero nuovo", "0"));
+            Mouse(v, "panel1_MouseDown", p[2], MouseButtons.Right);
+            Seleziona(9, "spostamento vertice");
+            Mouse(v, "panel1_MouseDown", p[1]);
+            MyControlLinea h = Pannello(v).Controls.OfType<MyControlLinea>().Single();
+            Privato(h, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+            Privato(h, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 42, 22, 0));
+            Privato(h, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 42, 22, 0));
+            p[1] = Vertice(8, 1);
+
+            Ambiente.Rispondi(Ambiente.NomeFile(FormIniz.cartellaElementi + "047012.zip"));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // sovrascrivere?
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // salvataggio completato
+            new Save().SaveFile(v);
+            Ambiente.Apri("047012");
+
+            Assert.Equal(9, ViewQ.nShapes);
+            Assert.Equal(p, Enumerable.Range(0, 3).Select(k => Vertice(8, k)));
+        }
+
+        [Fact]
         public void Scarpata_disegnaLeTacche()
         {
             using (Bitmap bmp = new Bitmap(200, 100))

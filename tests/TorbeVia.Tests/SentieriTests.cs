@@ -155,6 +155,7 @@ namespace TorbeVia.Tests
             Ambiente.Prepara("047012");
             Ambiente.Apri("047012");
             List<string> elencati = new List<string>();
+            ViewQ.vectShapes[7].modifica = 7;       // cancellata e salvata: non elencata
             Ambiente.Rispondi(Ambiente.Dialogo<ElencoSentieri>(f => Esegui(f, () =>
             {
                 foreach (ListViewItem i in Ambiente.Trova<ListView>(f, l => true).Items) elencati.Add(i.Text);
@@ -165,7 +166,7 @@ namespace TorbeVia.Tests
             Ambiente.Clic(new MainWindow(), "elencoSentieriToolStripMenuItem_Click");
 
             Rilancia();
-            Assert.Equal(new[] { "4", "5", "6", "8" }, elencati);
+            Assert.Equal(new[] { "4", "5", "6" }, elencati);
             Assert.Equal(2, ElencoSentieri.inum);
             Assert.Equal(3, ElencoSentieri.numSelez[0, 0]);
             Assert.Equal(4, ElencoSentieri.numSelez[1, 0]);
