@@ -158,11 +158,9 @@ namespace TorbeVia
                                     if (indiceSeparatore > 0) sezione = sezione.Substring(0, indiceSeparatore);
                                     sezione = sezione + "      " + descrizione;
                                 }
+                                // Only a sheet that QU_5000 holds is listed (not e.g. oldFile.zip).
+                                listBox1.Items.Add(sezione);
                             }
-                            // The entry is added even when QU_5000 has no row for the sheet, in
-                            // which case it keeps its ".zip" extension and has no space, so
-                            // selecting it makes IndexOf return -1 and Substring throw.
-                            listBox1.Items.Add(sezione);
                         }
                         catch (SqlCeException ee)
                         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlServerCe;
@@ -114,8 +115,19 @@ namespace TorbeVia
         private void elencoElementi()
         {
             listBox1.Items.Clear();
-            string[] elementi = Directory.GetFiles(cartellaElementi, "*.zip");
-            Array.Sort(elementi);
+            SortedDictionary<string, string> elementi = elementiDisponibili();
+            if (elementi == null) return;
+            foreach (KeyValuePair<string, string> e in elementi) listBox1.Items.Add(e.Key + "      " + e.Value);
+        }
+
+        /// <summary>
+        /// The archives of cartellaElementi (name without ".zip") whose sheet QU_5000 holds, with
+        /// the sheet name; the others (e.g. the save's backup oldFile.zip) can't be opened.
+        /// null when the sheet index can't be read.
+        /// </summary>
+        public static SortedDictionary<string, string> elementiDisponibili()
+        {
+            SortedDictionary<string, string> elenco = new SortedDictionary<string, string>();
             using (SqlCeConnection cn = new SqlCeConnection("Data Source=" + quadroUnioneCE + ";"))
             {
                 try
@@ -125,13 +137,12 @@ namespace TorbeVia
                 catch (SqlCeException ee)
                 {
                     MessageBox.Show(ee.Message);
-                    return;
+                    return null;
                 }
-                foreach (string elem in elementi)
+                foreach (string elem in Directory.GetFiles(cartellaElementi, "*.zip"))
                 {
                     string sezione = Path.GetFileNameWithoutExtension(elem);
                     if (sezione.Length < 6) continue;
-                    string descrizione = string.Empty;
                     using (SqlCeCommand cmd = cn.CreateCommand())
                     {
                         cmd.CommandText = "select nome from QU_5000 where foglio = @foglio";
@@ -140,13 +151,13 @@ namespace TorbeVia
                         SqlCeResultSet rs = cmd.ExecuteResultSet(ResultSetOptions.Scrollable);
                         while (rs.Read())
                         {
-                            descrizione = rs.GetString(0);
+                            elenco[sezione] = rs.GetString(0);
                         }
                     }
-                    listBox1.Items.Add(sezione + "      " + descrizione);
                 }
                 cn.Close();
             }
+            return elenco;
         }
 
         /// <summary>
@@ -155,18 +166,8 @@ namespace TorbeVia
         /// </summary>
         public static int apriElemento(string element)
         {
-            if (MainWindow.formViewQQ != null) MainWindow.formViewQQ.Close();
-            UnioneDialog.callOpenUnione = 0;
-            ViewQ.noElem = 0;
-            ViewQ.selectedWaypoint = 0;
-            Save.modificaLinea = Save.modificaTesto = Save.modificaPunto = 0;
-            Save.modificaArea = Save.modificaWaypoint = Save.modificaNote = 0;
-
+            chiudiElemento();
             nameSect = element + ".zip";
-            foreach (string f in Directory.GetFiles(quadroUnione5000))
-            {
-                File.Delete(f);
-            }
             try
             {
                 ZipFile.ExtractToDirectory(cartellaElementi + nameSect, quadroUnione5000);
@@ -193,6 +194,24 @@ namespace TorbeVia
             v.Show();
             v.WindowState = FormWindowState.Maximized;
             return 0;
+        }
+
+        /// <summary>
+        /// Closes the open map view and empties the work folder, before another sheet is opened
+        /// or converted there.
+        /// </summary>
+        private static void chiudiElemento()
+        {
+            if (MainWindow.formViewQQ != null) MainWindow.formViewQQ.Close();
+            UnioneDialog.callOpenUnione = 0;
+            ViewQ.noElem = 0;
+            ViewQ.selectedWaypoint = 0;
+            Save.modificaLinea = Save.modificaTesto = Save.modificaPunto = 0;
+            Save.modificaArea = Save.modificaWaypoint = Save.modificaNote = 0;
+            foreach (string f in Directory.GetFiles(quadroUnione5000))
+            {
+                File.Delete(f);
+            }
         }
 
         // apre l'elemento scelto nell'elenco
@@ -225,6 +244,7 @@ namespace TorbeVia
         {
             string cartella = sceltaCartella();
             if (cartella == null) return;
+            chiudiElemento();
             new convert1().convert(cartella);
             elencoElementi();
         }
@@ -234,6 +254,7 @@ namespace TorbeVia
         {
             string cartella = sceltaCartella();
             if (cartella == null) return;
+            chiudiElemento();
             convert conv = new convert();
             if (conv.convertF(cartella) != 0) return;
             nameSect = Path.GetFileName(cartella.TrimEnd(Path.DirectorySeparatorChar));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 
@@ -22,12 +23,11 @@ namespace TorbeVia
         {
             InitializeComponent();
             quadranti = new ComboBox[] { comboBox1, comboBox2, comboBox3, comboBox4 };
-            string[] elementi = Directory.GetFiles(FormIniz.cartellaElementi, "*.zip");
-            Array.Sort(elementi);
+            SortedDictionary<string, string> elementi = FormIniz.elementiDisponibili() ?? new SortedDictionary<string, string>();
             foreach (ComboBox c in quadranti)
             {
                 c.Items.Add(String.Empty);
-                foreach (string elem in elementi) c.Items.Add(Path.GetFileNameWithoutExtension(elem));
+                foreach (string elem in elementi.Keys) c.Items.Add(elem);
                 c.SelectedIndex = 0;
             }
             comboBox1.SelectedItem = Path.GetFileNameWithoutExtension(FormIniz.nameSect);

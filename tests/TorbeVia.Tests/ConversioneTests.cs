@@ -91,6 +91,34 @@ namespace TorbeVia.Tests
         }
 
         [Fact]
+        public void ConversioneFormatoPrecedente_conUnElementoAperto_archiviaSoloLElementoConvertito()
+        {
+            Ambiente.Prepara("047012");
+            Ambiente.Apri("047012");
+            string cartella = Ctr.CartellaVecchia(Ambiente.Dati + "04701.vecchio/");
+            Ambiente.Rispondi(f =>
+            {
+                if (!(f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(f) is FolderBrowserDialog d)) return false;
+                d.SelectedPath = cartella;
+                f.DialogResult = DialogResult.OK;
+                return true;
+            });
+            Ambiente.Rispondi(Ambiente.Dialogo<InfoDialog2>(f =>
+            {
+                Ambiente.Trova<ListBox>(f, x => true).SelectedIndex = 0;
+                Ambiente.Trova<Button>(f, b => b.Text == "OK").PerformClick();
+            }));
+
+            Ambiente.Clic(new FormIniz(), "button4_Click");
+
+            Assert.Null(MainWindow.formViewQQ);
+            using (ZipArchive a = ZipFile.OpenRead(FormIniz.cartellaElementi + "047011.zip"))
+                Assert.DoesNotContain(a.Entries, e => e.Name == "Waypoints.txt" || e.Name == "notesentieri.txt");
+            Ambiente.Apri("047011");
+            Assert.Equal(1, ViewQ.nShapes);
+        }
+
+        [Fact]
         public void QuadroUnione_quadranteEdElemento_apreLArchivio()
         {
             Ambiente.Prepara("047012");

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using TorbeVia;
@@ -42,6 +43,21 @@ namespace TorbeVia.Tests
 
             Assert.Equal(0, ViewQ.no_noteSentieri);
             Assert.Equal(0, ViewQ.no_Waypoints);
+        }
+
+        [Fact]
+        public void Elenchi_soloGliArchiviDelQuadroUnione_nonOldFile()
+        {
+            Ambiente.Prepara("047012");
+            File.Copy(FormIniz.cartellaElementi + "047012.zip", FormIniz.cartellaElementi + "oldFile.zip");
+            FormIniz f = new FormIniz();
+            ES2_inserisci es2 = new ES2_inserisci();
+            Ambiente.Clic(f, "FormIniz_Load");
+            Ambiente.Clic(es2, "ES2_inserisci_Load");
+
+            Assert.Equal(new[] { "047012      Torbe nord-est" }, Ambiente.Trova<ListBox>(f, l => true).Items.Cast<string>());
+            Assert.Equal(new[] { "047012      Torbe nord-est" }, Ambiente.Trova<ListBox>(es2, l => l.Name == "listBox1").Items.Cast<string>());
+            Assert.Equal(new[] { "", "047012" }, Ambiente.Trova<ComboBox>(new UnioneDialog(), c => true).Items.Cast<string>());
         }
 
         [Fact]
