@@ -27,8 +27,8 @@ namespace TorbeVia
         public GPS() : base(option == 3)
         {
             ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
-            ElencoFiles ef = new ElencoFiles();
             string pulito = Path.Combine(Path.GetTempPath(), "qstarz.gpx");
+            using (ElencoFiles ef = new ElencoFiles())
             if (ef.ShowDialog() != DialogResult.OK || convertFile(ElencoFiles.sezioneFound, pulito) != 2)
             {
                 option = 0;

@@ -45,7 +45,7 @@ namespace TorbeVia
         private void GPS1_Load(object sender, EventArgs e)
         {
             ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
-            ElencoFiles ef1 = new ElencoFiles();
+            using (ElencoFiles ef1 = new ElencoFiles())
             if (!fileScelto && ef1.ShowDialog() != DialogResult.OK)
             {
                 this.Close(); return;

@@ -13,10 +13,13 @@ namespace TorbeVia
         public GPS2() : base(true)
         {
             ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
-            ElencoFiles ef = new ElencoFiles();
             string pulito = Path.Combine(Path.GetTempPath(), "qstarz.gpx");
+            using (ElencoFiles ef = new ElencoFiles())
             if (ef.ShowDialog() != DialogResult.OK || convertFile(ElencoFiles.sezioneFound, pulito) != 2)
+            {
+                Dispose();      // not shown: nothing else would dispose it
                 return;
+            }
             ElencoFiles.sezioneFound = pulito;
             this.Show();
         }

@@ -67,7 +67,7 @@ namespace TorbeVia
         private void GPS3_Load(object sender, EventArgs e)
         {
             ElencoFiles.InitialDirectory = FormIniz.cartellaGPS;
-            ElencoFiles win = new ElencoFiles();
+            using (ElencoFiles win = new ElencoFiles())
             if (!fileScelto && win.ShowDialog() != DialogResult.OK)
             {
                 Close();

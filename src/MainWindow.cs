@@ -418,9 +418,11 @@ namespace TorbeVia
             GPS eleg = new GPS();
              if (GPS.option == 0)
              {
+                 eleg.Dispose();
                  return; 
              }
              eleg.ShowDialog();
+             eleg.Dispose();
         }
 
         private void qstarzInserimentoToolStripMenuItem_Click(object sender, EventArgs e)
@@ -430,9 +432,11 @@ namespace TorbeVia
             GPS eleg = new GPS();
             if (GPS.option == 0)
             {
+                eleg.Dispose();
                 return;
             }
             eleg.ShowDialog();
+            eleg.Dispose();
         }
 
 
