@@ -104,6 +104,16 @@ namespace TorbeVia.Tests
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
         }
 
+        // File > Salvataggio over 047012.zip, then the sheet opened again
+        private static void SalvaERiapri(ViewQ v)
+        {
+            Ambiente.Rispondi(Ambiente.NomeFile(FormIniz.cartellaElementi + "047012.zip"));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // sovrascrivere?
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // salvataggio completato
+            new Save().SaveFile(v);
+            Ambiente.Apri("047012");
+        }
+
         private static Func<Form, bool> Attributi(string codice, string nome, string quota)
         {
             return Ambiente.Dialogo<SelezLinea>(f =>
@@ -288,6 +298,19 @@ namespace TorbeVia.Tests
             Assert.Equal(3, ViewQ.vectShapes[8].modifica);
             Assert.Equal("sentiero nuovo", ViewQ.vectS[ViewQ.vectShapes[8].pntSimb].denom);
             Assert.Equal(33, ViewQ.vectS[ViewQ.vectShapes[8].pntSimb].penType);
+
+            // a vertex moved: the line stays new, is saved and reopens with its vertices
+            Seleziona(9, "spostamento vertice");
+            Mouse(v, "panel1_MouseDown", p[1]);
+            MyControlLinea h = Pannello(v).Controls.OfType<MyControlLinea>().Single();
+            Privato(h, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+            Privato(h, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 42, 22, 0));
+            Privato(h, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 42, 22, 0));
+            p[1] = Vertice(8, 1);
+            Assert.Equal(3, ViewQ.vectShapes[8].modifica);
+            SalvaERiapri(v);
+            Assert.Equal(9, ViewQ.nShapes);
+            Assert.Equal(p, Enumerable.Range(0, 3).Select(k => Vertice(8, k)));
         }
 
         [Fact]
@@ -371,43 +394,11 @@ namespace TorbeVia.Tests
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));
             Mouse(v, "panel1_MouseDown", p[0], MouseButtons.Right);
 
-            Ambiente.Rispondi(Ambiente.NomeFile(FormIniz.cartellaElementi + "047012.zip"));
-            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // sovrascrivere?
-            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // salvataggio completato
-            new Save().SaveFile(v);
-            Ambiente.Apri("047012");
+            SalvaERiapri(v);
 
             Assert.Equal(9, ViewQ.nShapes);
             Assert.Equal(new[] { p[0], p[1], p[2], p[3], p[5] }, Enumerable.Range(0, 5).Select(k => Vertice(2, k)));
             Assert.Equal(new[] { 5, 5 }, new[] { ViewQ.vectShapes[7].nVertices, ViewQ.vectShapes[8].nVertices });
-        }
-
-        [Fact]
-        public void NuovaLinea_verticeSpostato_salvataERiaperta()
-        {
-            Ambiente.Prepara("047012");
-            ViewQ v = Ambiente.Apri("047012");
-            Ambiente.Clic(new MainWindow(), "tracciamentoNuovaLineaToolStripMenuItem_Click");
-            Point[] p = new[] { new Point(1649000, 5046500), new Point(1649400, 5046700), new Point(1649800, 5046600) }
-                .Select(q => Mouse(v, "panel1_MouseDown", q)).ToArray();
-            Ambiente.Rispondi(Attributi("5L000SE", "sentiero nuovo", "0"));
-            Mouse(v, "panel1_MouseDown", p[2], MouseButtons.Right);
-            Seleziona(9, "spostamento vertice");
-            Mouse(v, "panel1_MouseDown", p[1]);
-            MyControlLinea h = Pannello(v).Controls.OfType<MyControlLinea>().Single();
-            Privato(h, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
-            Privato(h, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 42, 22, 0));
-            Privato(h, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 42, 22, 0));
-            p[1] = Vertice(8, 1);
-
-            Ambiente.Rispondi(Ambiente.NomeFile(FormIniz.cartellaElementi + "047012.zip"));
-            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // sovrascrivere?
-            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // salvataggio completato
-            new Save().SaveFile(v);
-            Ambiente.Apri("047012");
-
-            Assert.Equal(9, ViewQ.nShapes);
-            Assert.Equal(p, Enumerable.Range(0, 3).Select(k => Vertice(8, k)));
         }
 
         [Fact]
