@@ -115,15 +115,13 @@ namespace TorbeVia
         private void elencoElementi()
         {
             listBox1.Items.Clear();
-            SortedDictionary<string, string> elementi = elementiDisponibili();
-            if (elementi == null) return;
-            foreach (KeyValuePair<string, string> e in elementi) listBox1.Items.Add(e.Key + "      " + e.Value);
+            foreach (KeyValuePair<string, string> e in elementiDisponibili()) listBox1.Items.Add(e.Key + "      " + e.Value);
         }
 
         /// <summary>
         /// The archives of cartellaElementi (name without ".zip") whose sheet QU_5000 holds, with
         /// the sheet name; the others (e.g. the save's backup oldFile.zip) can't be opened.
-        /// null when the sheet index can't be read.
+        /// Empty when the sheet index can't be read.
         /// </summary>
         public static SortedDictionary<string, string> elementiDisponibili()
         {
@@ -137,7 +135,7 @@ namespace TorbeVia
                 catch (SqlCeException ee)
                 {
                     MessageBox.Show(ee.Message);
-                    return null;
+                    return elenco;
                 }
                 foreach (string elem in Directory.GetFiles(cartellaElementi, "*.zip"))
                 {

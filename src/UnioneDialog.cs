@@ -23,7 +23,7 @@ namespace TorbeVia
         {
             InitializeComponent();
             quadranti = new ComboBox[] { comboBox1, comboBox2, comboBox3, comboBox4 };
-            SortedDictionary<string, string> elementi = FormIniz.elementiDisponibili() ?? new SortedDictionary<string, string>();
+            SortedDictionary<string, string> elementi = FormIniz.elementiDisponibili();
             foreach (ComboBox c in quadranti)
             {
                 c.Items.Add(String.Empty);
