@@ -690,8 +690,9 @@ namespace TorbeVia
             bool bsel;
             // calcola numero sentieri
             no = 0;
-            // This first pass only counts trail shapes, so a sheet without any gives a message and
-            // leaves the grid unchanged.
+            // The grid is emptied first; this pass only counts trail shapes, so a sheet without any
+            // gives a message and an empty grid.
+            dataGridView1.Rows.Clear();
             for (int ii = 0; ii < nShapes; ii++)
             {
                 int n2 = vectShapes[ii].pntSimb;

@@ -654,6 +654,7 @@ namespace TorbeVia
                                     ViewQ.vectS[indsymB].icolor = Color.FromArgb(ibyt[0], ibyt[1], ibyt[2], ibyt[3]);
                                     ViewQ.vectS[indsymB].visib = 1;
                                     ViewQ.vectS[indsymB].selected = 1;
+                                    ViewQ.vectS[indsymB].elemento = ViewQ.selectedElement;
                                     ViewQ.nSimb++;
                                     // The first character of the symbol code is the key used to
                                     // find its class in the classi table.

@@ -793,9 +793,10 @@ namespace TorbeVia
                         }
                         break;
                     case (int)statusMod.deleted:
-                        // A deleted arc skips its Shape and Bounds lines plus one line per vertex.
-                        int noSegmenti = ViewQ.vectShapes[i].nVertices;
+                        // A deleted arc skips its Shape and Bounds lines plus one line per vertex
+                        // of the old record, whose count is read from the old header.
                         linea = file2.ReadLine();
+                        int noSegmenti = int.Parse(linea.Split(':', ';', '=', ',')[3]);
                         linea = file2.ReadLine();
                         for (int j = 0; j < noSegmenti; j++)
                         {

@@ -179,7 +179,9 @@ namespace TorbeVia.Tests
         public void GarminTracce_inserimento_aggiungeLaTracciaComeLineaConTuttiIPunti()
         {
             Ambiente.Prepara("047012");
-            Ambiente.Apri("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            // the sheet has no 5L002SE: its slot is empty, as when this is the first sheet opened
+            ViewQ.vectS[ViewQ.nSimb] = new ViewQ.SimbL();
             copiaGpx("tracce.gpx");
             Ambiente.Rispondi(scegli("tracce.gpx"));
             GPS3.option = 2;
@@ -196,6 +198,12 @@ namespace TorbeVia.Tests
             vicino(1650000, 5046500, ViewQ.PL[s.pntpL]);
             vicino(1651600, 5046900, ViewQ.PL[s.pntpL + 2]);
             Assert.Equal(1, Save.modificaLinea);
+
+            LineeTests.SalvaERiapri(v);
+
+            Assert.Equal(9, ViewQ.nShapes);
+            Assert.Equal(3, ViewQ.vectShapes[8].nVertices);
+            Assert.Equal("5L002SE", ViewQ.vectS[ViewQ.vectShapes[8].pntSimb].codice.Trim());
         }
 
         [Fact]

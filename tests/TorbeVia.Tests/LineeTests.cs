@@ -105,7 +105,7 @@ namespace TorbeVia.Tests
         }
 
         // File > Salvataggio over 047012.zip, then the sheet opened again
-        private static void SalvaERiapri(ViewQ v)
+        internal static void SalvaERiapri(ViewQ v)
         {
             Ambiente.Rispondi(Ambiente.NomeFile(FormIniz.cartellaElementi + "047012.zip"));
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));     // sovrascrivere?
@@ -399,6 +399,30 @@ namespace TorbeVia.Tests
             Assert.Equal(9, ViewQ.nShapes);
             Assert.Equal(new[] { p[0], p[1], p[2], p[3], p[5] }, Enumerable.Range(0, 5).Select(k => Vertice(2, k)));
             Assert.Equal(new[] { 5, 5 }, new[] { ViewQ.vectShapes[7].nVertices, ViewQ.vectShapes[8].nVertices });
+        }
+
+        [Fact]
+        public void Salvataggio_lineaRidottaPoiSuddivisaECancellata_recordSeguentiIntegri()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            Point[] p = Enumerable.Range(0, 6).Select(k => Vertice(3, k)).ToArray();
+            Point[] dopo = Enumerable.Range(0, 4).Select(k => Vertice(4, k)).ToArray();
+            Seleziona(4, "cancellazione vertici");
+            Mouse(v, "panel1_MouseDown", p[4]);
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));
+            Mouse(v, "panel1_MouseDown", p[0], MouseButtons.Right);
+            Seleziona(4, "suddivisione linea");
+            Mouse(v, "panel1_MouseDown", p[2]);
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));
+            Mouse(v, "panel1_MouseDown", p[0], MouseButtons.Right);
+
+            SalvaERiapri(v);
+
+            Assert.Equal(9, ViewQ.nShapes);
+            Assert.Equal(dopo, Enumerable.Range(0, 4).Select(k => Vertice(3, k)));
+            Assert.Equal(new[] { 3, 3 }, new[] { ViewQ.vectShapes[7].nVertices, ViewQ.vectShapes[8].nVertices });
         }
 
         [Fact]

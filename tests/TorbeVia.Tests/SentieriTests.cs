@@ -49,8 +49,11 @@ namespace TorbeVia.Tests
             Ambiente.Rispondi(Ambiente.Dialogo<ES2_inserisci>(f => Esegui(f, () =>
             {
                 ListBox elementi = Ambiente.Trova<ListBox>(f, l => l.Name == "listBox1");
+                elementi.SelectedIndex = elementi.FindString("047011");
                 elementi.SelectedIndex = elementi.FindString("047012");
                 DataGridView g = Ambiente.Trova<DataGridView>(f, x => true);
+                // only the trails of the sheet clicked last
+                Assert.Equal(4, g.RowCount);
                 foreach (string n in new[] { "4", "5", "8" })
                     for (int r = 0; r < g.RowCount; r++)
                         if ((string)g[0, r].Value == n) Invoca(f, "dataGridView1_CellClick", new DataGridViewCellEventArgs(0, r));
