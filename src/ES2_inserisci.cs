@@ -244,8 +244,9 @@ namespace TorbeVia
             
             fileNotes = newpath + "notesentieri.txt";                   // note sentieri
 
-            // When the notes file is missing rr keeps the 0 from readFileLine and the notes from a
-            // previous sheet stay in vectNote.
+            // When the notes file is missing rr keeps the 0 from readFileLine and no note is
+            // listed, so those of a previous sheet are not used.
+            no_noteSentieri = 0;
             if (File.Exists(fileNotes))
             {
                 rr = RestoreNoteSentieri(fileNotes);        
