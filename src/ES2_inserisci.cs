@@ -199,6 +199,9 @@ namespace TorbeVia
   
             selectedElement = element;
             bDraw = true;
+            // Picks belong to one sheet, so they are emptied as by button3.
+            inumSel = 0;
+            listBox2.Items.Clear();
             // display() unpacks and parses the sheet, and elencoSent() then reads vectShapes and
             // vectNote filled there, so the order must stay.
             display();

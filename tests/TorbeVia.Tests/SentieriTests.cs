@@ -50,8 +50,10 @@ namespace TorbeVia.Tests
             {
                 ListBox elementi = Ambiente.Trova<ListBox>(f, l => l.Name == "listBox1");
                 elementi.SelectedIndex = elementi.FindString("047011");
-                elementi.SelectedIndex = elementi.FindString("047012");
                 DataGridView g = Ambiente.Trova<DataGridView>(f, x => true);
+                // a pick on another sheet is dropped
+                Invoca(f, "dataGridView1_CellClick", new DataGridViewCellEventArgs(0, 0));
+                elementi.SelectedIndex = elementi.FindString("047012");
                 // only the trails of the sheet clicked last
                 Assert.Equal(4, g.RowCount);
                 foreach (string n in new[] { "4", "5", "8" })
