@@ -105,11 +105,12 @@ namespace TorbeVia
             int indiceSeparatore;
             SqlCeResultSet rs;
 
-            // The archive array holds at most max_numrec entries; the form stops one short of the
+            // The archive array holds at most max_numrec entries; the form closes one short of the
             // end, so the new record written by button2_Click at index numrec stays in range.
             if (ArchivioSent.numrec == (ArchivioSent.max_numrec - 1))
             {
                 MessageBox.Show("procedere al salvataggio dei sentieri prima di aggiungere un altro");
+                Close();
                 return;
             }
 
@@ -516,9 +517,9 @@ namespace TorbeVia
                     line = file1.ReadLine();
                 }
                 int iii = vectShapes[ii].pntSimb;
-                // selected is 0 or 1 after fixSimboli, so this is always true and every shape,
-                // shown or not, widens the bounding box; the else branch is never taken.
-                if (vectS[iii].selected >= 0)
+                // Only shapes of shown symbols (selected 1 after fixSimboli) widen the bounding
+                // box; the others are marked not shown.
+                if (vectS[iii].selected > 0)
                 {
                     if (i_selected == 0)
                     {

@@ -147,8 +147,9 @@ namespace TorbeVia
 			// cerca il file notesentieri.txt
 			returncode = 0;
 			string pathNoteSentieri = newpath + "notesentieri.txt";
-			// If the file is missing, returncode stays 0 and the arrays from the previous archive
-			// are left in place.
+			// If the file is missing, returncode stays 0 and no note is looked up, so those of the
+			// previous archive are not used.
+			no_noteSentieri = 0;
 			if (File.Exists(pathNoteSentieri))
 				returncode = RestoreNoteSentieri(pathNoteSentieri);
 			if (returncode != 0)
@@ -168,6 +169,8 @@ namespace TorbeVia
 			}
 
 			// cerca le note relative
+			textBox3.Text = string.Empty;
+			dataGridView2.Rows.Clear();
 			int indOk = -1;
 			for (int jj = 0; jj < no_noteSentieri; jj++)
 			{
@@ -188,7 +191,6 @@ namespace TorbeVia
 			if (valore == "0;")
 				return;
 
-			dataGridView2.Rows.Clear();
 			char[] separator = new char[] { ';' };
 			string[] words;
 			words = valore.Split(separator);
@@ -368,6 +370,7 @@ namespace TorbeVia
 				// cerca il file notesentieri.txt
 				returncode = 0;
 				string pathNoteSentieri = newpath + "notesentieri.txt";
+				no_noteSentieri = 0;
 				if (File.Exists(pathNoteSentieri))
 					returncode = RestoreNoteSentieri(pathNoteSentieri);
 				if (returncode != 0)
@@ -495,7 +498,7 @@ namespace TorbeVia
 					}
 					string bb = vectShapesP[index].link;
 					if (bb == "0;" || bb == null)
-						return;
+						continue;
 					char[] separator = new char[] { ';' };
 					int iii;
 					string[] words;

@@ -45,12 +45,16 @@ namespace TorbeVia.Tests
         public void ES2_inserisci_salva_aggiungeIlSentieroAllArchivio()
         {
             Ambiente.Prepara("047012", "047011");
+            // a note of 047012 on numID 3, which on 047011 (no notes file) is "sentiero 4"
+            Sostituisci("notesentieri.txt", "1#", "3#nota di 047012#nota#0;#0;#");
             ArchivioSent a = Apri(-1);
             Ambiente.Rispondi(Ambiente.Dialogo<ES2_inserisci>(f => Esegui(f, () =>
             {
                 ListBox elementi = Ambiente.Trova<ListBox>(f, l => l.Name == "listBox1");
+                elementi.SelectedIndex = elementi.FindString("047012");
                 elementi.SelectedIndex = elementi.FindString("047011");
                 DataGridView g = Ambiente.Trova<DataGridView>(f, x => true);
+                Assert.Equal("sentiero 4", g[2, 0].Value);
                 // a pick on another sheet is dropped
                 Invoca(f, "dataGridView1_CellClick", new DataGridViewCellEventArgs(0, 0));
                 elementi.SelectedIndex = elementi.FindString("047012");
@@ -78,6 +82,14 @@ namespace TorbeVia.Tests
             // the sheet is unpacked in Temp beside the work folder, which stays untouched
             Assert.True(File.Exists(Ambiente.Dati + "Temp/line_shp.txt"));
             Assert.Empty(Directory.GetFiles(FormIniz.quadroUnione5000));
+
+            // one short of full: the message, and the form closes
+            ArchivioSent.numrec = ArchivioSent.max_numrec - 1;
+            bool aperto = false;
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
+            Ambiente.Rispondi(Ambiente.Dialogo<ES2_inserisci>(f => { aperto = true; f.Close(); }));
+            Ambiente.Clic(a, "button1_Click");
+            Assert.False(aperto);
         }
 
         [Fact]
@@ -85,20 +97,34 @@ namespace TorbeVia.Tests
         {
             Ambiente.Prepara("047012");
             NoteConFoto();
-            Archivio(Anello);
+            Archivio("1#anello di Torbe#3#047012 / 4 ; 047012 / 5 ; 047012 / 6 ; #1649500#5044700#1652000#5047000#");
             File.WriteAllText(FormIniz.quadroUnione5000 + "line_dbf.txt", "elemento aperto");
             ViewQ.noFilesSelected = 0;
             ArchivioSent a = Apri(0);
 
             Ambiente.Clic(a, "button3_Click");
             NoteForm2 n = Application.OpenForms.OfType<NoteForm2>().Single();
-            Ambiente.Trova<ListBox>(n, l => true).SelectedIndex = 0;
+            ListBox segmenti = Ambiente.Trova<ListBox>(n, l => true);
+            TextBox nota = Ambiente.Trova<TextBox>(n, t => t.Name == "textBox3");
+            segmenti.SelectedIndex = 0;
             Ambiente.Clic(n, "button2_Click");
 
-            Assert.Equal("dalla chiesa al passo", Ambiente.Trova<TextBox>(n, t => t.Name == "textBox3").Text);
+            Assert.Equal("dalla chiesa al passo", nota.Text);
+            // waypoint 3 has no photos: the others are still shown
             Assert.Equal("3 ; /foto/chiesa.jpg ; foto1.jpg ; foto2.jpg ; ", Way1.Files);
             Assert.Equal("elemento aperto", File.ReadAllText(FormIniz.quadroUnione5000 + "line_dbf.txt"));
             Assert.Equal(0, ViewQ.noFilesSelected);
+
+            // a segment without photos, then one without a note: nothing left of the first
+            segmenti.SelectedIndex = 1;
+            Ambiente.Clic(n, "button2_Click");
+            Assert.Equal("dal passo alla cima", nota.Text);
+            Assert.Equal("0 ; ", Way1.Files);
+            segmenti.SelectedIndex = 0;
+            segmenti.SelectedIndex = 2;
+            Ambiente.Clic(n, "button2_Click");
+            Assert.Equal("", nota.Text);
+            Assert.Equal("0 ; ", Way1.Files);
         }
 
         [Fact]
@@ -243,13 +269,28 @@ namespace TorbeVia.Tests
                 new[] { righe.Length.ToString() + "#" }.Concat(righe));
         }
 
-        /// <summary>047012 with data/sentieri/notesentieri.txt: a photo path and a waypoint reference.</summary>
+        /// <summary>
+        /// 047012 with data/sentieri/notesentieri.txt: a photo path and two waypoint references,
+        /// one of a waypoint without photos.
+        /// </summary>
         private static void NoteConFoto()
         {
             using (ZipArchive z = ZipFile.Open(FormIniz.cartellaElementi + "047012.zip", ZipArchiveMode.Update))
             {
                 z.GetEntry("notesentieri.txt").Delete();
                 z.CreateEntryFromFile(Ambiente.Radice + "/tests/TorbeVia.Tests/data/sentieri/notesentieri.txt", "notesentieri.txt");
+            }
+            Sostituisci("Waypoints.txt", "2#", "2#2026-05-01#fontana#2;foto1.jpg;foto2.jpg;#waypoint.png#", "3#2026-05-01#bivio#0;#");
+        }
+
+        /// <summary>Replaces the file nome of 047012.zip with the given lines.</summary>
+        private static void Sostituisci(string nome, params string[] righe)
+        {
+            using (ZipArchive z = ZipFile.Open(FormIniz.cartellaElementi + "047012.zip", ZipArchiveMode.Update))
+            {
+                z.GetEntry(nome).Delete();
+                using (StreamWriter w = new StreamWriter(z.CreateEntry(nome).Open()))
+                    foreach (string r in righe) w.WriteLine(r);
             }
         }
 
