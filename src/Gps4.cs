@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Globalization;
+using System.Security;
 
 
 namespace TorbeVia
@@ -102,7 +103,7 @@ namespace TorbeVia
             strWrite = "<metadata>";
             sw.WriteLine(strWrite);
             DateTime dt = DateTime.Now;
-            strWrite = "<time>2015-11-04T15:08:10Z</time> ";
+            strWrite = "<time>" + dt.ToUniversalTime().ToString("s") + "Z</time> ";
             sw.WriteLine(strWrite);
 
 
@@ -152,11 +153,11 @@ namespace TorbeVia
                 _desc = GPS3_text.desc1; ;
             }
 
-            // Name and description are inserted as given without XML escaping, so characters such
-            // as '<' or '&' in user text end up raw in the file.
-            strWrite = "<name>" + _name + "</name>";
+            // Name and description are XML-escaped, so characters such as '<' or '&' in user text
+            // are written as entities.
+            strWrite = "<name>" + SecurityElement.Escape(_name) + "</name>";
             sw.WriteLine(strWrite);
-            strWrite = "<desc>" + _desc + "</desc>";
+            strWrite = "<desc>" + SecurityElement.Escape(_desc) + "</desc>";
             sw.WriteLine(strWrite);
 
             strWrite = "<trkseg>";
@@ -258,7 +259,7 @@ namespace TorbeVia
             strWrite = "<metadata>";
             sw.WriteLine(strWrite);
             DateTime dt = DateTime.Now;
-            strWrite = "<time>2015-11-04T15:08:10Z</time> ";
+            strWrite = "<time>" + dt.ToUniversalTime().ToString("s") + "Z</time> ";
             sw.WriteLine(strWrite);
 
 
@@ -303,9 +304,9 @@ namespace TorbeVia
                 _desc = GPS3_text.desc1; ;
             }
 
-            strWrite = "<name>" + _name + "</name>";
+            strWrite = "<name>" + SecurityElement.Escape(_name) + "</name>";
             sw.WriteLine(strWrite);
-            strWrite = "<desc>" + _desc + "</desc>";
+            strWrite = "<desc>" + SecurityElement.Escape(_desc) + "</desc>";
             sw.WriteLine(strWrite);
 
             strWrite = "<trkseg>";

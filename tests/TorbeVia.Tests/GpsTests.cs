@@ -331,14 +331,19 @@ namespace TorbeVia.Tests
             ViewQ.selected_linea = 0;
             string gpx = FormIniz.cartellaGPS + "linea0.gpx";
             Ambiente.Rispondi(Ambiente.NomeFile(gpx));
-            Ambiente.Rispondi(Ambiente.Dialogo<GPS3_text>(f => Ambiente.Clic(f, "button1_Click")));
+            Ambiente.Rispondi(Ambiente.Dialogo<GPS3_text>(f =>
+            {
+                Ambiente.Trova<TextBox>(f, t => t.Name == "textBox1").Text = "Torbe <1> & ritorno";
+                Ambiente.Clic(f, "button1_Click");
+            }));
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
             new Gps4().SaveFile("linea0");
-            Assert.Contains("<name>047012_linea0</name>", File.ReadAllText(gpx));
+            Assert.Contains("<name>Torbe &lt;1&gt; &amp; ritorno</name>", File.ReadAllText(gpx));
 
             Ambiente.Rispondi(scegli("linea0.gpx"));
             GPS3.option = 2;
             GPS3 g = new GPS3();
+            Assert.Equal("Torbe <1> & ritorno", righe(g)[0][1]);
             selezionaTraccia(g, 0);
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
             Ambiente.Clic(g, "button3_Click");

@@ -166,10 +166,16 @@ namespace TorbeVia.Tests
             ArchivioSent a = Apri(0);
             string gpx = Ambiente.Dati + "gps/anello.gpx";
             Ambiente.Rispondi(Ambiente.NomeFile(gpx));
-            Ambiente.Rispondi(Ambiente.Dialogo<GPS3_text>(f => f.DialogResult = DialogResult.OK));
+            Ambiente.Rispondi(Ambiente.Dialogo<GPS3_text>(f =>
+            {
+                Ambiente.Trova<TextBox>(f, t => t.Name == "textBox2").Text = "dalla chiesa <al passo> & ritorno";
+                Ambiente.Clic(f, "button1_Click");
+            }));
             Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
 
             Ambiente.Clic(a, "button4_Click");
+
+            Assert.Equal("dalla chiesa <al passo> & ritorno", System.Xml.Linq.XDocument.Load(gpx).Descendants().First(e => e.Name.LocalName == "desc").Value);
 
             Assert.Equal(14, ArchivioSent.ipnt);
             Assert.Equal(14, File.ReadAllText(gpx).Split(new[] { "<trkpt " }, StringSplitOptions.None).Length - 1);
