@@ -175,6 +175,7 @@ namespace TorbeVia
                         break;
                 }
             }
+            readord.Close();
             //colloca waypoints geografici
 
             GPS.nPoints = point;
@@ -291,6 +292,7 @@ namespace TorbeVia
                         catch (SqlCeException ex)
                         {
                             MessageBox.Show(ex.Message);
+                            return;
                         }
                     }
                     myCEConnection.Close();
@@ -318,9 +320,9 @@ namespace TorbeVia
                 }
             }
             int nSimb = 0;
-            // New numIDs continue on from the last existing point shape, so at least one point
-            // shape must already exist.
-            int idAttr = ViewQ.vectShapesP[ViewQ.nShapesP - 1].numID + 1;
+            // New numIDs continue on from the last existing point shape, or start at 1 when
+            // there is none.
+            int idAttr = (ViewQ.nShapesP == 0) ? 1 : ViewQ.vectShapesP[ViewQ.nShapesP - 1].numID + 1;
             string nEl = FormIniz.nameElement;
             // The element name stored on each shape is cut to six characters.
             if (nEl.Length > 6) nEl = nEl = FormIniz.nameElement.Substring(0, 6); 
@@ -375,7 +377,7 @@ namespace TorbeVia
             else 
             {
             MessageBox.Show("inseriti " + nSimb.ToString() + " waypoints");  }
-            System.Windows.Forms.Form.ActiveForm.Refresh();
+            MainWindow.formViewQQ.Refresh();
             this.Close();
         }
         private SqlCeConnection SetCEConnection()

@@ -316,7 +316,7 @@ namespace TorbeVia
         }
         /// <summary>
         /// Loads every sheet outline of QU_5000 into ivect and sets findNrec. Returns 1 if the
-        /// table is empty. Each sheet needs a code, an ID, and a comma-separated list of eight
+        /// table is empty or cannot be counted. Each sheet needs a code, an ID, and a comma-separated list of eight
         /// integers giving the X,Y pairs of corners P1 to P4.
         /// </summary>
         private int readFileQU5000()
@@ -345,8 +345,8 @@ namespace TorbeVia
                     catch (SqlCeException ex)
                     {
                         MessageBox.Show(ex.Message);
+                        return 1;
                     }
-                    // If the count query throws, nrec stays 0 and the second query still runs.
                     ivect = new Find[nrec];
                     findNrec = nrec;
                     cmd.CommandText = "select * from QU_5000";
@@ -670,6 +670,7 @@ namespace TorbeVia
                         catch (SqlCeException ex)
                         {
                             MessageBox.Show(ex.Message);
+                            return;
                         }
                     }
                     conn.Close();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
 using TorbeVia;
@@ -118,6 +119,31 @@ namespace TorbeVia.Tests
             vicino(1650000, 5045000, ViewQ.vectShapesP[3].XX);
             vicino(1652000, 5046800, ViewQ.vectShapesP[5].XX);
             Assert.Equal("bivio per Negrar", ViewQ.vectShapesP[5].testo);
+        }
+
+        [Fact]
+        public void GarminWaypoints_inserimentoInElementoSenzaPunti_numeraDaUno()
+        {
+            Ambiente.Prepara("047011");
+            using (ZipArchive z = ZipFile.Open(FormIniz.cartellaElementi + "047011.zip", ZipArchiveMode.Update))
+            {
+                z.GetEntry("point_dbf.txt").Delete();
+                z.GetEntry("point_shp.txt").Delete();
+                using (StreamWriter w = new StreamWriter(z.CreateEntry("point_dbf.txt").Open()))
+                    w.WriteLine("numero records: 0");
+                using (StreamWriter w = new StreamWriter(z.CreateEntry("point_shp.txt").Open()))
+                    w.WriteLine("Shapefile type: MultiPointZ  # of Shape: 0; # of Points: 0");
+            }
+            Ambiente.Apri("047011");
+            copiaGpx("waypoints.gpx");
+            Ambiente.Rispondi(scegli("waypoints.gpx"));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK));
+            GPS1.option = 2;
+
+            new GPS1();
+
+            Assert.Equal(1, ViewQ.nShapesP);
+            Assert.Equal(1, ViewQ.vectShapesP[0].numID);
         }
 
         [Fact]
