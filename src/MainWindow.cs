@@ -66,6 +66,7 @@ namespace TorbeVia
                     bformViewQQ = false;
                     formViewQQ.Refresh();
                 }
+                stampa.Dispose();
       }
 
 
@@ -83,6 +84,7 @@ namespace TorbeVia
 
                 formViewQQ.Refresh();
             }
+            unione.Dispose();
         }
       
         private void lineeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -95,6 +97,7 @@ namespace TorbeVia
 
                 formViewQQ.Refresh();
             }
+            ele.Dispose();
         }
 
         private void areeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -105,6 +108,7 @@ namespace TorbeVia
 
                 formViewQQ.Refresh();
             }
+            are.Dispose();
         }
 
         private void puntiToolStripMenuItem_Click(object sender, EventArgs e)
@@ -115,6 +119,7 @@ namespace TorbeVia
 
                 formViewQQ.Refresh();
             }
+            pun.Dispose();
         }
 
         private void testoToolStripMenuItem_Click(object sender, EventArgs e)
@@ -125,6 +130,7 @@ namespace TorbeVia
 
                 formViewQQ.Refresh();
             }
+            tes.Dispose();
         }
 
         private void modificaCodiciToolStripMenuItem_Click(object sender, EventArgs e)
@@ -141,6 +147,7 @@ namespace TorbeVia
 
                 formViewQQ.Refresh();
             }
+            ori.Dispose();
 
         }
 
@@ -232,6 +239,7 @@ namespace TorbeVia
             {
                 formViewQQ.Refresh();
             }
+            alt.Dispose();
 
         }
         #endregion
@@ -275,6 +283,7 @@ namespace TorbeVia
             dlgIdentificativo dlg = new dlgIdentificativo();
             if (dlg.ShowDialog()==DialogResult.OK && formViewQQ !=null)
                 formViewQQ.Refresh();
+            dlg.Dispose();
         }
         
 
@@ -288,6 +297,7 @@ namespace TorbeVia
             {
                 formViewQQ.Refresh();
             }
+            eleccs.Dispose();
         }
 
         private void tramiteMouseToolStripMenuItem1_Click(object sender, EventArgs e)

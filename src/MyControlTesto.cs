@@ -119,7 +119,6 @@ namespace TorbeVia
                         Rectangle n = new Rectangle(PP.X, PP.Y, 2, 2);
 
                         g.DrawEllipse(pp, n);
-                        g.DrawString(Stx, myFont, drawBrush, o);
 
                         // The text is placed so its middle sits at the middle of the control, e.g.
                         // a height of 16 and text 13 high gives yy = 8 - 6 = 2.
@@ -129,6 +128,9 @@ namespace TorbeVia
 
                     }
                     g.ResetTransform();
+                    drawBrush.Dispose();
+                    pp.Dispose();
+                    rr.Dispose();
                 }
                 base.OnPaint(e);
             }

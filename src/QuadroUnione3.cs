@@ -87,6 +87,8 @@ namespace TorbeVia
             string nomi1 = nomi.Substring(0, n + 1) + "Quadro25000.jpg";
             if (!File.Exists(nomi1))
             {
+                // told once: closing the box repaints the panel
+                panel1.Paint -= panel1_Paint;
                 MessageBox.Show("manca il file  " + nomi1);
                 return;
             }
@@ -100,6 +102,8 @@ namespace TorbeVia
             Rectangle R = new Rectangle(0, 0, panel1.Size.Width, panel1.Size.Height);
 
             g.DrawImage(img, pp);
+            img.Dispose();
+            g.Dispose();
         }
         private void panel1_MouseClick(object sender, MouseEventArgs e)
         {

@@ -20,8 +20,8 @@ namespace TorbeVia
             char[] sep1 = new char[1] { '#' };
             string[] lettura;
             Int32 i, n;
-            System.IO.StreamReader f2 = File.OpenText(fileN);
-
+            using (System.IO.StreamReader f2 = File.OpenText(fileN))
+            {
             lettura = f2.ReadLine().Split(sep1);
             n = Int32.Parse(lettura[0]);
             // Allocates 50 spare slots beyond the stored count, so a file with 10 notes gives
@@ -45,6 +45,7 @@ namespace TorbeVia
                 vectNote[i].foto = lettura[4];
             }
             f2.Close();
+            }
             return 0;
         }
 

@@ -60,8 +60,7 @@ namespace TorbeVia{
         System.Globalization.NumberFormatInfo nfo = new System.Globalization.CultureInfo("en-US", false).NumberFormat;
         // attesaFlag keeps paints from running on top of each other. The first paint sets it and
         // starts the waiting thread, and any paint that arrives while it is set returns at once.
-        // It is cleared at the end of the method, so an exception in between leaves it set and
-        // blocks every later paint.
+        // It is cleared at the end of the method, and by the finally when drawing throws.
         if(attesaFlag==0){
              attesaFlag=1;
              System.Threading.Thread threadA=new System.Threading.Thread(ThreadProcSafe);
@@ -70,6 +69,7 @@ namespace TorbeVia{
         else{
              return;
              }
+        try{
         // x and y are the size of the map extent in map units. They divide the scales further
         // down, so an empty extent (zero width or height) would make the scales infinite.
         int x=Xmax-Xmin;
@@ -572,9 +572,9 @@ namespace TorbeVia{
                bool rotate=false;
                if(ang!=0){
                    rotate=true;
-                   // Point angles are negated. Only shapes with an index below 61 get the extra 90
-                   // degrees, and this depends on the shape index, not on the symbol type.
-                   if(jj<61){ang=ang+90;}
+                   // Point angles are negated. Only bitmap symbols (types below 61) get the extra
+                   // 90 degrees.
+                   if(TipoE<61){ang=ang+90;}
                    }
                
                float fact=1;
@@ -620,6 +620,7 @@ namespace TorbeVia{
                             }
                            Image aBitmap=Image.FromFile(path);
                            Bitmap oriImage=new Bitmap(aBitmap);
+                           aBitmap.Dispose();
                            // The pixel at (1,1) is taken as the background colour and made
                            // transparent. The height is then set from the width and the image's
                            // own aspect ratio, so the requested alt value has no effect on the
@@ -646,6 +647,7 @@ namespace TorbeVia{
                                            larg,alt);
                               buffer.Graphics.DrawImage(aBitmap,r2);
                                    } 
+                          oriImage.Dispose();
                          }
                         // The selected waypoint gets its marker only on the bitmap path, and only
                         // for types 2 to 60.
@@ -877,9 +879,7 @@ namespace TorbeVia{
                 switch(codPen){
                       case 1:
                       n=tiptrat.IndexOf('/');
-                      // Border type 1 is parsed with the current culture, unlike every other field
-                      // here.
-                      tipRagg=Single.Parse(tiptrat.Substring(0,n));
+                      tipRagg=Single.Parse(tiptrat.Substring(0,n),nfo);
                       break;
 
                       case 5:
@@ -1094,6 +1094,10 @@ namespace TorbeVia{
             }
      buffer.Render(e.Graphics);
      attesaFlag=0;
+        }
+        finally{
+             attesaFlag=0;
+             }
   }        
   }// chiusura classe ViewQ
 

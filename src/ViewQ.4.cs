@@ -146,6 +146,9 @@ namespace TorbeVia
                 dc0.DrawString(x1, ifont, Brushes.Black, 0, 0);
                 dc0.ResetTransform();
             }
+            dc0.Dispose();
+            ifont.Dispose();
+            pen.Dispose();
         }
 
         // DISEGNO DELLA RETICOLA  -- (in alto) --
@@ -194,6 +197,9 @@ namespace TorbeVia
                 
                dc0.DrawString(x1, ifont, Brushes.Black, x, y);
             }
+            dc0.Dispose();
+            ifont.Dispose();
+            pen.Dispose();
         }
 
 
@@ -235,8 +241,8 @@ namespace TorbeVia
             Size dim4 = new Size(originalPanel2Size.Width, ph2);
             panel2.Size = dim4;
 
-            // Both grid panels hang from the original panel1 top, shifted up by panel3's height.
-            panel2.Location = new Point(panel1.Location.X, originalPanel1Location.Y - originalPanel3Size.Height);
+            // The left grid keeps its designed distance to the left of panel1, at panel1's top.
+            panel2.Location = new Point(panel1.Location.X - originalPanel1Location.X + originalPanel2Location.X, panel1.Location.Y);
 
             // trasla reticola superiore
             Int32 pw3 = pw1;
@@ -365,7 +371,6 @@ namespace TorbeVia
             {
                 if (vectShapes[i].numID == numID) break;
             }
-            i = numID;
             int n_vertex = vectShapes[i].nVertices;
 
             // DrawCurve needs at least two points, so single-vertex shapes are skipped.

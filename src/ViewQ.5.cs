@@ -786,10 +786,10 @@ namespace TorbeVia
 				nVertices = vectShapesA[mj].nVertices;
 				pnt = vectShapesA[mj].pntPA;
 				pntSimb = vectShapesA[mj].pntSimb;
-				// Indices that are rejected are negated so they are skipped later while their slot
-				// stays in place; index 0 negated is still 0, so area 0 is never dropped this way.
-				if (vectA[pntSimb].selected == 0) { ipt[i] = -mj; continue; }
-				if (vectA[pntSimb].visib == 0) { ipt[i] = -mj; continue; }
+				// Indices that are rejected are stored as -index - 1 so they are skipped later while
+				// their slot stays in place; area 0 becomes -1.
+				if (vectA[pntSimb].selected == 0) { ipt[i] = -mj - 1; continue; }
+				if (vectA[pntSimb].visib == 0) { ipt[i] = -mj - 1; continue; }
 				for (ii = 0; ii < nVertices; ii++)
 				{
 					int k1 = 0;
@@ -799,7 +799,7 @@ namespace TorbeVia
 					pnt++;
 				}
 				if (ii < nVertices) m++;
-				else                ipt[i] = -mj;
+				else                ipt[i] = -mj - 1;
 
 			}
 			//*******************************************************
@@ -888,8 +888,8 @@ namespace TorbeVia
 				int nVertices = vectShapesA[mj].nVertices;
 				int pnt = vectShapesA[mj].pntPA;
 				int pntSimb = vectShapesA[mj].pntSimb;
-				if (vectA[pntSimb].selected == 0) { ipt[i] = -mj; continue; }
-				if (vectA[pntSimb].visib == 0) { ipt[i] = -mj; continue; }
+				if (vectA[pntSimb].selected == 0) { ipt[i] = -mj - 1; continue; }
+				if (vectA[pntSimb].visib == 0) { ipt[i] = -mj - 1; continue; }
 				int ii; 
 				for (ii = 0; ii < nVertices; ii++)
 				{
@@ -900,7 +900,7 @@ namespace TorbeVia
 					pnt++;
 				}
 				if (ii < nVertices) kz++;
-				else                ipt[i] = -mj;
+				else                ipt[i] = -mj - 1;
 
 			}
 			//*******************************************************
@@ -941,9 +941,7 @@ namespace TorbeVia
 					for (int i = 0; i < nsel; i++)
 					{
 						jj = ipt[i];
-						// This test is strict, unlike the one in selezioneArea, so index 0 is
-						// skipped here.
-						if (jj > 0) break;
+						if (jj >= 0) break;
 					}
 					selected_area = jj;
 					Select_flag = 1;

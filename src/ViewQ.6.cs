@@ -1153,7 +1153,7 @@ namespace TorbeVia
           double mn1 = 0;
           for (int i3 = 0; i3 < nMax; i3++)
           {
-            mn1 = (PL[iPL].Y - Hit.Y) * (PL[iPL].Y - Hit.Y);
+            mn1 = (PL[iPL].X - Hit.X) * (PL[iPL].X - Hit.X) + (PL[iPL].Y - Hit.Y) * (PL[iPL].Y - Hit.Y);
             diff[i3] = mn1;
             iPL++;
           }
@@ -1218,6 +1218,8 @@ namespace TorbeVia
     // trattamento estremi
     private void media5()
     {
+      // the end formulas need at least 4 vertices: shorter trails are left unsmoothed
+      if (nVertices < 4) return;
       // punto 0 primo punto
       Alt[0] = (Alt[0] + Alt[1]) / 2;
       // punto 1 secondo punto

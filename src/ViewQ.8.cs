@@ -693,18 +693,19 @@ namespace TorbeVia
                 V2.Y = e.Y;
                 dc0.DrawLine(Dpen, V1, V2);
                 dc0.ResetTransform();
+                Dpen.Dispose();
                 ViewQ.TrackPrintArea = 2;
                 return;
             }
 
             if (option_selected == 2 & flagMouseMove == 1)     // cancella nodi
             {
-                // The width and height are press minus current position, so they are negative when
-                // the mouse moves right or down from the press point.
+                // The width and height are press minus current position; the rectangle is drawn
+                // from the smaller corner with their absolute sizes, whichever way the mouse moves.
                 RcDraw.Width = RcDraw.X - e.X;
                 RcDraw.Height = RcDraw.Y - e.Y;
                 using (Pen Dpen = new Pen(Color.Red, 3))        // rettangolo
-                    buffer.Graphics.DrawRectangle(Dpen, RcDraw);
+                    buffer.Graphics.DrawRectangle(Dpen, Math.Min(RcDraw.X, e.X), Math.Min(RcDraw.Y, e.Y), Math.Abs(RcDraw.Width), Math.Abs(RcDraw.Height));
             }
 
         }
@@ -762,6 +763,7 @@ namespace TorbeVia
                 Dhw.Y = V1.Y;
                 dc0.DrawLine(Dpen1, Dxy, Dhw);
                 dc0.ResetTransform();
+                Dpen1.Dispose();
 
                 // Stage 3 ends the tracking, so further moves stop changing tpaPoint2.
                 ViewQ.TrackPrintArea = 3;

@@ -162,6 +162,7 @@ namespace TorbeVia
             if (!buff.Contains("numero records:"))
             {
                 MessageBox.Show("file " + path + " non conforme");
+                file.Close();
                 return 1;
             }
             nindex = buff.ToString().IndexOf(':');
@@ -363,6 +364,7 @@ namespace TorbeVia
             if (!buff.Contains("Shapefile type: ArcZ"))
             {
                 MessageBox.Show("file line_shp.txt  non conforme");
+                file.Close();
                 return 1;
             }
             char[] separatore = { ':', ';' };
@@ -377,6 +379,7 @@ namespace TorbeVia
             if (no_recordsL != nshapesS)
             {
                 MessageBox.Show("file shp non congruente con dbf: " + no_recordsL + "/  " + nshapesS);
+                file.Close();
                 return 1;
             }
 

@@ -16,8 +16,11 @@ namespace TorbeVia
 		{
             // The four area_dbf files are read as one list: each starts with a "numero records: N"
             // header, and the counts are summed below to size the shape array.
+            StreamReader data0 = null, data1 = null, data2 = null, data3 = null;
+            try
+            {
             String path1 = path + "\\area_dbf0.txt";
-            StreamReader data0 = File.OpenText(path1);
+            data0 = File.OpenText(path1);
             String line = data0.ReadLine();
             if (!line.Contains("numero records:"))
             {
@@ -33,7 +36,7 @@ namespace TorbeVia
             int n0 = int.Parse(sx);
 
             path1 = path + "\\area_dbf1.txt";
-            StreamReader data1 = File.OpenText(path1);
+            data1 = File.OpenText(path1);
             line = data1.ReadLine();
             if (!line.Contains("numero records:"))
             {
@@ -47,7 +50,7 @@ namespace TorbeVia
             int n1 = int.Parse(sx);
 
             path1 = path + "\\area_dbf2.txt";
-            StreamReader data2 = File.OpenText(path1);
+            data2 = File.OpenText(path1);
             line = data2.ReadLine();
             if (!line.Contains("numero records:"))
             {
@@ -61,7 +64,7 @@ namespace TorbeVia
             int n2 = int.Parse(sx);
 
             path1 = path + "\\area_dbf3.txt";
-            StreamReader data3 = File.OpenText(path1);
+            data3 = File.OpenText(path1);
             line = data3.ReadLine();
             if (!line.Contains("numero records:"))
             {
@@ -333,6 +336,15 @@ namespace TorbeVia
             data2.Close();
             data3.Close();
             return 0;
+            }
+            finally
+            {
+                // also on an early return or a parse error (Close again is harmless)
+                if (data0 != null) data0.Close();
+                if (data1 != null) data1.Close();
+                if (data2 != null) data2.Close();
+                if (data3 != null) data3.Close();
+            }
         }
 
         // gestione file lines_shp.txt e lines_dbf.txt ----------------------------

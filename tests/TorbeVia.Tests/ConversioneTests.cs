@@ -172,6 +172,19 @@ namespace TorbeVia.Tests
             q.Dispose();
 
             Assert.Empty(testi);
+
+            // without the image it says so once, not again at every repaint of the panel
+            FormIniz.quadroUnione = Ambiente.Dati + "Quadro25000.jpg";
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
+            q = new QuadroUnione3();
+            Panel p = Ambiente.Trova<Panel>(q, x => true);
+            using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(10, 10))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
+                for (int i = 0; i < 2; i++)
+                    typeof(Panel).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p, new object[] { new PaintEventArgs(g, p.ClientRectangle) });
+            q.Dispose();
+
+            Assert.Equal(new[] { "manca il file  " + FormIniz.quadroUnione }, testi);
         }
     }
 

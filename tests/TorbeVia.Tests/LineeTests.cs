@@ -257,6 +257,31 @@ namespace TorbeVia.Tests
             Assert.Equal(dopo4, Enumerable.Range(0, 4).Select(k => Vertice(4, k)));
         }
 
+        // a trail of two vertices on the 350 m contour line gets a third one: length and height
+        // come from the contour line, with too few vertices for the 5-point smoothing
+        [Fact]
+        public void InserimentoVertice_sentieroDiDueVertici_lunghezzaEQuota()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            Point a = Vertice(1, 1), b = Vertice(1, 3);                // curva 350
+            ViewQ.PL[ViewQ.vectShapes[4].pntpL] = a;
+            ViewQ.PL[ViewQ.vectShapes[4].pntpL + 1] = b;
+            ViewQ.vectShapes[4].nVertices = 2;
+            ViewQ.vectShapesPointAB(4);
+            Seleziona(5, "inserimento vertici");
+
+            Mouse(v, "panel1_MouseDown", a);
+            Point nuovo = Mouse(v, "panel1_MouseDown", Vertice(1, 2));
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));
+            Mouse(v, "panel1_MouseDown", nuovo, MouseButtons.Right);
+
+            Assert.Equal(new[] { a, nuovo, b }, Enumerable.Range(0, 3).Select(k => Vertice(4, k)));
+            Assert.Equal("350", ViewQ.vectShapes[4].quota);
+            Assert.Equal(Math.Round(Math.Sqrt(Math.Pow(nuovo.X - a.X, 2) + Math.Pow(nuovo.Y - a.Y, 2)) + Math.Sqrt(Math.Pow(b.X - nuovo.X, 2) + Math.Pow(b.Y - nuovo.Y, 2))).ToString(),
+                ViewQ.vectShapes[4].lunghezza);
+        }
+
         [Fact]
         public void Attributi_codiceNuovoDallaTabellaSimboli()
         {

@@ -302,6 +302,95 @@ namespace TorbeVia.Tests
             Assert.Equal(2, ViewQ.selected_area);
         }
 
+        // area 0 as a candidate whose vertices are all far from the click: the area chosen is the
+        // one with the vertex, at the first click and at the second one that narrows two candidates
+        [Fact]
+        public void Area_0SenzaVerticiVicini_nonVieneScelta()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            // l'edificio (area 2) spostato dentro il riquadro del bosco (area 0), lontano dai suoi vertici
+            Size d = new Size(-400, 1050);
+            for (int k = 0; k < ViewQ.vectShapesA[2].nVertices; k++) ViewQ.PA[ViewQ.vectShapesA[2].pntPA + k] += d;
+            ViewQ.vectShapesA[2].PointA += d;
+            ViewQ.vectShapesA[2].PointB += d;
+            ViewQ.tipo_selezione = 1;
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));      // è l'area cercata?
+            Mouse(v, "panel1_MouseDoubleClick", MouseButtons.Left, Schermo(ViewQ.PA[ViewQ.vectShapesA[2].pntPA] + new Size(10, 10)));
+            Assert.Equal(2, ViewQ.selected_area);
+
+            // l'area 2 con i primi due vertici dell'area 0: al secondo clic, sul terzo vertice, resta l'area 0
+            v = Ambiente.Apri("047012");
+            ViewQ.vectShapesA[2].pntPA = ViewQ.vectShapesA[0].pntPA;
+            ViewQ.vectShapesA[2].nVertices = 2;
+            ViewQ.vectShapesA[2].PointA = ViewQ.vectShapesA[0].PointA;
+            ViewQ.vectShapesA[2].PointB = ViewQ.vectShapesA[0].PointB;
+            ViewQ.tipo_selezione = 1; ViewQ.Select_flag = 0;
+            Mouse(v, "panel1_MouseDoubleClick", MouseButtons.Left, Schermo(ViewQ.PA[ViewQ.vectShapesA[0].pntPA + 1]));
+            Assert.Equal(2, ViewQ.isel_selected);
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.Yes));      // è la linea cercata?
+            Mouse(v, "panel1_MouseDown", MouseButtons.Left, Schermo(ViewQ.PA[ViewQ.vectShapesA[0].pntPA + 2]));
+            Assert.Equal(0, ViewQ.selected_area);
+        }
+
+        // rows of b with text ink (red) between the marker's frame and corner squares
+        private static int RigheTesto(Bitmap b, int y0, int y1)
+        {
+            int n = 0;
+            for (int y = y0; y <= y1; y++)
+                for (int x = 5; x < b.Width - 5; x++)
+                    if (Colore(b, x, y, c => c.R > c.G + 60)) { n++; break; }
+            return n;
+        }
+
+        [Fact]
+        public void Testo_selezionato_ilSegnapostoScriveIlTestoUnaVolta()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            ViewQ.alpha = 0;
+            ViewQ.tipo_selezione = 3;
+            Mouse(v, "panel1_MouseDoubleClick", MouseButtons.Left, Schermo(ViewQ.vectShapesT[0].XX));   // "Torbe", angolo 0
+            MyControlTesto t = Pannello(v).Controls.OfType<MyControlTesto>().Single();
+
+            using (Bitmap b = new Bitmap(t.Width, t.Height))
+            using (Bitmap r = new Bitmap(t.Width, 3 * t.Height))
+            {
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    g.Clear(Color.White);
+                    typeof(MyControlTesto).GetMethod("OnPaint", P).Invoke(t, new object[] { new PaintEventArgs(g, t.ClientRectangle) });
+                }
+                using (Graphics g = Graphics.FromImage(r))
+                {
+                    g.Clear(Color.White);
+                    g.DrawString(t.testo, t.myFont, Brushes.Red, 0, t.Height);
+                }
+                Assert.Equal(RigheTesto(r, 0, r.Height - 1), RigheTesto(b, 2, b.Height - 3));
+            }
+        }
+
+        // a vector symbol (punto quotato, a cross of two strokes at +-30 degrees) turned by its own
+        // angle only: at -30 degrees one stroke is horizontal and neither is vertical
+        [Fact]
+        public void SimboloVettorialeRuotato_soloDelSuoAngolo()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            ViewQ.alpha = 0;
+            ViewQ.vectShapesP[0].XX = new Point(1650950, 5044650);     // lontano da linee e reticolo
+            ViewQ.vectShapesP[0].GMrotation = -30;
+            Point s = Schermo(ViewQ.vectShapesP[0].XX);
+            Func<Color, bool> rosso = c => c.R > 200 && c.G < 60 && c.B < 60;
+            Func<Bitmap, int, int, bool> tratto = (b, x, y) => Enumerable.Range(-1, 3).Any(k => Colore(b, x, y + k, rosso));
+            Func<Bitmap, int, int, bool> verticale = (b, x, y) => Enumerable.Range(-1, 3).Any(k => Colore(b, x + k, y, rosso));
+            using (Bitmap b = Mappa(v))
+            {
+                Assert.True(tratto(b, s.X + 4, s.Y) && tratto(b, s.X - 4, s.Y));
+                Assert.False(verticale(b, s.X, s.Y + 5) || verticale(b, s.X, s.Y - 5));
+            }
+        }
+
         // the map as the view has just painted it
         private static Bitmap Mappa(ViewQ v)
         {

@@ -105,6 +105,69 @@ namespace TorbeVia.Tests
             Assert.Equal(1, ViewQ.vectA[ro].visib);
         }
 
+        // panel1_Paint into a bitmap first filled with black: the pixels of each colour
+        private static Dictionary<int, int> Colori(ViewQ v)
+        {
+            Panel p = (Panel)typeof(ViewQ).GetField("panel1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(v);
+            Dictionary<int, int> n = new Dictionary<int, int>();
+            using (Bitmap b = new Bitmap(p.Width, p.Height))
+            {
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    g.Clear(Color.Black);
+                    typeof(ViewQ).GetMethod("panel1_Paint", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(v, new object[] { p, new PaintEventArgs(g, p.ClientRectangle) });
+                }
+                for (int x = 0; x < b.Width; x++)
+                    for (int y = 0; y < b.Height; y++)
+                    {
+                        int c = b.GetPixel(x, y).ToArgb();
+                        n[c] = n.ContainsKey(c) ? n[c] + 1 : 1;
+                    }
+            }
+            return n;
+        }
+
+        // a line style without its '/' part stops that paint, not the later ones
+        [Fact]
+        public void Disegno_interrottoDaUnoStileSenzaBarra_iSuccessiviDisegnano()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            int strada = simbolo("5L000SI", i => ViewQ.vectS[i].codice, ViewQ.nSimb);
+            ViewQ.vectS[strada].tratto = "3";
+
+            Assert.Throws<TargetInvocationException>(() => Colori(v));
+            Assert.Equal(0, ViewQ.attesaFlag);
+
+            ViewQ.vectS[strada].tratto = "3 / 0.35";
+            Assert.True(Colori(v).ContainsKey(Color.White.ToArgb()));
+        }
+
+        // an area border with decimals, on a machine with Italian settings: the same map as in English
+        [Fact]
+        public void BordoAreaConDecimali_ugualeConImpostazioniItaliane()
+        {
+            Ambiente.Prepara("047012");
+            ViewQ v = Ambiente.Apri("047012");
+            ViewQ.vectA[simbolo("4A000ED", i => ViewQ.vectA[i].codice, ViewQ.nSimbA)].bordo = "2.5 / 0.13";
+            System.Globalization.CultureInfo prima = System.Threading.Thread.CurrentThread.CurrentCulture;
+            Dictionary<int, int> en, it;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                en = Colori(v);
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("it-IT");
+                it = Colori(v);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = prima;
+            }
+
+            Assert.Equal(en, it);
+        }
+
         [Fact]
         public void AltraScala_imposta1a3500()
         {
@@ -168,6 +231,16 @@ namespace TorbeVia.Tests
                 .Invoke(v, new object[] { new Point(1651925, 5044806) });
 
             Assert.Contains("quota 300", testi[0]);
+
+            // a vertex of the 350 m line 35 m to the east at the click's level: the 300 m vertex,
+            // 4 m to the south, is nearer
+            ViewQ.PL[ViewQ.vectShapes[1].pntpL + 7] = new Point(1651960, 5044810);
+            ViewQ.vectShapes[1].PointA.Y = 5044800;
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
+            typeof(ViewQ).GetMethod("compute_Alt1", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(v, new object[] { new Point(1651925, 5044810) });
+
+            Assert.Contains("quota 300", testi[1]);
         }
 
         [Fact]
