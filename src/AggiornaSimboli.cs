@@ -39,7 +39,7 @@ namespace TorbeVia
                         cd.Parameters.AddWithValue("@codice", esri);
                         try
                         {
-                            SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable);
+                            using (SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable))
                             if (rs.HasRows)
                                 while (rs.Read())
                                 {
@@ -93,7 +93,7 @@ namespace TorbeVia
                         cd.Parameters.AddWithValue("@codice", esrit);
                         try
                         {
-                            SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable);
+                            using (SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable))
                             if (rs.HasRows)
                                 while (rs.Read())
                                 {
@@ -140,7 +140,7 @@ namespace TorbeVia
                         cd.Parameters.AddWithValue("@codice", esria);
                         try
                         {
-                            SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable);
+                            using (SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable))
                             if (rs.HasRows)
                                 while (rs.Read())
                                 {
@@ -188,7 +188,7 @@ namespace TorbeVia
                         cd.Parameters.AddWithValue("@codice", esrip);
                         try
                         {
-                            SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable);
+                            using (SqlCeResultSet rs = cd.ExecuteResultSet(ResultSetOptions.Scrollable))
                             if (rs.HasRows)
                                 while (rs.Read())
                                 {
@@ -300,13 +300,12 @@ namespace TorbeVia
 
             if (x > 0)
             {
-                int y = ss.IndexOf(",", x) - x - 5;
+                int y = (ss + ",").IndexOf(",", x) - x - 5;
                 nSize = float.Parse(ss.Substring(x + 5, y)); // size
             }
 
-            // The whole descriptor string, not just the part before "Size=", is passed as the
-            // family name.
-            return new Font(ss, nSize);
+            // The family is the text between "Name=" and the next comma.
+            return new Font(ss.Substring(ss.IndexOf("Name=") + 5).Split(',')[0], nSize);
 
         }
 

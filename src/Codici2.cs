@@ -426,8 +426,8 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Size defaults to 1 when "Size=" is absent or sits at position 0. The whole string is
-        /// passed to Font as the family name.
+        /// Size defaults to 1 when "Size=" is absent or sits at position 0. The family is the text
+        /// between "Name=" and the next comma.
         /// </summary>
         private Font stringToFont(string ss)
         {
@@ -436,13 +436,13 @@ namespace TorbeVia
             int t = ss.IndexOf("Size=", 0);
             if (t > 0)
             {
-                // The size is the text between "Size=" and the next comma. For "...Size=12, ..."
-                // it gives 12. Without a following comma, k is negative and Substring throws.
-                int k = ss.IndexOf(",", t) - t - 5;
+                // The size is the text between "Size=" and the next comma or the end. For
+                // "...Size=12, ..." it gives 12.
+                int k = (ss + ",").IndexOf(",", t) - t - 5;
                 size = float.Parse(ss.Substring(t + 5, k));
             }
 
-            Font iFont = new Font(ss, size);
+            Font iFont = new Font(ss.Substring(ss.IndexOf("Name=") + 5).Split(',')[0], size);
             return iFont;
         }
 
@@ -468,10 +468,10 @@ namespace TorbeVia
 
             //-primo simbolo di ogni file a priori è non duplicato;
             nsimbolidopo = ViewQ.nSimb;
-            // Element 0 is seeded without a check, so each of the four lists must hold at least
-            // one entry.
+            // Element 0 is seeded only when the list holds at least one entry; the same for the
+            // other three lists.
             SimbL[] sma1 = new SimbL[nsimbolidopo];
-            sma1[0].codice = ViewQ.vectS[0].codice;
+            if (nsimbolidopo > 0) sma1[0].codice = ViewQ.vectS[0].codice;
 
             for (j = 1; j < nsimbolidopo; j++)
             {
@@ -516,7 +516,7 @@ namespace TorbeVia
 
             nsimbolidopo = ViewQ.nSimbT;
             SimbT[] smt1 = new SimbT[nsimbolidopo];
-            smt1[0].codice = ViewQ.vectT[0].codice;
+            if (nsimbolidopo > 0) smt1[0].codice = ViewQ.vectT[0].codice;
 
             for (j = 1; j < nsimbolidopo; j++)
             {
@@ -550,7 +550,7 @@ namespace TorbeVia
 
             nsimbolidopo = ViewQ.nSimbP;
             SimbP[] sys1 = new SimbP[nsimbolidopo];
-            sys1[0].codice = ViewQ.vectP[0].codice;
+            if (nsimbolidopo > 0) sys1[0].codice = ViewQ.vectP[0].codice;
 
             for (j = 1; j < nsimbolidopo; j++)
             {
@@ -584,7 +584,7 @@ namespace TorbeVia
 
             nsimbolidopo = ViewQ.nSimbA;
             SimbA[] sya1 = new SimbA[nsimbolidopo];
-            sya1[0].codice = ViewQ.vectA[0].codice;
+            if (nsimbolidopo > 0) sya1[0].codice = ViewQ.vectA[0].codice;
 
             for (j = 1; j < nsimbolidopo; j++)
             {

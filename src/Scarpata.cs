@@ -279,13 +279,13 @@ namespace TorbeVia
             PointF delt = new PointF(0, 0);
             delt.X = poly1[1].X - poly2[1].X;
             delt.Y = poly1[1].Y - poly2[1].Y;
-            poly2[0].X = poly1[0].X + delt.X;
-            poly2[0].Y = poly1[0].Y + delt.Y;
+            poly2[0].X = poly1[0].X - delt.X;
+            poly2[0].Y = poly1[0].Y - delt.Y;
 
             delt.X = poly1[count - 2].X - poly2[count - 2].X;
             delt.Y = poly1[count - 2].Y - poly2[count - 2].Y;
-            poly2[count - 1].X = poly1[count - 1].X + delt.X;
-            poly2[count - 1].Y = poly1[count - 1].Y + delt.Y;
+            poly2[count - 1].X = poly1[count - 1].X - delt.X;
+            poly2[count - 1].Y = poly1[count - 1].Y - delt.Y;
         }
 
         /// <summary>
@@ -349,13 +349,13 @@ namespace TorbeVia
             PointF delt = new PointF(0, 0);
             delt.X = poly1[1].X - poly2[1].X;
             delt.Y = poly1[1].Y - poly2[1].Y;
-            poly2[0].X = poly1[0].X + delt.X;
-            poly2[0].Y = poly1[0].Y + delt.Y;
+            poly2[0].X = poly1[0].X - delt.X;
+            poly2[0].Y = poly1[0].Y - delt.Y;
 
             delt.X = poly1[count - 2].X - poly2[count - 2].X;
             delt.Y = poly1[count - 2].Y - poly2[count - 2].Y;
-            poly2[count - 1].X = poly1[count - 1].X + delt.X;
-            poly2[count - 1].Y = poly1[count - 1].Y + delt.Y;
+            poly2[count - 1].X = poly1[count - 1].X - delt.X;
+            poly2[count - 1].Y = poly1[count - 1].Y - delt.Y;
 
             // seconda curva
             bool flag = true;
@@ -862,9 +862,8 @@ namespace TorbeVia
             int isRow = 0;
 
             float y3 = ymin;
-            // vec3/vec4/vec5 hold the hole crossings of one span. The cap is 10 crossings per
-            // part.
-            kountA = 10 * count;
+            // vec3/vec4/vec5 hold the hole crossings of one span, at most one per vertex.
+            kountA = nVertices;
             float[] vec3 = new float[kountA];
             float[] vec4 = new float[kountA];
             int[] vec5 = new int[kountA];
@@ -1140,7 +1139,7 @@ namespace TorbeVia
                                     for (int j5 = 0; j5 < 1000; j5 += 1)
                                         if (x5 - j5 * dash <= xa)
                                         {
-                                            xa = x5 - j5 * dash;
+                                            xa = x5 - (j5 - 1) * dash;
                                             break;
                                         }
                                 }
@@ -1431,7 +1430,7 @@ namespace TorbeVia
             int isRow = 0;
 
             float y3 = ymin;
-            int kountA = 10 * count;
+            int kountA = nVertices;
             float[] vec3 = new float[kountA];
             float[] vec4 = new float[kountA];
             int[] vec5 = new int[kountA];
@@ -1814,7 +1813,7 @@ namespace TorbeVia
 
                 // Half side of the square window around the sample. A contour counts as near only
                 // if one of its vertices falls strictly inside this square. Otherwise it is marked
-                // by negating its index.
+                // as -index - 1, which is negative for index 0 too.
                 int dim = 30; // semilato
                 int xmin = Origine.X - dim;
                 int ymin = Origine.Y - dim;
@@ -1845,7 +1844,7 @@ namespace TorbeVia
                     if (j < nvert1)
                         nint += 1;
                     else
-                        vec1[i] = -nSim;
+                        vec1[i] = -nSim - 1;
                 }
 
                 if (nint == 0)
@@ -1856,12 +1855,12 @@ namespace TorbeVia
                 {
                     int nSim = vec1[i];
                     vec2[i] = 0;
-                    dist[i] = -1;
+                    dist[i] = int.MaxValue;
                     if (nSim >= 0)
                     {
                         // The elevation string is parsed with en-US rules so a '.' decimal
                         // separator works whatever the user's locale, then truncated to int. A
-                        // zero elevation is treated as no value and keeps dist at -1.
+                        // zero elevation is treated as no value and keeps dist at int.MaxValue.
                         vec2[i] = (int)float.Parse(ViewQ.vectShapes[nSim].quota, nfi);
                         if (vec2[i] == 0) continue;
                         int nvert1 = ViewQ.vectShapes[nSim].nVertices;
@@ -1890,7 +1889,7 @@ namespace TorbeVia
                 int j1 = 0;
                 for (j1 = 0; j1 < itot; j1++)
                 {
-                    if (vec1[j1] > 0)
+                    if (vec1[j1] >= 0)
                         break;
                 }
 
@@ -2113,8 +2112,8 @@ namespace TorbeVia
             // secondo
             int count3 = 0;
             Point[] poly8 = new Point[1];
-            // The hole outline always uses the screen transform, whatever lst is. The filtered
-            // hole is left in poly, in unrotated coordinates.
+            // The hole outline uses the same transform as the outline. The filtered hole is left
+            // in poly, rotated like the outline.
             if (count>1)
             {
                 for (int ih = 1; ih < 2; ih++)
@@ -2124,8 +2123,8 @@ namespace TorbeVia
                     poly8 = new Point[count4];
                     for (int ii = 0; ii < count4; ii++)
                     {
-                        poly8[ii].X = (int)((ViewQ.PA[nSim].X - ViewQ.Xmin) * ViewQ.scalaX) + ViewQ.Xoff;
-                        poly8[ii].Y = (int)((ViewQ.PA[nSim].Y - ViewQ.Ymin) * ViewQ.scalaY) + ViewQ.Yoff;
+                        poly8[ii].X = (int)((ViewQ.PA[nSim].X - ViewQ.Xmin) * scalaX) + Xoff;
+                        poly8[ii].Y = (int)((ViewQ.PA[nSim].Y - ViewQ.Ymin) * scalaY) + Yoff;
 
                         nSim += 1;
                     }
@@ -2134,6 +2133,12 @@ namespace TorbeVia
                 float resol2 = 2f;
                 normalize(poly8, ref poly, resol2, ist);
                 count3 = poly.Length;
+                for (int ii = 0; ii < count3; ii++)
+                {
+                    float xv = poly[ii].X;
+                    poly[ii].X = xv * x2 + poly[ii].Y * x1;
+                    poly[ii].Y = -xv * x1 + poly[ii].Y * x2;
+                }
             }
 
             float ymin = areaAA[0].Ymin;
@@ -2268,8 +2273,8 @@ namespace TorbeVia
                     xb = vec1[j1 + 1];
                     if (xa > xb) continue;
 
-                    // k counts the hole's crossings on this row. Zero means the span is drawn
-                    // whole.
+                    // k counts the hole's crossings on this row, then those within this span. Zero
+                    // means the span is drawn whole.
                     k = 0;
                     int i2 = 0;
                     for (i2 = 0; i2 < count3 - 1; i2++)
@@ -2303,6 +2308,7 @@ namespace TorbeVia
                                     y333 = poly[i2 + 1].Y;
 
                                     xi = (y33 - y333) * (x3 - x4) / (poly[i2].Y - y333) + x4;
+                                    if (xi < xa || xi > xb) continue;
                                     polyC4[k1] = xi;
                                     k1++;
                                 }
@@ -2316,12 +2322,14 @@ namespace TorbeVia
                                     y333 = poly[i2 + 1].Y;
 
                                     xi = (y33 - y333) * (x3 - x4) / (poly[i2].Y - y333) + x4;
+                                    if (xi < xa || xi > xb) continue;
                                     polyC4[k1] = xi;
                                     k1++;
                                 }
                                 if (k1 >= 17) break;
                             }
                         }
+                        k = k1;
 
                         // sorting
                         for (i2 = 0; i2 < k1; i2++)
@@ -2381,7 +2389,7 @@ namespace TorbeVia
                                 for (int j5 = 0; j5 < 1000; j5 += 1)
                                     if (dist_line - j5 * dash <= xa)
                                     {
-                                        xa = dist_line - j5 * dash;
+                                        xa = dist_line - (j5 - 1) * dash;
                                         break;
                                     }
                             }
@@ -2429,7 +2437,7 @@ namespace TorbeVia
                                 for (int j5 = 0; j5 < 1000; j5 += 1)
                                     if (dist_line - j5 * dash <= xa)
                                     {
-                                        xa = dist_line - j5 * dash;
+                                        xa = dist_line - (j5 - 1) * dash;
                                         break;
                                     }
                             }
@@ -2465,7 +2473,7 @@ namespace TorbeVia
                                 for (int j5 = 0; j5 < 1000; j5 += 1)
                                     if (dist_line - j5 * dash <= xa)
                                     {
-                                        xa = dist_line - j5 * dash;
+                                        xa = dist_line - (j5 - 1) * dash;
                                         break;
                                     }
                             }
@@ -2485,7 +2493,7 @@ namespace TorbeVia
                             while (xa < xb);
                         } // close 4 vertices
                     }
-                    else //k=0
+                    if (k == 0)
                     {
                         do
                         {

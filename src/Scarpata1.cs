@@ -334,12 +334,12 @@ namespace TorbeVia
             PointF d = new PointF(0, 0);
             d.X = poly1[1].X - poly2[1].X;
             d.Y = poly1[1].Y - poly2[1].Y;
-            poly2[0].X = poly1[0].X + d.X;
-            poly2[0].Y = poly1[0].Y + d.Y;
+            poly2[0].X = poly1[0].X - d.X;
+            poly2[0].Y = poly1[0].Y - d.Y;
             d.X = poly1[count - 2].X - poly2[count - 2].X;
             d.Y = poly1[count - 2].Y - poly2[count - 2].Y;
-            poly2[count - 1].X = poly1[count - 1].X + d.X;
-            poly2[count - 1].Y = poly1[count - 1].Y + d.Y;
+            poly2[count - 1].X = poly1[count - 1].X - d.X;
+            poly2[count - 1].Y = poly1[count - 1].Y - d.Y;
         }
 
         /// <summary>
@@ -412,12 +412,12 @@ namespace TorbeVia
             PointF d = new PointF(0, 0);
             d.X = poly1[1].X - poly2[1].X;
             d.Y = poly1[1].Y - poly2[1].Y;
-            poly2[0].X = poly1[0].X + d.X;
-            poly2[0].Y = poly1[0].Y + d.Y;
+            poly2[0].X = poly1[0].X - d.X;
+            poly2[0].Y = poly1[0].Y - d.Y;
             d.X = poly1[count - 2].X - poly2[count - 2].X;
             d.Y = poly1[count - 2].Y - poly2[count - 2].Y;
-            poly2[count - 1].X = poly1[count - 1].X + d.X;
-            poly2[count - 1].Y = poly1[count - 1].Y + d.Y;
+            poly2[count - 1].X = poly1[count - 1].X - d.X;
+            poly2[count - 1].Y = poly1[count - 1].Y - d.Y;
             // This second pass must run after poly2 is built, because it overwrites poly1 vertices
             // that the first pass read.
             bool ex = true;
@@ -950,9 +950,8 @@ namespace TorbeVia
             int[] nrecu = new int[maxinters];
             float Y = vArea[0].Ymin;
             Single offs = 0;
-            // Hole crossing buffers get 10 slots per part. Collection stops when maxTot is
-            // reached.
-            int maxTot = 10 * ipo;
+            // Hole crossing buffers get one slot per vertex, as many as the crossings can be.
+            int maxTot = nVertices;
             float[] x2i = new float[maxTot];
             float[] x3i = new float[maxTot];
             int[] nrecui = new int[maxTot];
@@ -1228,7 +1227,7 @@ namespace TorbeVia
                                     {
                                         if (offs - k * sp <= xx)
                                         {
-                                            xx = offs - k * sp;
+                                            xx = offs - (k - 1) * sp;
                                             break;
                                         }
                                     }
@@ -1520,7 +1519,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
             Single[] x3 = new Single[maxinters];
             Int32[] nrecu = new Int32[maxinters];
             float Y = vArea[0].Ymin;
-            Int32 maxTot = 10 * ipo;
+            Int32 maxTot = nVertices;
             Single[] x2i = new Single[maxTot];
             Single[] x3i = new Single[maxTot];
             Int32[] nrecui = new Int32[maxTot];
@@ -1909,7 +1908,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     return;
                 }
                 // A candidate survives only if it has a vertex within 30 units on both axes of the
-                // sample. Rejected candidates are marked by negating their index.
+                // sample. Rejected candidates are marked as -index - 1, negative for index 0 too.
                 Int32 dist = 30;
                 Int32 xmi = NEWPoint.X - dist;
                 Int32 ymi = NEWPoint.Y - dist;
@@ -1949,7 +1948,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     }
                     else
                     {
-                        linee[i] = -ipunt;
+                        linee[i] = -ipunt - 1;
                     }
                 }
                 if (iii0 == 0)
@@ -1962,12 +1961,12 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 {
                     Int32 ipuntL = linee[i];
                     qq1[i] = 0;
-                    quota1[i] = -1;
+                    quota1[i] = Int32.MaxValue;
                     if (ipuntL >= 0)
                     {
-                        // A parsed elevation of 0 leaves quota1 at -1. That value then wins the
-                        // nearest-line search below, so such a line is chosen before any real
-                        // distance.
+                        // A parsed elevation of 0 leaves quota1 at the largest Int32, so the
+                        // nearest-line search below picks such a line only when no line with an
+                        // elevation is near.
                         qq1[i] = (Int32)(Single.Parse(ViewQ.vectShapes[ipuntL].quota, nfi));
                         if (qq1[i] != 0)
                         {
@@ -2000,9 +1999,8 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 Int32 iisx = 0;
                 for (iisx = 0; iisx < iii; iisx++)
                 {
-                    // The first candidate with a positive index seeds the minimum search. Index 0
-                    // is negated to 0, so it can never be told apart from a rejected line.
-                    if (linee[iisx] > 0)
+                    // The first candidate not rejected seeds the minimum search.
+                    if (linee[iisx] >= 0)
                     {
                         break;
                     }
@@ -2213,16 +2211,22 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     KK = new Point[nrr];
                     for (Int32 ij93 = 0; ij93 < nrr; ij93++)
                     {
-                        // The hole uses the view transform whatever lst is, and it is not rotated
-                        // into the hatching frame, unlike the outer ring.
-                        KK[ij93].X = (Int32)((ViewQ.PA[ipr].X - ViewQ.Xmin) * ViewQ.scalaX) + ViewQ.Xoff;
-                        KK[ij93].Y = (Int32)((ViewQ.PA[ipr].Y - ViewQ.Ymin) * ViewQ.scalaY) + ViewQ.Yoff;
+                        // The hole uses the transform of the outer ring, and it is rotated into the
+                        // hatching frame after normalize, like the outer ring.
+                        KK[ij93].X = (Int32)((ViewQ.PA[ipr].X - ViewQ.Xmin) * scalaX) + xoff;
+                        KK[ij93].Y = (Int32)((ViewQ.PA[ipr].Y - ViewQ.Ymin) * scalaY) + yoff;
                         ipr++;
                     }
                 }
                 Single scai = 2F;
                 normalize(KK, ref npoly1, scai, ist);
                 ninterno = npoly1.Length;
+                for (Int32 i = 0; i < ninterno; i++)
+                {
+                    Single xs = npoly1[i].X;
+                    npoly1[i].X = xs * co + npoly1[i].Y * si;
+                    npoly1[i].Y = -xs * si + npoly1[i].Y * co;
+                }
             }
 
             Single[] xR2 = new Single[20];
@@ -2370,6 +2374,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                     Single y_1 = npoly1[ij + 1].Y;
                                     Single y0 = npoly1[ij].Y;
                                     Single xi = (ymini - y_1) * (x0 - x_1) / (y0 - y_1) + x_1;
+                                    if (xi < xx || xi > x1) continue;
                                     xI2[ipr11] = xi;
                                     ipr11 = ipr11 + 1;
                                 }
@@ -2383,6 +2388,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                     Single y_1 = npoly1[ij + 1].Y;
                                     Single y0 = npoly1[ij].Y;
                                     Single xi = (ymini - y_1) * (x0 - x_1) / (y0 - y_1) + x_1;
+                                    if (xi < xx || xi > x1) continue;
                                     xI2[ipr11] = xi;
                                     ipr11 = ipr11 + 1;
                                 }
@@ -2392,6 +2398,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                 }
                             }
                         }
+                        inters1 = ipr11;
                         for (Int32 iL = 0; iL < ipr11; iL++)
                         {
                             nrecuI[iL] = 0;
@@ -2423,10 +2430,10 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             xI3[ii] = xI2[jj];
                             nrecuI[jj] = 1;
                         }
-                        // With one hole crossing pair, dashes run to the hole's left edge, restart
-                        // on the dash grid after its right edge, and continue to x1. With two
-                        // pairs the same is done around each. Any other count draws nothing on
-                        // this span.
+                        // With one hole crossing pair in the span, dashes run to the hole's left
+                        // edge, restart on the dash grid after its right edge, and continue to x1.
+                        // With two pairs the same is done around each. With none the span is
+                        // drawn whole below. Any other count draws nothing on this span.
                         if (ipr11 == 2)
                         {
                             Single xh = xI3[0];
@@ -2462,7 +2469,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                 {
                                     if (offs - k * sp <= xx)
                                     {
-                                        xx = offs - k * sp;
+                                        xx = offs - (k - 1) * sp;
                                         break;
                                     }
                                 }
@@ -2517,7 +2524,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                 {
                                     if (offs - k * sp <= xx)
                                     {
-                                        xx = offs - k * sp;
+                                        xx = offs - (k - 1) * sp;
                                         break;
                                     }
                                 }
@@ -2555,7 +2562,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                 {
                                     if (offs - k * sp <= xx)
                                     {
-                                        xx = offs - k * sp;
+                                        xx = offs - (k - 1) * sp;
                                         break;
                                     }
                                 }
@@ -2576,7 +2583,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             } while (xx < x1);
                         }
                     }
-                    else
+                    if (inters1 == 0)
                     {
                         do
                         {

@@ -28,10 +28,9 @@ namespace TorbeVia
         private int oldPosY4;
         private Size oldSize;
         /// <summary>
-        /// Grid row picked for edit or delete, or -1 for none. It starts at 0, so the first row
-        /// counts as picked until a click or a selection change resets it.
+        /// Grid row picked for edit or delete, or -1 for none, as it starts.
         /// </summary>
-        private int RowSelected;
+        private int RowSelected = -1;
         
         /// <summary>
         /// Trimmed code of the symbol being edited. It is set just before the edit dialog opens.
@@ -646,10 +645,10 @@ namespace TorbeVia
                 }
                 dataGridView1[5, i].Value = "";
                 dataGridView1[5, i].Style.BackColor = System.Drawing.Color.FromArgb(color[0], color[1], color[2], color[3]);
-                textBox1.Text = tot.ToString() + "  simboli linea";
-                dataGridView1.Show();
 
             }
+            textBox1.Text = tot.ToString() + "  simboli linea";
+            dataGridView1.Show();
 
 
 
@@ -723,7 +722,7 @@ namespace TorbeVia
         /// <summary>
         /// Reads the number after "Size=" up to the next comma and uses it as the em size. For
         /// example, in "Name=Arial, Size=12, Units=3" the size is 12. Without "Size=" (or with it
-        /// at position 0) the size is 1. The whole text is passed as the family name.
+        /// at position 0) the size is 1. The family is the text from "Name=" to the next comma.
         /// </summary>
         private Font stringToFont(string ss)
             {
@@ -733,11 +732,11 @@ namespace TorbeVia
 	            {
 		            // Length of the number: the comma position minus the start of "Size=" minus
 		            // its 5 characters.
-		            int k = ss.IndexOf(",", j) - j - 5;
+		            int k = (ss + ",").IndexOf(",", j) - j - 5;
 		            String t = ss.Substring(j + 5, k);
 		            fs = float.Parse(t);
 	            }
-	            Font f = new Font(ss, fs);
+	            Font f = new Font(ss.Substring(ss.IndexOf("Name=") + 5).Split(',')[0], fs);
 
 	            return f;
             }

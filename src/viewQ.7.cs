@@ -881,18 +881,18 @@ namespace TorbeVia
 			float ff = 1.0F;
 			int index1;
 			// The size is the text between "Size=" and the next comma. For example, "...Size=8.25,
-			// ..." gives 8.25. The size must be followed by a comma, and with no "Size=" the size
-			// stays 1.
+			// ..." gives 8.25. With no following comma the size runs to the end, and with no
+			// "Size=" the size stays 1.
 			index1 = ss.IndexOf("Size=", 0);
 			// lunghezza stringa "Size="
 			if (index1 > 0)
 			{
-				int ii = ss.IndexOf(",", index1) - (index1 + 5);
+				int ii = (ss + ",").IndexOf(",", index1) - (index1 + 5);
 				ff = float.Parse(ss.Substring(index1 + 5, ii));
 			}
 
-			// The whole descriptor string is passed as the family name.
-			Font ifont = new Font(ss, ff);
+			// The family is the text between "Name=" and the next comma.
+			Font ifont = new Font(ss.Substring(ss.IndexOf("Name=") + 5).Split(',')[0], ff);
 			return ifont;
 		}
 		// ------------- fine procedura ---------------------------

@@ -441,11 +441,17 @@ namespace TorbeVia.Tests
                 buffer.Render(g);
                 buffer.Dispose();
 
-                int tacche = 0;
+                int tacche = 0, sopra = 0;
                 for (int x = 0; x < 200; x++)
                     for (int y = 0; y < 100; y++)
-                        if (bmp.GetPixel(x, y).R < 128) tacche++;
+                        if (bmp.GetPixel(x, y).R < 128)
+                        {
+                            tacche++;
+                            if (y < 50) sopra++;
+                        }
                 Assert.True(tacche > 20, tacche.ToString());
+                // all the ticks, the first and the last too, on the same side of the line
+                Assert.Equal(0, sopra);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -118,11 +119,11 @@ namespace TorbeVia.Tests
         }
 
         [Fact]
-        public void TestoInserimento_inserisceEModifica_ilFontConservaLaDimensione()
+        public void TestoInserimento_inserisceEModifica_ilFontConservaFamigliaEDimensione()
         {
             Ambiente.Prepara();
             TestoInserimento d = dialogo<TestoInserimento>(1, "2T009PR");
-            campo<TextBox>(d, "textBox3").Text = new Font(FontFamily.GenericSansSerif, 11).ToString();
+            campo<TextBox>(d, "textBox3").Text = new Font("DejaVu Serif", 11).ToString();
             salva(d);
             d = dialogo<TestoInserimento>(0, "2T009PR");
             campo<NumericUpDown>(d, "numericUpDown1").Value = 12;
@@ -132,6 +133,7 @@ namespace TorbeVia.Tests
             ViewQ.vectT[0] = new ViewQ.SimbT { codice = "2T009PR", selected = 1 };
             rileggi(0, 1, 0, 0);
 
+            Assert.Equal("DejaVu Serif", ViewQ.vectT[0].iFont.Name);
             Assert.Equal(11f, ViewQ.vectT[0].iFont.Size);
             Assert.Equal(12f, ViewQ.vectT[0].altezza);
             Assert.Equal(Color.FromArgb(255, 0, 0, 255).ToArgb(), ViewQ.vectT[0].icolor.ToArgb());
@@ -205,6 +207,29 @@ namespace TorbeVia.Tests
             campo<DataGridView>(s, "dataGridView1").Rows[5].Selected = true;
 
             Assert.Equal(5, campo<int>(s, "RowSelected"));
+        }
+
+        // with no text symbol left in the database, edit asks for a row
+        [Fact]
+        public void Simbol_senzaSimboli_modificaChiedeLaRiga()
+        {
+            Ambiente.Prepara();
+            using (SqlCeConnection cn = new SqlCeConnection("Data Source=" + FormIniz.cartellaSimbCE + ";"))
+            {
+                cn.Open();
+                SqlCeCommand cmd = cn.CreateCommand();
+                cmd.CommandText = "delete from TEXT";
+                cmd.ExecuteNonQuery();
+            }
+            Simbol.selectedType = 3;
+            Simbol s = new Simbol();
+            Ambiente.Clic(s, "Simbol_Load");
+            List<string> testi = new List<string>();
+            Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
+
+            Ambiente.Clic(s, "button2_Click");
+
+            Assert.Contains("selezionare la linea", testi[0]);
         }
 
         [Fact]

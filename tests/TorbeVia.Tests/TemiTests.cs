@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using TorbeVia;
@@ -103,6 +105,159 @@ namespace TorbeVia.Tests
             Assert.Equal(1, FormIniz.opzione_alt);
             Assert.Equal(0, FormIniz.optSave);
             Assert.Equal(1, ViewQ.vectA[ro].visib);
+        }
+
+        // area 0 made of the given rings (the first the outline, then the holes), drawn 1:1 on the view
+        private static void area(params Point[][] anelli)
+        {
+            List<Point> pa = new List<Point>();
+            string parti = "";
+            foreach (Point[] a in anelli)
+            {
+                parti += pa.Count + ",";
+                pa.AddRange(a);
+            }
+            ViewQ.PA = pa.ToArray();
+            ViewQ.vectShapesA = new[] { new ViewQ.vShapesA { nVertices = pa.Count, nParts = anelli.Length, Parts_string = parti } };
+            ViewQ.Xmin = ViewQ.Ymin = ViewQ.Xoff = ViewQ.Yoff = 0;
+            ViewQ.scalaX = ViewQ.scalaY = 1;
+        }
+
+        private static Point[] rettangolo(int x0, int y0, int x1, int y1)
+        {
+            return new[] { new Point(x0, y0), new Point(x1, y0), new Point(x1, y1), new Point(x0, y1), new Point(x0, y0) };
+        }
+
+        // the hatching of area 0 by both drawers (Graphics and BufferedGraphics): dark pixels inside r
+        private static void senzaTratteggio(Rectangle r, Action<Graphics> scarpata, Action<BufferedGraphics> scarpata1)
+        {
+            for (int n = 0; n < 2; n++)
+                using (Bitmap b = new Bitmap(400, 300))
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    g.Clear(Color.White);
+                    using (BufferedGraphics buf = BufferedGraphicsManager.Current.Allocate(g, new Rectangle(0, 0, 400, 300)))
+                    {
+                        buf.Graphics.Clear(Color.White);
+                        if (n == 0) scarpata(buf.Graphics); else scarpata1(buf);
+                        buf.Render(g);
+                    }
+                    int neri = 0;
+                    for (int x = r.Left; x < r.Right; x++)
+                        for (int y = r.Top; y < r.Bottom; y++)
+                            if (b.GetPixel(x, y).R < 128) neri++;
+                    Assert.True(neri == 0, (n == 0 ? "Scarpata " : "Scarpata1 ") + neri);
+                }
+        }
+
+        // beach hatching with a comb-shaped hole and a square one on the same rows, dash grid right of the holes
+        [Fact]
+        public void Arenile_lasciaVuotiIBuchi()
+        {
+            Ambiente.Prepara();
+            List<Point> pettine = new List<Point> { new Point(20, 30), new Point(144, 30) };
+            for (int i = 15; i >= 0; i--)
+            {
+                pettine.Add(new Point(24 + 8 * i, 100));
+                pettine.Add(new Point(20 + 8 * i, 100));
+                if (i > 0) { pettine.Add(new Point(20 + 8 * i, 40)); pettine.Add(new Point(16 + 8 * i, 40)); }
+            }
+            pettine.Add(new Point(20, 30));
+            area(rettangolo(10, 10, 390, 290), pettine.ToArray(),
+                new[] { new Point(200, 90), new Point(200, 50), new Point(300, 50), new Point(300, 90), new Point(200, 90) });
+            Pen p = new Pen(Color.Black);
+            int nv = ViewQ.PA.Length;
+
+            senzaTratteggio(Rectangle.FromLTRB(203, 53, 298, 88),
+                g => new Scarpata().arenile1(g, p, nv, 6, 4, 7, 47, 0, 0),
+                b => new Scarpata1().arenile1(b, p, nv, 6, 4, 7, 47, 0, 0));
+        }
+
+        // fixed-angle rock hatching: a slanted one around a hole, a printed one, one on a U-shaped outline
+        [Fact]
+        public void Roccia22_lasciaVuotiIlBucoEFuori()
+        {
+            Ambiente.Prepara();
+            Pen p = new Pen(Color.Black);
+            Rectangle buco = Rectangle.FromLTRB(104, 104, 196, 196);
+            area(rettangolo(20, 20, 280, 280), rettangolo(100, 100, 200, 200));
+
+            senzaTratteggio(buco,
+                g => new Scarpata().roccia22(g, p, 10, 6, 4, 7, 30, 0, 0),
+                b => new Scarpata1().roccia22(b, p, 10, 6, 4, 7, 30, 0, 0));
+
+            // printed 1:1 while the view shows the map at half scale
+            ViewQ.scalaX = ViewQ.scalaY = 0.5f;
+            Print.Xorig = Print.Yorig = 0;
+            Print.scalaX = Print.scalaY = 1;
+            senzaTratteggio(buco,
+                g => new Scarpata().roccia22(g, p, 10, 6, 4, 7, 0, 0, 1),
+                b => new Scarpata1().roccia22(b, p, 10, 6, 4, 7, 0, 0, 1));
+
+            // the hole in the right arm: nothing between the arms
+            area(new[] { new Point(20, 20), new Point(120, 20), new Point(120, 200), new Point(180, 200), new Point(180, 20),
+                new Point(280, 20), new Point(280, 280), new Point(20, 280), new Point(20, 20) }, rettangolo(200, 60, 260, 140));
+            senzaTratteggio(Rectangle.FromLTRB(124, 24, 176, 196),
+                g => new Scarpata().roccia22(g, p, 14, 6, 4, 7, 0, 0, 0),
+                b => new Scarpata1().roccia22(b, p, 14, 6, 4, 7, 0, 0, 0));
+        }
+
+        // slope of a rock area between the 400 contour (the first line of the sheet) and the 300 one,
+        // with a contour of elevation 0 across it
+        [Fact]
+        public void Roccia_laPendenzaIgnoraLaCurvaSenzaQuota()
+        {
+            Ambiente.Prepara();
+            List<Point> anello = new List<Point>();
+            for (int x = 0; x <= 100; x += 20) anello.Add(new Point(x, 10));
+            for (int x = 100; x >= 0; x -= 20) anello.Add(new Point(x, 30));
+            anello.Add(new Point(0, 10));
+            area(anello.ToArray());
+            List<Point> pl = new List<Point>();
+            ViewQ.vectShapes = new ViewQ.vShapesL[3];
+            string[] quote = { "400", "300", "0" };
+            int[] yCurva = { 40, 0, 20 }, yFine = { -10, 50, 50 };
+            for (int c = 0; c < 3; c++)
+            {
+                int inizio = pl.Count;
+                if (c == 2) pl.Add(new Point(-60, 0));
+                for (int x = -60; x <= 160; x += 10) pl.Add(new Point(x, yCurva[c]));
+                pl.Add(new Point(160, yFine[c]));
+                List<Point> v = pl.GetRange(inizio, pl.Count - inizio);
+                ViewQ.vectShapes[c] = new ViewQ.vShapesL { pntSimb = 0, nVertices = v.Count, pntpL = inizio, quota = quote[c],
+                    PointA = new Point(-60, v.Min(q => q.Y)), PointB = new Point(160, v.Max(q => q.Y)) };
+            }
+            ViewQ.PL = pl.ToArray();
+            ViewQ.vectS[0].codice = "1L000CI";
+            ViewQ.nShapes = 3;
+
+            foreach (Type t in new[] { typeof(Scarpata), typeof(Scarpata1) })
+            {
+                object[] arg = { 0, 0.0 };
+                t.GetMethod("calcolo_inclinazione", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(t), arg);
+                Assert.Equal(Math.Atan2(20, 100), (double)arg[1], 6);
+            }
+        }
+
+        // Temi > Modifica codici on a sheet without labels runs through
+        [Fact]
+        public void ModificaCodici_suElementoSenzaTesti()
+        {
+            Ambiente.Prepara();
+            using (ZipArchive a = ZipFile.Open(Ambiente.Archivio("047012"), ZipArchiveMode.Update))
+            {
+                a.GetEntry("text_dbf.txt").Delete();
+                a.GetEntry("text_shp.txt").Delete();
+                using (StreamWriter w = new StreamWriter(a.CreateEntry("text_dbf.txt").Open()))
+                    w.Write("numero records:      0\n");
+                using (StreamWriter w = new StreamWriter(a.CreateEntry("text_shp.txt").Open()))
+                    w.Write("Shapefile type: MultiPointZ  # of Shape:    0; # of Points: 0\nFile Bounds: 0, 0, 0, 0\n");
+            }
+            Ambiente.Apri("047012");
+            Assert.Equal(0, ViewQ.nSimbT);
+
+            using (MainWindow mw = new MainWindow())
+                Ambiente.Clic(mw, "modificaCodiciToolStripMenuItem_Click");
         }
 
         [Fact]

@@ -68,14 +68,23 @@ namespace TorbeVia.Tests
         }
 
         [Fact]
-        public void UnioneMappe_testiConNumIDEdEdizione()
+        public void UnioneMappe_testiConNumIDEdEdizione_eIlFontDelSimbolo()
         {
             Ambiente.Prepara("047012", "047011");
+            using (SqlCeConnection cn = new SqlCeConnection("Data Source=" + FormIniz.cartellaSimbCE + ";"))
+            {
+                cn.Open();
+                SqlCeCommand cmd = cn.CreateCommand();
+                cmd.CommandText = "update TEXT set parametri = @p where codice_testo = '2T000TO'";
+                cmd.Parameters.AddWithValue("@p", new System.Drawing.Font("DejaVu Serif", 8).ToString() + "#8");
+                cmd.ExecuteNonQuery();
+            }
 
             unisci("047011", "047012");
 
             Assert.Equal(new[] { 1, 1, 2, 3 }, new[] { ViewQ.vectShapesT[0].numID, ViewQ.vectShapesT[1].numID, ViewQ.vectShapesT[2].numID, ViewQ.vectShapesT[3].numID });
             Assert.Equal("1", ViewQ.vectShapesT[3].edizione);
+            Assert.Equal("DejaVu Serif", ViewQ.vectT[ViewQ.vectShapesT[0].pntSimb].iFont.Name);
         }
 
         [Fact]
