@@ -1170,7 +1170,6 @@ namespace TorbeVia
                 {
                     case (int)statusMod.addedOrDeletedNodi:
                     case (int)statusMod.newItemAndDeleted:
-                    case (int)statusMod.newItemAndModified:
                     case (int)statusMod.old_deleted:
                         break;
 
@@ -1208,6 +1207,7 @@ namespace TorbeVia
                         file3.WriteLine(linea);
                         break;
                     case (int)statusMod.newItem:
+                    case (int)statusMod.newItemAndModified:
 
                         linea = "Shape:";
                         linea = linea + nr.ToString() + ", MultiPointZ  nVertices=1, nParts=0";
@@ -1277,7 +1277,6 @@ namespace TorbeVia
                 {
                     case (int)statusMod.addedOrDeletedNodi:
                     case (int)statusMod.newItemAndDeleted:
-                    case (int)statusMod.newItemAndModified:
                     case (int)statusMod.old_deleted:
                         break;
                     //
@@ -1292,6 +1291,7 @@ namespace TorbeVia
                     //
                     case (int)statusMod.modified:
                     case (int)statusMod.newItem:
+                    case (int)statusMod.newItemAndModified:
 
                         if (operaz == (int)statusMod.modified)
                         {
@@ -1387,7 +1387,7 @@ namespace TorbeVia
             //ridimensiono
             for (int i = 0; i < ViewQ.nShapesP; i++)
             {
-                if (ViewQ.vectShapesP[i].modifica == (int)statusMod.newItem)  //
+                if (ViewQ.vectShapesP[i].modifica == (int)statusMod.newItem || ViewQ.vectShapesP[i].modifica == (int)statusMod.newItemAndModified)  //
                 {
                     ViewQ.vectShapesP[i].modifica = (int)statusMod.unchanged;
                 }
@@ -1474,17 +1474,15 @@ namespace TorbeVia
 
             string[] result = linea.Split(charSeparators);
             int noOldPBaseFile = int.Parse(result[1]);
-            // The record rule here also adds ndel1, the newItemAndDeleted count. For example, 8 on
-            // disk + 1 newItem + 1 newItemAndDeleted + 1 old_deleted needs nold 2 and ndel1 1, so
-            // 8 + 2 + 1 + 1 = 12.
-            if (nShapes != noOldPBaseFile + nold + nold1 + ndel1)
+            // A newItemAndDeleted is counted once, inside nold. For example, 8 on disk + 1 newItem
+            // + 1 newItemAndDeleted + 1 old_deleted needs nold 2, so 8 + 2 + 1 = 11.
+            if (nShapes != noOldPBaseFile + nold + nold1)
             {
                 System.Windows.Forms.MessageBox.Show("area_dbf.txt: numero record non idoneo-2: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " + " + ndel1.ToString());
                 return 1;
             }
-            // newItemAndDeleted is subtracted twice in this count, once through nChanged and once
-            // through ndel1.
-            int nn = nShapes - nChanged - nold1 - ndel1;
+            // newItemAndDeleted is subtracted once, through nChanged.
+            int nn = nShapes - nChanged - nold1;
             System.IO.StreamWriter file5 = new System.IO.StreamWriter(AppoggioPath);
             linea = "numero records:   ";
             linea += nn.ToString();
@@ -1766,7 +1764,7 @@ namespace TorbeVia
             int tot = ViewQ.no_noteSentieri;
             for (int i = 0; i < ViewQ.no_noteSentieri; i++)
             {
-                if (ViewQ.vectShapes[i].modifica != (int)statusMod.deleted && ViewQ.vectShapes[i].modifica != (int)statusMod.old_deleted)
+                if (ViewQ.vectNote[i].numID != 0)
                 {
                     no_Cambiati++;
                 }
@@ -1788,7 +1786,7 @@ namespace TorbeVia
             int nr;
             for (int i = 0; i < ViewQ.no_noteSentieri; i++)
             {
-                if (ViewQ.vectShapes[i].modifica != (int)statusMod.deleted && ViewQ.vectShapes[i].modifica != (int)statusMod.old_deleted)
+                if (ViewQ.vectNote[i].numID != 0)
                 {
                     nr = ViewQ.vectNote[i].numID;
                     // Entries with numID 0 are not written.
