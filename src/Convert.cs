@@ -306,8 +306,9 @@ namespace TorbeVia
 										System.Buffer.BlockCopy(buf,init,temp,0,stop);
 										// Numbers are parsed and printed with en-US formatting so
 										// the decimal point does not depend on the machine's
-										// culture. They are then right-aligned to 10 characters.
-										float fval= float.Parse(System.Text.Encoding.UTF7.GetString(temp),nfi);
+										// culture, a blank field as 0. They are then right-aligned
+										// to 10 characters.
+										float fval= float.Parse(System.Text.Encoding.UTF7.GetString(temp).Trim().PadLeft(1,'0'),nfi);
                                         text = fval.ToString("F2", nfi);
                                         if (text.Length < 10)
                                         {
@@ -404,7 +405,7 @@ namespace TorbeVia
 										stop=24;
 										byte []temp=new byte[stop];
 										System.Buffer.BlockCopy(buf,init,temp,0,stop);
-										float fval= float.Parse(System.Text.Encoding.UTF7.GetString(temp),nfi);
+										float fval= float.Parse(System.Text.Encoding.UTF7.GetString(temp).Trim().PadLeft(1,'0'),nfi);
 										text=fval.ToString("F2",nfi);
                                         if (text.Length < 10)
                                         {
@@ -721,7 +722,7 @@ namespace TorbeVia
 										stop=24;
 										byte []temp=new byte[stop];
 										System.Buffer.BlockCopy(buf,init,temp,0,stop);
-										float fval= float.Parse(System.Text.Encoding.UTF7.GetString(temp),nfi);
+										float fval= float.Parse(System.Text.Encoding.UTF7.GetString(temp).Trim().PadLeft(1,'0'),nfi);
 										text=fval.ToString("F2",nfi);
 										if(text.Length<10)
 										{
@@ -1241,8 +1242,8 @@ namespace TorbeVia
 					sr1.Close();
 				}
 
-				// A layer with no shape in the sheet ends the whole loop, so the layers after it
-				// in the "line, text, point, area" order are not written either.
+				// A layer with no shape in the sheet is not written; the layers after it in the
+				// "line, text, point, area" order still are.
 				if(record_num>0) //WorkSheet
 				{
 					System.IO.StreamReader sr = System.IO.File.OpenText(fileShpin);
@@ -1290,9 +1291,9 @@ namespace TorbeVia
 						{
 							// Shapes are renumbered from 0 within the sheet instead of keeping
 							// their index in the full file.
-							bufLinea="Shape:"+num_record.ToString()+", ";
+							bufLinea="Shape:"+num_record.ToString()+",";
 							bufLinea+=delimiterFileds[2];
-							bufLinea+="  nVertices="+delimiterFileds[3]+", nParts="+delimiterFileds[5];
+							bufLinea+="="+delimiterFileds[3]+", nParts="+delimiterFileds[5];
 							bufFile1.WriteLine( bufLinea );
 						}
 						bufLinea=sr1.ReadLine();
@@ -1349,7 +1350,7 @@ namespace TorbeVia
 				}
 				else
 				{
-					break;
+					continue;
 				}
 			}
 

@@ -352,9 +352,7 @@ namespace TorbeVia
 
             // Created even when the .dbf is missing. The output then stays empty and the merge
             // step finds no header line.
-            StreamWriter file_x = new StreamWriter(file_w);
-
-
+            using (StreamWriter file_x = new StreamWriter(file_w))
             if (File.Exists(file_r))
             {
                 using (BinaryReader myBinReader = new BinaryReader(File.Open(file_r, FileMode.Open)))
@@ -442,8 +440,8 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
                                 // en-US parsing with the default integer style accepts the space
-                                // padding dBASE puts around numbers.
-                                int int1 = int.Parse(field, numFormat);// 0
+                                // padding dBASE puts around numbers; a blank field reads as 0.
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat);// 0
                                 num2x = int1.ToString();
                                 num2x = num2x.PadLeft(10, ' ');
                                 field = num2x + "# ";
@@ -486,7 +484,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 num = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                int int1 = int.Parse(num, numFormat);
+                                int int1 = int.Parse(num.Trim().PadLeft(1, '0'), numFormat);
                                 num2x = int1.ToString();
                                 field = field + num2x + "# ";
                                 in0 = in0 + len;
@@ -514,7 +512,7 @@ namespace TorbeVia
                                 // Elevation written with two decimals and a dot separator whatever
                                 // the machine's culture. Example: " 1234.5" becomes "   1234.50"
                                 // after padding to 10.
-                                float fff = float.Parse(num, numFormat);
+                                float fff = float.Parse(num.Trim().PadLeft(1, '0'), numFormat);
 
                                 num2x = fff.ToString("F2", numFormat);
 
@@ -575,8 +573,7 @@ namespace TorbeVia
             CultureInfo culture = new CultureInfo("en-US", false);
             NumberFormatInfo numFormat = culture.NumberFormat;
 
-            StreamWriter file_x = new StreamWriter(file_w);
-
+            using (StreamWriter file_x = new StreamWriter(file_w))
             if (File.Exists(file_r))
             {
                 using (BinaryReader myBinReader = new BinaryReader(File.Open(file_r, FileMode.Open)))
@@ -654,7 +651,7 @@ namespace TorbeVia
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
-                                int int1 = int.Parse(field, numFormat); //  0 
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0 
                                 field = int1.ToString();
                                 field = field.PadLeft(10, ' ');
                                 field = field + "# ";
@@ -756,7 +753,7 @@ namespace TorbeVia
             CultureInfo culture = new CultureInfo("en-US", false);
             NumberFormatInfo numFormat = culture.NumberFormat;
 
-            StreamWriter file_x = new StreamWriter(file_w);
+            using (StreamWriter file_x = new StreamWriter(file_w))
             if (File.Exists(file_r))
             {
                 using (BinaryReader myBinReader = new BinaryReader(File.Open(file_r, FileMode.Open)))
@@ -856,7 +853,7 @@ namespace TorbeVia
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
-                                int int1 = int.Parse(field, numFormat); //  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0
                                 strNum = int1.ToString();
                                 strNum = strNum.PadLeft(10, ' ');
                                 field2 = field2 + strNum + "# ";
@@ -901,7 +898,7 @@ namespace TorbeVia
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
-                                int int1 = int.Parse(field, numFormat);//  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat);//  0
                                 field = int1.ToString();
                                 field2 = field2 + field + "# ";
 
@@ -936,7 +933,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                float fff = float.Parse(field, numFormat);
+                                float fff = float.Parse(field.Trim().PadLeft(1, '0'), numFormat);
                                 field = fff.ToString("F2", numFormat);
                                 field = field.PadLeft(10, ' ');
                                 field2 = field2 + field + "# ";
@@ -979,8 +976,7 @@ namespace TorbeVia
             CultureInfo culture = new CultureInfo("en-US", false);
             NumberFormatInfo numFormat = culture.NumberFormat;
 
-            StreamWriter file_x = new StreamWriter(file_w);
-
+            using (StreamWriter file_x = new StreamWriter(file_w))
             if (File.Exists(file_r))
             {
                 using (BinaryReader myBinReader = new BinaryReader(File.Open(file_r, FileMode.Open)))
@@ -1058,7 +1054,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                int int1 = int.Parse(field, numFormat); //  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0
                                 num2x = int1.ToString();
                                 num2x = num2x.PadLeft(10, ' ');
                                 field2 = num2x + "# ";
@@ -1104,7 +1100,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                int int1 = int.Parse(field, numFormat); //  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0
                                 field = int1.ToString();
                                 field2 = field2 + field + "# ";
 
@@ -1179,7 +1175,7 @@ namespace TorbeVia
             CultureInfo culture = new CultureInfo("en-US", false);
             NumberFormatInfo numFormat = culture.NumberFormat;
 
-            StreamWriter file_x = new StreamWriter(file_w);
+            using (StreamWriter file_x = new StreamWriter(file_w))
             if (File.Exists(file_r))
             {
                 using (BinaryReader myBinReader = new BinaryReader(File.Open(file_r, FileMode.Open)))
@@ -1258,7 +1254,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                int int1 = int.Parse(field, numFormat); //  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0
                                 field = int1.ToString();
                                 field = field.PadLeft(10, ' ');
                                 field = field + "# ";
@@ -1320,7 +1316,7 @@ namespace TorbeVia
             CultureInfo culture = new CultureInfo("en-US", false);
             NumberFormatInfo numFormat = culture.NumberFormat;
 
-            StreamWriter file_x = new StreamWriter(file_w);
+            using (StreamWriter file_x = new StreamWriter(file_w))
             if (File.Exists(file_r))
             {
                 using (BinaryReader myBinReader = new BinaryReader(File.Open(file_r, FileMode.Open)))
@@ -1415,7 +1411,7 @@ namespace TorbeVia
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
-                                int int1 = int.Parse(field, numFormat); //  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0
                                 strNum = int1.ToString();
                                 strNum = strNum.PadLeft(10, ' ');
                                 field2 = field2 + strNum + "# ";
@@ -1460,7 +1456,7 @@ namespace TorbeVia
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
-                                int int1 = int.Parse(field, numFormat); //  0
+                                int int1 = int.Parse(field.Trim().PadLeft(1, '0'), numFormat); //  0
                                 field = int1.ToString();
                                 field2 = field2 + field + "# ";
 
@@ -1484,7 +1480,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                float fff = float.Parse(field, numFormat);
+                                float fff = float.Parse(field.Trim().PadLeft(1, '0'), numFormat);
                                 field = fff.ToString("F2", numFormat);
                                 field = field.PadLeft(10, ' ');
                                 field2 = field2 + field + "# ";
@@ -1498,7 +1494,7 @@ namespace TorbeVia
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
 
-                                float fff = float.Parse(field, numFormat);
+                                float fff = float.Parse(field.Trim().PadLeft(1, '0'), numFormat);
                                 field = fff.ToString("F2", numFormat);
                                 field = field.PadLeft(10, ' ');
                                 field2 = field2 + field + "# ";
@@ -1586,7 +1582,7 @@ namespace TorbeVia
                 }
             }
 
-            if (exec > 0)
+            if (exec != 0)
             {
                 System.Windows.Forms.MessageBox.Show("iret == " + exec.ToString());
                 return exec;
@@ -1691,7 +1687,7 @@ namespace TorbeVia
                         quad54 = quad54 + str2 + "#";
                     }
                     // D producer
-                    if (words5[3].Contains("1002"))
+                    else if (words5[3].Contains("1002"))
                     {
                         str2 = "1L000CI   ";
                         quad54 = quad54 + str2 + "#";
@@ -1704,7 +1700,7 @@ namespace TorbeVia
 
                     }
                     // D producer
-                    if (words5[3].Contains("1003"))
+                    else if (words5[3].Contains("1003"))
                     {
                         str2 = "1L000CA   ";
                         quad54 = quad54 + str2 + "#";
@@ -1713,6 +1709,10 @@ namespace TorbeVia
                         str2 = "CURVA DI LIVELLO AUSILIARIA";
                         str2 = str2.PadRight(80, ' ');
                         quad54 = quad54 + str2 + "#";
+                    }
+                    else
+                    {
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
 
 
@@ -1758,8 +1758,8 @@ namespace TorbeVia
 
         /// <summary>
         /// Appends the path table as the second section of line_dbf.txtx with its own "numero
-        /// records" header. When the source file is missing, num1 stays -1 and is still added to
-        /// nPoints.
+        /// records" header. When the source file is missing, no section is written and num1 stays
+        /// 0.
         /// </summary>
         private int linea2_dbf()
         {
@@ -1776,7 +1776,7 @@ namespace TorbeVia
             string str1 = string.Empty;
             string quad54 = string.Empty;
             string str2 = string.Empty;
-            int num1 = -1;
+            int num1 = 0;
 
             if (File.Exists(nameShape))
             {
@@ -1798,8 +1798,8 @@ namespace TorbeVia
                     quad54 = quad54 + str2 + "#";
 
 
-                    // Only code A217 is classified. Other records keep the line but lose the class
-                    // and description columns.
+                    // Only code A217 is classified. Other records keep the line with a blank
+                    // code and description.
                     if (words5[3].Contains("A217"))
                     {
                         str2 = "5L000SE   ";
@@ -1811,6 +1811,10 @@ namespace TorbeVia
                         str2 = str2.PadRight(80, ' ');
                         quad54 = quad54 + str2 + "#";
 
+                    }
+                    else
+                    {
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
 
                     str2 = "VIABILITA";
@@ -1853,8 +1857,8 @@ namespace TorbeVia
 
         /// <summary>
         /// Appends hydrography as the third section. Codes 0401, 0414, 0427 and 0408 map to
-        /// watercourse, aqueduct, mountain gully and check dam. The first unknown code stops the
-        /// section, leaving fewer records than its header states.
+        /// watercourse, aqueduct, mountain gully and check dam. A record with any other code keeps
+        /// a blank code and description.
         /// </summary>
         private int linea3_dbf()
         {
@@ -1872,7 +1876,7 @@ namespace TorbeVia
             string str1 = string.Empty;
             string quad54 = string.Empty;
             string str2 = string.Empty;
-            int num1 = -1;
+            int num1 = 0;
 
 
             if (File.Exists(nameShape))
@@ -1957,15 +1961,12 @@ namespace TorbeVia
                     }
 
 
-                    // Breaking out here leaves the section shorter than its header count.
-                    // linea_dbf then reads the next section header as a record and fails when
-                    // parsing it.
+                    // A record with an unknown code is reported and kept, with blank code and
+                    // description, so the section holds as many records as its header count.
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-
-                        break;
-
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
@@ -2010,7 +2011,7 @@ namespace TorbeVia
 
         /// <summary>
         /// Appends escarpments as the fourth section: 0608 is the foot and 2208 the edge. An
-        /// unknown code stops the section as in linea3_dbf.
+        /// unknown code is kept blank as in linea3_dbf.
         /// </summary>
         private int linea4_dbf()
         {
@@ -2028,7 +2029,7 @@ namespace TorbeVia
             string str1 = string.Empty;
             string quad54 = string.Empty;
             string str2 = string.Empty;
-            int num1 = -1;
+            int num1 = 0;
 
 
             if (File.Exists(nameShape))
@@ -2087,9 +2088,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-
-                        break;
-
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
@@ -2149,7 +2148,7 @@ namespace TorbeVia
             string str1 = string.Empty;
             string quad54 = string.Empty;
             string str2 = string.Empty;
-            int num1 = -1;
+            int num1 = 0;
 
 
             if (File.Exists(nameShape))
@@ -2222,9 +2221,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-
-                        break;
-
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
@@ -2267,8 +2264,8 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Appends roads as the sixth section. Only code 0217 (path) is accepted, and anything else
-        /// stops the section.
+        /// Appends roads as the sixth section. Only code 0217 (path) is classified, and anything
+        /// else keeps a blank code and description.
         /// </summary>
         private int linea6_dbf()
         {
@@ -2286,7 +2283,7 @@ namespace TorbeVia
             string str1 = string.Empty;
             string quad54 = string.Empty;
             string str2 = string.Empty;
-            int num1 = -1;
+            int num1 = 0;
 
 
             if (File.Exists(nameShape))
@@ -2331,9 +2328,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-
-                        break;
-
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
                     str2 = "VIABILITA";
                     str2 = str2.PadRight(20, ' ');
@@ -2373,9 +2368,9 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Joins the six sections of line_dbf.txtx into line_dbf.txt under one header carrying
-        /// nPoints. The loop count 6 must equal the number of linea*_dbf steps that wrote a
-        /// section. Returns -1 when the copied total differs from nPoints.
+        /// Joins the sections of line_dbf.txtx into line_dbf.txt under one header carrying
+        /// nPoints: at most six, one for each linea*_dbf step whose table is in the sheet. Returns
+        /// -1 when the copied total differs from nPoints.
         /// </summary>
         private int linea_dbf()
         {
@@ -2410,7 +2405,10 @@ namespace TorbeVia
                 {
 
                     str1 = file1.ReadLine();
-
+                    if (str1 == null)
+                    {
+                        break;
+                    }
 
                     string[] words = str1.Split(words3);
 
@@ -2452,8 +2450,8 @@ namespace TorbeVia
 
         /// <summary>
         /// Classifies label records into text_dbf.txt. iExist picks the theme column: 1 orography,
-        /// 2 hydrography, 4 buildings. It is not reset per record, so an unmatched label inherits
-        /// the previous record's theme and the first one gets an empty theme.
+        /// 2 hydrography, 4 buildings. It is reset for each record, and an unmatched label gets a
+        /// blank code, description and theme.
         /// </summary>
         private int text_dbf()
         {
@@ -2488,7 +2486,7 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-
+                    iExist = 0;
 
                     quad54 = string.Copy(words[0]);
                     quad54 = quad54.PadLeft(6, ' ');
@@ -2584,6 +2582,10 @@ namespace TorbeVia
                     }
                     switch (iExist)
                     {
+                        case 0:
+                            quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                            str2 = string.Empty;
+                            break;
                         case 1:
                             str2 = "OROGRAFIA";
                             break;
@@ -2723,7 +2725,7 @@ namespace TorbeVia
                     }
 
                     // B regione norlebex  GHIAIONI
-                    if (words5[3].Contains("1302"))
+                    else if (words5[3].Contains("1302"))
                     {
                         str2 = "1A000GH   ";
                         quad54 = quad54 + str2 + "#";
@@ -2733,6 +2735,10 @@ namespace TorbeVia
                         str2 = "GHIAIONI";
                         str2 = str2.PadRight(80, ' ');
                         quad54 = quad54 + str2 + "#";
+                    }
+                    else
+                    {
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
 
 
@@ -2829,7 +2835,7 @@ namespace TorbeVia
                         quad54 = quad54 + str2 + "#";
                     }
                     // B regione norlebex  BOSCO, TAGLIATA
-                    if (words5[3].Contains("0503"))
+                    else if (words5[3].Contains("0503"))
                     {
                         str2 = "3A000LB   ";
                         quad54 = quad54 + str2 + "#";
@@ -2841,7 +2847,7 @@ namespace TorbeVia
                         quad54 = quad54 + str2 + "#";
                     }
                     // B regione norlebex  BOSCO
-                    if (words5[3].Contains("0504"))
+                    else if (words5[3].Contains("0504"))
                     {
                         str2 = "3A000BC   ";
                         quad54 = quad54 + str2 + "#";
@@ -2851,6 +2857,10 @@ namespace TorbeVia
                         str2 = "BOSCO";
                         str2 = str2.PadRight(80, ' ');
                         quad54 = quad54 + str2 + "#";
+                    }
+                    else
+                    {
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
                     }
 
 
@@ -2970,8 +2980,8 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Classifies spot heights (1102) into point_dbf.txt. The theme column is written only
-        /// inside the match, so unmatched records have one column fewer.
+        /// Classifies spot heights (1102) into point_dbf.txt. An unmatched record gets a blank
+        /// code, description and theme.
         /// </summary>
         private int point_dbf()
         {
@@ -3028,6 +3038,10 @@ namespace TorbeVia
 
 
 
+                    }
+                    else
+                    {
+                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#" + new string(' ', 20) + "#";
                     }
 
 
@@ -3120,8 +3134,8 @@ namespace TorbeVia
         }
 
         /// <summary>
-        /// Renumbers the six appended sections of line_shp.txtx into line_shp.txt. The returned
-        /// value is always 0, so a count mismatch inside addfile1_shp does not stop compactFiles.
+        /// Renumbers the appended sections of line_shp.txtx, at most six, into line_shp.txt.
+        /// Returns -1, as addfile1_shp does, when the renumbered total differs from the shape count.
         /// </summary>
         private int linea_shp()
         {
@@ -3133,7 +3147,7 @@ namespace TorbeVia
             int nnum = 6;
 
 
-            addfile1_shp(nnum, nameShape2, nameShape2a);
+            ic1 = addfile1_shp(nnum, nameShape2, nameShape2a);
 
 
 
@@ -3776,10 +3790,10 @@ namespace TorbeVia
             return iret;
         }
         /// <summary>
-        /// Copies the first section of a concatenated shp text file as is. For the remaining nfile
-        /// - 1 sections it rewrites each "Shape:" line so numbering continues from the first
-        /// section. The header reports nShapeT shapes and nPoints vertices. Returns -1 if the
-        /// renumbered total differs from nShapeT.
+        /// Copies the first section of a concatenated shp text file as is. For the remaining
+        /// sections, at most nfile - 1, it rewrites each "Shape:" line so numbering continues from
+        /// the first section. The header reports nShapeT shapes and nPoints vertices. Returns -1
+        /// if the renumbered total differs from nShapeT.
         /// </summary>
         private int addfile1_shp(int nfile, string file_r, string file_w)
         {
@@ -3838,8 +3852,12 @@ namespace TorbeVia
             for (int i = 1; i < nfile; i++)
             {
                 // Skips the section's own header and File Bounds lines. Only its shape count is
-                // used.
+                // used. A layer absent from the sheet has no section.
                 str1 = file1.ReadLine();
+                if (str1 == null)
+                {
+                    break;
+                }
                 words = str1.Split(words3);
 
                 nnumRec = int.Parse(words[2]);

@@ -44,6 +44,62 @@ namespace TorbeVia.Tests
         }
 
         [Fact]
+        public void Convert1_codiciNonPrevistiStratoMancanteECampiVuoti_siConverteESiRiapre()
+        {
+            Ambiente.Prepara();
+            string d = Ctr.Cartella(Ambiente.Dati + "ctr/", "047012");
+            int x = 1649200, y = 5044400;
+            // in every table a code that the conversion does not know, among known ones
+            Ctr.Linee(d, "CURVE", "047012", new[] { "1001", "1099", "1003" }, x, y);
+            // a contour with blank numbers (the integer field and the elevation)
+            Ctr.Dbf(d + "CURVE.dbf", Ctr.LINEE, new[] { "1", "047012", "CURVE", "1001", "", "", "", "", "", "", "300" },
+                new[] { "2", "047012", "CURVE", "1099", "", "", " ", "", "", "", " " },
+                new[] { "3", "047012", "CURVE", "1003", "", "", "", "", "", "", "320" });
+            Ctr.Linee(d, "ASTEVIA", "047012", new[] { "A217", "A299" }, x + 100, y);
+            Ctr.Linee(d, "IDROGRAF", "047012", new[] { "0401", "0499", "0414" }, x + 200, y);
+            Ctr.Linee(d, "ASTEFLU", "047012", new[] { "A401", "A499" }, x + 400, y);
+            Ctr.Linee(d, "VIABILIT", "047012", new[] { "0217", "0299" }, x + 500, y);
+            Ctr.Dbf(d + "TESTI.dbf", Ctr.TESTI,
+                new[] { "", "", "", "", "1", "047012", "testo", "1407", "", "", "", "", "", "Casa Torbe", "0" },
+                new[] { "", "", "", "", "2", "047012", "testo", "1499", "", "", "", "", "", "Sconosciuto", "0" },
+                new[] { "", "", "", "", "3", "047012", "testo", "1416", "", "", "", "", "", "Fontana", "0" });
+            Ctr.Dbf(d + "PUNTI_Q.dbf", Ctr.PUNTI,
+                new[] { "", "", "", "", "1", "047012", "quota", "1102", "", "", "", "", "", "512.4", "0" },
+                new[] { "", "", "", "", "2", "047012", "quota", "1199", "", "", "", "", "", "530.1", "0" });
+            Ctr.Dbf(d + "AREE_TER.dbf", Ctr.AREE, new[] { "1", "047012", "roccia", "1301" }, new[] { "2", "047012", "altro", "1399" });
+            Ctr.Dbf(d + "VEGET_A.dbf", Ctr.AREE, new[] { "1", "047012", "bosco", "0504" }, new[] { "2", "047012", "altro", "0599" });
+            Ctr.Shp(d + "VEGET_A", 15, Ctr.Quadrato(x + 1000, y + 300, 600), Ctr.Quadrato(x + 1800, y + 300, 600));
+            // no escarpments in the sheet
+            foreach (string f in Directory.GetFiles(d, "DISCONT.*")) File.Delete(f);
+            List<string> testi = new List<string>();
+            for (int i = 0; i < 8; i++) Ambiente.Rispondi(Ambiente.Messaggio(DialogResult.OK, testi));
+
+            Assert.Equal(0, new convert1().convert(d));
+
+            Assert.Equal(4, testi.Count);
+            Assert.Contains("0499", testi[0]);
+            Assert.Contains("A499", testi[1]);
+            Assert.Contains("0299", testi[2]);
+            Assert.Equal("eseguita la conversione", testi[3]);
+            Ambiente.Apri("047012");
+            Assert.Equal(12, ViewQ.nShapes);
+            Assert.Equal(3, ViewQ.nShapesT);
+            Assert.Equal(2, ViewQ.nShapesP);
+            Assert.Equal(4, ViewQ.nShapesA);
+            // each record in its columns: every feature is of the sheet, the unknown ones without code
+            for (int i = 0; i < ViewQ.nShapes; i++) Assert.Equal("047012", ViewQ.vectS[ViewQ.vectShapes[i].pntSimb].elemento);
+            for (int i = 0; i < ViewQ.nShapesT; i++) Assert.Equal("047012", ViewQ.vectT[ViewQ.vectShapesT[i].pntSimb].elemento);
+            for (int i = 0; i < ViewQ.nShapesP; i++) Assert.Equal("047012", ViewQ.vectP[ViewQ.vectShapesP[i].pntSimb].elemento);
+            for (int i = 0; i < ViewQ.nShapesA; i++) Assert.Equal("047012", ViewQ.vectA[ViewQ.vectShapesA[i].pntSimb].elemento);
+            Assert.Equal("", ViewQ.vectS[ViewQ.vectShapes[1].pntSimb].codice);
+            Assert.Equal("0.00", ViewQ.vectShapes[1].quota);
+            Assert.Equal("Sconosciuto", ViewQ.vectShapesT[1].testo);
+            Assert.Equal(new[] { "EDIFICATO", "", "IDROGRAFIA" }, Enumerable.Range(0, 3).Select(i => ViewQ.vectT[ViewQ.vectShapesT[i].pntSimb].classe));
+            Assert.Equal("", ViewQ.vectP[ViewQ.vectShapesP[1].pntSimb].codice);
+            Assert.Equal("", ViewQ.vectA[ViewQ.vectShapesA[3].pntSimb].codice);
+        }
+
+        [Fact]
         public void Extract1_sostituisceLArchivioEsistente()
         {
             Ambiente.Prepara();
@@ -88,6 +144,34 @@ namespace TorbeVia.Tests
             Assert.Equal(1, ViewQ.nShapesT);
             Assert.Equal(1, ViewQ.nShapesP);
             Assert.Equal(1, ViewQ.nShapesA);
+        }
+
+        [Fact]
+        public void ConvertF_elementoSenzaTesti_scriveGliStratiSeguenti()
+        {
+            Ambiente.Prepara();
+            string cartella = Ctr.CartellaVecchia(Ambiente.Dati + "04701.vecchio/");
+            // the only label is in 047011
+            Ctr.Dbf(cartella + "TEXT.dbf", "N10 C255 C255 C255 C255 C255 C255 C255 C255 N24 N24 C5 C5 N24",
+                new[] { "2", "1T000VD", "VALORE", "OROGRAFIA", "", "", "047011", "1", "300", "130", "0", "3", "2", "0" });
+            Ctr.Shp(cartella + "TEXT", 18, new double[] { 1647500, 5045200 });
+            Ambiente.Rispondi(Ambiente.Dialogo<InfoDialog2>(f =>
+            {
+                Ambiente.Trova<ListBox>(f, x => true).SelectedIndex = 1;
+                Ambiente.Trova<Button>(f, b => b.Text == "OK").PerformClick();
+            }));
+            convert conv = new convert();
+
+            Assert.Equal(0, conv.convertF(cartella));
+            FormIniz.nameSect = Path.GetFileName(cartella.TrimEnd('/'));
+            Assert.Equal(0, conv.splitFiles(cartella));
+            Assert.Equal(0, new Save().SaveFile1(FormIniz.nameElement));
+
+            using (ZipArchive a = ZipFile.OpenRead(FormIniz.cartellaElementi + "047012.zip"))
+                Assert.Equal(new[] { "area_dbf.txt", "area_shp.txt", "line_dbf.txt", "line_shp.txt", "point_dbf.txt", "point_shp.txt" },
+                    a.Entries.Select(e => e.Name).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+            Assert.Equal("numero records: 1", File.ReadLines(FormIniz.quadroUnione5000 + "point_dbf.txt").First());
+            Assert.Equal("numero records: 1", File.ReadLines(FormIniz.quadroUnione5000 + "area_dbf.txt").First());
         }
 
         [Fact]
@@ -181,10 +265,10 @@ namespace TorbeVia.Tests
     /// </summary>
     public static class Ctr
     {
-        const string LINEE = "N11 C6 C60 C20 C10 C10 N11 N11 C6 C6 N15 C1 C1";
-        const string AREE = "N11 C6 C60 C20 C10 C10 N11 N11 C6 C6 C60 N15 N15";
-        const string TESTI = "C20 C20 N11 N11 N11 C6 C60 C20 C10 C10 N11 N11 C6 C80 N20";
-        const string PUNTI = "C20 C20 N11 N11 N11 C6 C60 C20 C10 C10 N11 N11 C6 N20 N20";
+        public const string LINEE = "N11 C6 C60 C20 C10 C10 N11 N11 C6 C6 N15 C1 C1";
+        public const string AREE = "N11 C6 C60 C20 C10 C10 N11 N11 C6 C6 C60 N15 N15";
+        public const string TESTI = "C20 C20 N11 N11 N11 C6 C60 C20 C10 C10 N11 N11 C6 C80 N20";
+        public const string PUNTI = "C20 C20 N11 N11 N11 C6 C60 C20 C10 C10 N11 N11 C6 N20 N20";
 
         /// <summary>The ten CTR layers of element elem (corner from QU_5000) in folder dir.</summary>
         public static string Cartella(string dir, string elem)
@@ -214,7 +298,7 @@ namespace TorbeVia.Tests
         }
 
         // one line per code, going up the element, with elevations 300, 310, ...
-        static void Linee(string dir, string nome, string elem, string[] codici, int x, int y)
+        public static void Linee(string dir, string nome, string elem, string[] codici, int x, int y)
         {
             string[][] righe = new string[codici.Length][];
             double[][] forme = new double[codici.Length][];
@@ -232,14 +316,15 @@ namespace TorbeVia.Tests
         {
             Directory.CreateDirectory(dir);
             string larghi = "N10 C255 C255 C255 C255 C255 C255 C255";
+            // the trail and the first area have a blank number (" ")
             Dbf(dir + "LINE.dbf", larghi + " N24 N24",
                 new[] { "1", "1L000CD", "CURVA DI LIVELLO DIRETTRICE", "OROGRAFIA", "", "", "047011", "1", "0", "300" },
                 new[] { "2", "1L000CD", "CURVA DI LIVELLO DIRETTRICE", "OROGRAFIA", "", "", "047012", "1", "0", "300" },
-                new[] { "3", "5L000SE", "SENTIERO", "VIABILITA", "", "", "047012", "1", "0", "0" });
+                new[] { "3", "5L000SE", "SENTIERO", "VIABILITA", "", "", "047012", "1", " ", "0" });
             Shp(dir + "LINE", 13, new double[] { 1646100, 5045000, 1649000, 5045500 },
                 new double[] { 1649300, 5045000, 1652300, 5045500 }, new double[] { 1649300, 5046000, 1652300, 5046800 });
             Dbf(dir + "AREA.dbf", larghi + " N24 N24",
-                new[] { "1", "1A000RO", "ROCCIA", "OROGRAFIA", "", "", "047012", "1", "0", "0" },
+                new[] { "1", "1A000RO", "ROCCIA", "OROGRAFIA", "", "", "047012", "1", " ", "0" },
                 new[] { "2", "1A000RO", "ROCCIA", "OROGRAFIA", "", "", "047011", "1", "0", "0" });
             Shp(dir + "AREA", 15, Quadrato(1650000, 5045500, 400), Quadrato(1647000, 5045500, 400));
             Dbf(dir + "POINT.dbf", larghi + " N24 N24 N24 N24",
@@ -255,7 +340,7 @@ namespace TorbeVia.Tests
 
         static double[] P(double x, double y) { return new[] { x, y }; }
 
-        static double[] Quadrato(double x, double y, double l)
+        public static double[] Quadrato(double x, double y, double l)
         {
             return new[] { x, y, x, y + l, x + l, y + l, x + l, y, x, y };
         }
