@@ -64,6 +64,8 @@ namespace TorbeVia
         private const int SHPT_POLYGONM = 25;
         private const int SHPT_MULTIPOINTM = 28;
         private const int SHPT_MULTIPATCH = 31;
+        // code and description columns of a record whose code has no correspondence
+        private static readonly string codiceVuoto = new string(' ', 10) + "#" + new string(' ', 80) + "#";
 
         /// <summary>
         /// Full pipeline: clears old text output, converts each table and each geometry file by
@@ -1712,7 +1714,7 @@ namespace TorbeVia
                     }
                     else
                     {
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
 
 
@@ -1814,7 +1816,7 @@ namespace TorbeVia
                     }
                     else
                     {
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
 
                     str2 = "VIABILITA";
@@ -1966,7 +1968,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
@@ -2088,7 +2090,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
@@ -2221,7 +2223,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
@@ -2328,7 +2330,7 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
                     str2 = "VIABILITA";
                     str2 = str2.PadRight(20, ' ');
@@ -2583,7 +2585,7 @@ namespace TorbeVia
                     switch (iExist)
                     {
                         case 0:
-                            quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                            quad54 = quad54 + codiceVuoto;
                             str2 = string.Empty;
                             break;
                         case 1:
@@ -2738,7 +2740,7 @@ namespace TorbeVia
                     }
                     else
                     {
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
 
 
@@ -2860,7 +2862,7 @@ namespace TorbeVia
                     }
                     else
                     {
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#";
+                        quad54 = quad54 + codiceVuoto;
                     }
 
 
@@ -3041,7 +3043,7 @@ namespace TorbeVia
                     }
                     else
                     {
-                        quad54 = quad54 + new string(' ', 10) + "#" + new string(' ', 80) + "#" + new string(' ', 20) + "#";
+                        quad54 = quad54 + codiceVuoto + new string(' ', 20) + "#";
                     }
 
 
