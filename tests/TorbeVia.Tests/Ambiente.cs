@@ -79,6 +79,17 @@ namespace TorbeVia.Tests
             return zip;
         }
 
+        /// <summary>Replaces the file nome of the archive of codice with the given lines.</summary>
+        public static void Sostituisci(string codice, string nome, params string[] righe)
+        {
+            using (ZipArchive z = ZipFile.Open(FormIniz.cartellaElementi + codice + ".zip", ZipArchiveMode.Update))
+            {
+                z.GetEntry(nome).Delete();
+                using (StreamWriter w = new StreamWriter(z.CreateEntry(nome).Open()))
+                    foreach (string r in righe) w.WriteLine(r);
+            }
+        }
+
         /// <summary>Opens a sheet through FormIniz's own open path and returns the view.</summary>
         public static ViewQ Apri(string codice)
         {

@@ -115,6 +115,16 @@ namespace TorbeVia.Tests
                 Assert.Equal(new[] { "nuovo.txt" }, a.Entries.Select(e => e.Name).ToArray());
         }
 
+        // the steps of FormIniz's older conversion button
+        private static void ConvertiFormatoPrecedente(string cartella)
+        {
+            convert conv = new convert();
+            Assert.Equal(0, conv.convertF(cartella));
+            FormIniz.nameSect = Path.GetFileName(cartella.TrimEnd('/'));
+            Assert.Equal(0, conv.splitFiles(cartella));
+            Assert.Equal(0, new Save().SaveFile1(FormIniz.nameElement));
+        }
+
         [Fact]
         public void ConvertF_splitFiles_estraeLElementoSceltoNellArchivio()
         {
@@ -128,13 +138,8 @@ namespace TorbeVia.Tests
                 l.SelectedIndex = 1;
                 Ambiente.Trova<Button>(f, b => b.Text == "OK").PerformClick();
             }));
-            convert conv = new convert();
 
-            // the steps of FormIniz's older conversion button
-            Assert.Equal(0, conv.convertF(cartella));
-            FormIniz.nameSect = Path.GetFileName(cartella.TrimEnd('/'));
-            Assert.Equal(0, conv.splitFiles(cartella));
-            Assert.Equal(0, new Save().SaveFile1(FormIniz.nameElement));
+            ConvertiFormatoPrecedente(cartella);
 
             Assert.Equal(4, elenco.Count);
             Assert.Equal("047012      Torbe nord-est", elenco[1]);
@@ -160,12 +165,8 @@ namespace TorbeVia.Tests
                 Ambiente.Trova<ListBox>(f, x => true).SelectedIndex = 1;
                 Ambiente.Trova<Button>(f, b => b.Text == "OK").PerformClick();
             }));
-            convert conv = new convert();
 
-            Assert.Equal(0, conv.convertF(cartella));
-            FormIniz.nameSect = Path.GetFileName(cartella.TrimEnd('/'));
-            Assert.Equal(0, conv.splitFiles(cartella));
-            Assert.Equal(0, new Save().SaveFile1(FormIniz.nameElement));
+            ConvertiFormatoPrecedente(cartella);
 
             using (ZipArchive a = ZipFile.OpenRead(FormIniz.cartellaElementi + "047012.zip"))
                 Assert.Equal(new[] { "area_dbf.txt", "area_shp.txt", "line_dbf.txt", "line_shp.txt", "point_dbf.txt", "point_shp.txt" },

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
 using TorbeVia;
@@ -125,15 +124,8 @@ namespace TorbeVia.Tests
         public void GarminWaypoints_inserimentoInElementoSenzaPunti_numeraDaUno()
         {
             Ambiente.Prepara("047011");
-            using (ZipArchive z = ZipFile.Open(FormIniz.cartellaElementi + "047011.zip", ZipArchiveMode.Update))
-            {
-                z.GetEntry("point_dbf.txt").Delete();
-                z.GetEntry("point_shp.txt").Delete();
-                using (StreamWriter w = new StreamWriter(z.CreateEntry("point_dbf.txt").Open()))
-                    w.WriteLine("numero records: 0");
-                using (StreamWriter w = new StreamWriter(z.CreateEntry("point_shp.txt").Open()))
-                    w.WriteLine("Shapefile type: MultiPointZ  # of Shape: 0; # of Points: 0");
-            }
+            Ambiente.Sostituisci("047011", "point_dbf.txt", "numero records: 0");
+            Ambiente.Sostituisci("047011", "point_shp.txt", "Shapefile type: MultiPointZ  # of Shape: 0; # of Points: 0");
             Ambiente.Apri("047011");
             copiaGpx("waypoints.gpx");
             Ambiente.Rispondi(scegli("waypoints.gpx"));

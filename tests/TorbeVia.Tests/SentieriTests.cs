@@ -46,7 +46,7 @@ namespace TorbeVia.Tests
         {
             Ambiente.Prepara("047012", "047011");
             // a note of 047012 on numID 3, which on 047011 (no notes file) is "sentiero 4"
-            Sostituisci("notesentieri.txt", "1#", "3#nota di 047012#nota#0;#0;#");
+            Ambiente.Sostituisci("047012", "notesentieri.txt", "1#", "3#nota di 047012#nota#0;#0;#");
             ArchivioSent a = Apri(-1);
             Ambiente.Rispondi(Ambiente.Dialogo<ES2_inserisci>(f => Esegui(f, () =>
             {
@@ -286,18 +286,7 @@ namespace TorbeVia.Tests
                 z.GetEntry("notesentieri.txt").Delete();
                 z.CreateEntryFromFile(Ambiente.Radice + "/tests/TorbeVia.Tests/data/sentieri/notesentieri.txt", "notesentieri.txt");
             }
-            Sostituisci("Waypoints.txt", "2#", "2#2026-05-01#fontana#2;foto1.jpg;foto2.jpg;#waypoint.png#", "3#2026-05-01#bivio#0;#");
-        }
-
-        /// <summary>Replaces the file nome of 047012.zip with the given lines.</summary>
-        private static void Sostituisci(string nome, params string[] righe)
-        {
-            using (ZipArchive z = ZipFile.Open(FormIniz.cartellaElementi + "047012.zip", ZipArchiveMode.Update))
-            {
-                z.GetEntry(nome).Delete();
-                using (StreamWriter w = new StreamWriter(z.CreateEntry(nome).Open()))
-                    foreach (string r in righe) w.WriteLine(r);
-            }
+            Ambiente.Sostituisci("047012", "Waypoints.txt", "2#", "2#2026-05-01#fontana#2;foto1.jpg;foto2.jpg;#waypoint.png#", "3#2026-05-01#bivio#0;#");
         }
 
         /// <summary>Opens the archive form and picks row riga (-1 none).</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -306,16 +305,9 @@ namespace TorbeVia.Tests
         [Fact]
         public void ModificaCodici_suElementoSenzaTesti()
         {
-            Ambiente.Prepara();
-            using (ZipArchive a = ZipFile.Open(Ambiente.Archivio("047012"), ZipArchiveMode.Update))
-            {
-                a.GetEntry("text_dbf.txt").Delete();
-                a.GetEntry("text_shp.txt").Delete();
-                using (StreamWriter w = new StreamWriter(a.CreateEntry("text_dbf.txt").Open()))
-                    w.Write("numero records:      0\n");
-                using (StreamWriter w = new StreamWriter(a.CreateEntry("text_shp.txt").Open()))
-                    w.Write("Shapefile type: MultiPointZ  # of Shape:    0; # of Points: 0\nFile Bounds: 0, 0, 0, 0\n");
-            }
+            Ambiente.Prepara("047012");
+            Ambiente.Sostituisci("047012", "text_dbf.txt", "numero records:      0");
+            Ambiente.Sostituisci("047012", "text_shp.txt", "Shapefile type: MultiPointZ  # of Shape:    0; # of Points: 0", "File Bounds: 0, 0, 0, 0");
             Ambiente.Apri("047012");
             Assert.Equal(0, ViewQ.nSimbT);
 
