@@ -14,7 +14,7 @@ namespace TorbeVia
     {
         public static int callOpenUnione;   // 0 nessuna unione, 1 unione al prossimo disegno, 2 unione eseguita, 3 unione dentro openView
         public static int noFiles = 4;
-        // archivi senza ".zip" nell'ordine dei caricatori (program.cs): 0 nord-ovest, 1 nord-est, 2 sud-est, 3 sud-ovest
+        // archivi senza ".zip" nell'ordine dei caricatori (ViewQ.UnioneLineeTestiPunti.cs): 0 nord-ovest, 1 nord-est, 2 sud-est, 3 sud-ovest
         public static string[] fileUnione = { String.Empty, String.Empty, String.Empty, String.Empty };
 
         private ComboBox[] quadranti;
