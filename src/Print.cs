@@ -8,7 +8,7 @@ namespace TorbeVia
 {
     /// <summary>
     /// File > Stampa. With no print area chosen it starts the choice: the view tracks the
-    /// rectangle that the user drags on the map (ViewQ.8.cs, TrackPrintArea 1..3). With an area
+    /// rectangle that the user drags on the map (ViewQ.Mouse.cs, TrackPrintArea 1..3). With an area
     /// chosen it asks the scale and the file, and writes the map inside the area to a PDF page
     /// of the area's size at that scale, in millimetres.
     /// </summary>
@@ -169,7 +169,7 @@ namespace TorbeVia
             return v;
         }
 
-        /// <summary>Line symbols, with the skip rules of the screen (ViewQ.3.cs).</summary>
+        /// <summary>Line symbols, with the skip rules of the screen (ViewQ.Disegno.cs).</summary>
         private void linee(PdfContents c)
         {
             Scarpata danno = new Scarpata();

@@ -11,7 +11,7 @@ namespace TorbeVia
     /// </summary>
     public partial class SelezTesto : Form
     {
-        public static int selezTestoFlag;   // 0: modifica del testo selezionato (ViewQ.8.cs)
+        public static int selezTestoFlag;   // 0: modifica del testo selezionato (ViewQ.Mouse.cs)
 
         private NumberFormatInfo provider = new CultureInfo("en-US", false).NumberFormat;
 
