@@ -112,7 +112,7 @@ namespace TorbeVia
 
             //-2 ELIMINAZIONE DUPLICATI SU  LEGENDA (ELIMINAZIONE DUPLICATI SU  FILES) 
             //   EVITA ANOMALIE CON SELEZIONE PER CONTROLLO AREE IN CARTA
-            eliminaduplicati();
+            contaDuplicati();
 
             //-3 AGGIORNA VALORI SIMBOLI PER DDBB
 
@@ -450,7 +450,7 @@ namespace TorbeVia
         /// Counts repeated codes in each symbol list, sets the modified flag for any list that has
         /// repeats, and shows one summary message. ViewQ entries are not removed here.
         /// </summary>
-        private void eliminaduplicati()
+        private void contaDuplicati()
         {
             int i;
             int j;
