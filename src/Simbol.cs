@@ -390,9 +390,9 @@ namespace TorbeVia
             if (selectedType == 1)
             {
                 mess = "si vuole cancellare l'area ";
-                String codice_linea = dataGridView1[0, RowSelected].Value.ToString();
-                codice_linea = codice_linea.Trim();
-                mess = mess + codice_linea + " ?";
+                String codice_area = dataGridView1[0, RowSelected].Value.ToString();
+                codice_area = codice_area.Trim();
+                mess = mess + codice_area + " ?";
                 caption = "cancellazione";
                 if (MessageBox.Show(mess, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 {
@@ -408,7 +408,7 @@ namespace TorbeVia
                     {
                         mess = "delete from area where codice_area = @codice";
                         cmd.CommandText = mess;
-                        cmd.Parameters.AddWithValue("@codice", codice_linea);
+                        cmd.Parameters.AddWithValue("@codice", codice_area);
                         if (cmd.ExecuteNonQuery() == 0)
                         {
                             MessageBox.Show("cancellazione non eseguita");
@@ -490,9 +490,9 @@ namespace TorbeVia
             if (selectedType == 3)
             {
                 mess = "si vuole cancellare il testo ";
-                String codice_punto = dataGridView1[0, RowSelected].Value.ToString();
-                codice_punto = codice_punto.Trim();
-                mess = mess + codice_punto + " ?";
+                String codice_testo = dataGridView1[0, RowSelected].Value.ToString();
+                codice_testo = codice_testo.Trim();
+                mess = mess + codice_testo + " ?";
                 caption = "cancellazione";
                 if (MessageBox.Show(mess, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 {
@@ -506,7 +506,7 @@ namespace TorbeVia
                     {
                         mess = "delete from TEXT where codice_testo = @codice";
                         cmd.CommandText = mess;
-                        cmd.Parameters.AddWithValue("@codice", codice_punto);
+                        cmd.Parameters.AddWithValue("@codice", codice_testo);
                         if (cmd.ExecuteNonQuery() == 0)
                         {
                             MessageBox.Show("cancellazione non eseguita");
