@@ -22,8 +22,8 @@ namespace TorbeVia
             PointF[] polyloc = new PointF[count];
             for (int i = 0; i < count; i++)
             {
-                polyloc[i].X = (float)polygon[i].X;
-                polyloc[i].Y = (float)polygon[i].Y;
+                polyloc[i].X = polygon[i].X;
+                polyloc[i].Y = polygon[i].Y;
             }
 
             scarpata(iPen, polyloc, width, dash0, dash1, interp, dc0, ist, itype);
@@ -123,9 +123,9 @@ namespace TorbeVia
         {
             int count = polygon.Length;
             PointF[] poly2 = new PointF[count];
-            poly2[0] = (PointF)polygon[0];
+            poly2[0] = polygon[0];
             int kount = 1;
-            double interp2 = (double)interp;
+            double interp2 = interp;
             for (int i = 1; i < count; i++)
             {
                 double dx = polygon[i].X - poly2[kount - 1].X;
@@ -133,7 +133,7 @@ namespace TorbeVia
                 double len = Math.Sqrt(dx * dx + dy * dy);
                 if (len >= interp2)
                 {
-                    poly2[kount] = (PointF)polygon[i];
+                    poly2[kount] = polygon[i];
                     kount++;
                 }
             }
@@ -167,7 +167,7 @@ namespace TorbeVia
             PointF[] poly2 = new PointF[count];
             poly2[0] = polygon[0];
             int kount = 1;
-            double resol2 = (double)resol;
+            double resol2 = resol;
             for (int i = 1; i < count; i++)
             {
                 double dx = polygon[i].X - poly2[kount - 1].X;
@@ -245,9 +245,9 @@ namespace TorbeVia
                 {
                     double dB;
                     if (flag)
-                        dB = (double)dash1;
+                        dB = dash1;
                     else
-                        dB = (double)dash0;
+                        dB = dash0;
 
                     // pend is the slope of the normal to the segment, and sena and cosa are its
                     // unit components. For dx=3, dy=4: pend=-0.75, t2=1.25, sena=0.8, cosa=0.6, so
@@ -308,7 +308,7 @@ namespace TorbeVia
 
                 if (dx == 0)
                 {
-                    float dB = (float)dash0;
+                    float dB = dash0;
                     if (dy < 0.0)
                         dB = -dB;
 
@@ -317,7 +317,7 @@ namespace TorbeVia
                 }
                 else if (dy == 0)
                 {
-                    float dB = (float)dash0;
+                    float dB = dash0;
                     if (dx > 0.0)
                         dB = -dB;
 
@@ -393,7 +393,7 @@ namespace TorbeVia
                     }
                     else
                     {
-                        double dB = (double)(dash0 - dash1);
+                        double dB = dash0 - dash1;
                         double pend = -dx / dy;
                         double t2 = Math.Sqrt(1 + pend * pend);
                         double sena = 1 / t2;
@@ -427,7 +427,7 @@ namespace TorbeVia
             int kount = 1;
             double interp2 = interp;
 
-            double rest = (double)interp2;
+            double rest = interp2;
             double dis1 = 0;
             // inizio spigoli
             for (int i = 1; i < count; i++)
@@ -1189,8 +1189,8 @@ namespace TorbeVia
 
             for (int i = 0; i < count; i++)
             {
-                polyloc[i].X = (float)polygon[i].X;
-                polyloc[i].Y = (float)polygon[i].Y;
+                polyloc[i].X = polygon[i].X;
+                polyloc[i].Y = polygon[i].Y;
             }
 
             limiteDiBosco(iPen, polyloc, width, dash0, dash1, interp, diam, dc0, ist);
@@ -2160,7 +2160,7 @@ namespace TorbeVia
             float y33 = ymin;
             float yA = 0;
             float dist_line = 0;
-            float dash = (float)(dash0 + dash1);
+            float dash = dash0 + dash1;
             PointF pol1 = new PointF(0, y33) ;
             PointF pol2 = new PointF(0, y33);
 
