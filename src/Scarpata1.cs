@@ -46,8 +46,8 @@ namespace TorbeVia
             PointF[] poly = new PointF[npp];
             for (int i = 0; i < npp; i++)
             {
-                poly[i].X = (Single)polygon[i].X;
-                poly[i].Y = (Single)polygon[i].Y;
+                poly[i].X = polygon[i].X;
+                poly[i].Y = polygon[i].Y;
             }
             scarpata(iPen, poly, width, dash0, dash1, interp, buffer, ist, itype);
         }
@@ -1282,8 +1282,8 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
             PointF[] poly = new PointF[npp];
             for (int i = 0; i < npp; i++)
             {
-                poly[i].X = (Single)polygon[i].X;
-                poly[i].Y = (Single)polygon[i].Y;
+                poly[i].X = polygon[i].X;
+                poly[i].Y = polygon[i].Y;
             }
             limiteDiBosco(iPen, poly, width, dash0, dash1, interp, diam, buffer, ist);
         }
