@@ -307,26 +307,26 @@ namespace TorbeVia
                     double cost = 1 / dr;
                     double sint1;
                     sint1 = Math.Abs(slope / dr);
-                    double dy1 = ddd * cost;
+                    double dx1 = ddd * cost;
                     if (dx < 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
-                    double dx1 = ddd * sint1;
+                    double dy1 = ddd * sint1;
                     if (dx > 0 && dy > 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
-                    poly2[i].X = poly1[i].X - (Single)dy1;
-                    poly2[i].Y = poly1[i].Y - (Single)dx1;
+                    poly2[i].X = poly1[i].X - (Single)dx1;
+                    poly2[i].Y = poly1[i].Y - (Single)dy1;
                 }
             }
             // The first and last vertices have no incoming segment of their own, so they reuse the
@@ -387,26 +387,26 @@ namespace TorbeVia
                     double cost = 1 / dr;
                     double sint1;
                     sint1 = Math.Abs(slope / dr);
-                    double dy1 = d0 * cost;
+                    double dx1 = d0 * cost;
                     if (dx < 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
-                    double dx1 = d0 * sint1;
+                    double dy1 = d0 * sint1;
                     if (dx > 0 && dy > 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
-                    poly2[i].X = poly1[i].X - (Single)dy1;
-                    poly2[i].Y = poly1[i].Y - (Single)dx1;
+                    poly2[i].X = poly1[i].X - (Single)dx1;
+                    poly2[i].Y = poly1[i].Y - (Single)dy1;
                 }
             }
             PointF d = new PointF(0, 0);
@@ -463,26 +463,26 @@ namespace TorbeVia
                         double cost = 1 / dr;
                         double sint1;
                         sint1 = Math.Abs(slope / dr);
-                        double dy1 = dddd * cost;
+                        double dx1 = dddd * cost;
                         if (dx < 0 && dy < 0)
                         {
-                            dy1 = -dy1;
+                            dx1 = -dx1;
                         }
                         if (dx > 0 && dy < 0)
                         {
-                            dy1 = -dy1;
+                            dx1 = -dx1;
                         }
-                        double dx1 = dddd * sint1;
+                        double dy1 = dddd * sint1;
                         if (dx > 0 && dy > 0)
                         {
-                            dx1 = -dx1;
+                            dy1 = -dy1;
                         }
                         if (dx > 0 && dy < 0)
                         {
-                            dx1 = -dx1;
+                            dy1 = -dy1;
                         }
-                        poly1[i].X = poly1[i].X - (Single)dy1;
-                        poly1[i].Y = poly1[i].Y - (Single)dx1;
+                        poly1[i].X = poly1[i].X - (Single)dx1;
+                        poly1[i].Y = poly1[i].Y - (Single)dy1;
                     }
                 }
             }
