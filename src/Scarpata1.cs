@@ -780,7 +780,7 @@ namespace TorbeVia
         , Single dash1, Single dist_linee, Single offset, Int32 ist, Int32 lst)
         {
             char[] delim0 = new char[] { ',', '/' };
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             Int32 ipo = ViewQ.vectShapesA[ist].nParts;
             int[] Parts = new Int32[ipo + 1];
             if (ipo > 1)
@@ -788,10 +788,10 @@ namespace TorbeVia
                 // Parts_string holds the start index of each part, separated by ',' or '/'.
                 // Parts[ipo] = nVertices closes the last range, so each part spans
                 // Parts[i]..Parts[i+1].
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -1340,17 +1340,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
         , Single dash1, Single dist_linee, Single inclinazione, Int32 ist, Int32 lst)
         {
             char[] delim0 = new char[] { ',', '/' };
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             Int32 ipo = ViewQ.vectShapesA[ist].nParts;
             int[] Parts = new Int32[ipo + 1];
             double alphaR;
             double alpha;
             if (ipo > 1)
             {
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -1802,7 +1802,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
         private void calcolo_inclinazione(Int32 ist, ref double alphaR)
         {
             char[] delim0 = new char[] { ',', '/' };
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             NumberFormatInfo nfi = new NumberFormatInfo();
             // Contour elevations are parsed with invariant-style en-US formatting, so a decimal
             // point parses the same under any local culture.
@@ -1812,10 +1812,10 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
             int[] Parts = new Int32[ipo + 1];
             if (ipo > 1)
             {
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -2103,15 +2103,15 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
         {
             char[] delim0 = new char[] { ',', '/' };
             
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             Int32 ipo = ViewQ.vectShapesA[ist].nParts;
             int[] Parts = new Int32[ipo + 1];
             if (ipo > 1)
             {
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
