@@ -713,10 +713,10 @@ namespace TorbeVia
                 // [x3[2],x3[3]], and so on.
                 Int32 ipiu = (ipr + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 Single sp = dash0 + dash1;
                 PointF pd = new PointF(xx, Y);
-                PointF pa = new PointF(yy, Y);
+                PointF pa = new PointF(xfin, Y);
                 // The span start snaps onto this row's dash grid offs + k*sp, so dashes line up
                 // with the phase and not with the polygon edge. Each search is capped at 1000
                 // steps.
@@ -757,15 +757,15 @@ namespace TorbeVia
                     // at x1. sp must be positive, otherwise the loop never advances.
                     do
                     {
-                        yy = xx + dash0;
-                        if (yy > x1)
+                        xfin = xx + dash0;
+                        if (xfin > x1)
                         {
-                            yy = x1;
+                            xfin = x1;
                         }
                         pd.X = xx;
-                        pa.X = yy;
+                        pa.X = xfin;
                         buffer.Graphics.DrawLine(iPen, pd, pa);
-                        xx = yy + dash1;
+                        xx = xfin + dash1;
                     } while (xx < x1);
                 }
             }
@@ -1051,10 +1051,10 @@ namespace TorbeVia
                 }
                 Int32 ipiu = (ipr + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 Single sp = dash0 + dash1;
                 PointF pd = new PointF(xx, Y);
-                PointF pa = new PointF(yy, Y);
+                PointF pa = new PointF(xfin, Y);
                 for (Int32 i = 0; i < ipiu; i++)
                 {
                     Int32 ipai = 2 * i;
@@ -1199,15 +1199,15 @@ namespace TorbeVia
                                 Single x11 = x3i[ipai92];
                                 do
                                 {
-                                    yy = xx + dash0;
-                                    if (yy > x11)
+                                    xfin = xx + dash0;
+                                    if (xfin > x11)
                                     {
-                                        yy = x11;
+                                        xfin = x11;
                                     }
                                     pd.X = xx;
-                                    pa.X = yy;
+                                    pa.X = xfin;
                                     buffer.Graphics.DrawLine(iPen, pd, pa);
-                                    xx = yy + dash1;
+                                    xx = xfin + dash1;
                                 } while (xx < x11);
                                 xx = x3i[ipai92 + 1];
                                 if (offs < xx)
@@ -1236,15 +1236,15 @@ namespace TorbeVia
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx;
-                                pa.X = yy;
+                                pa.X = xfin;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                             // Skips the unholed drawing below, because this span has already been
                             // drawn around its holes.
@@ -1253,15 +1253,15 @@ namespace TorbeVia
                     }
                     do
                     {
-                        yy = xx + dash0;
-                        if (yy > x1)
+                        xfin = xx + dash0;
+                        if (xfin > x1)
                         {
-                            yy = x1;
+                            xfin = x1;
                         }
                         pd.X = xx;
-                        pa.X = yy;
+                        pa.X = xfin;
                         buffer.Graphics.DrawLine(iPen, pd, pa);
-                        xx = yy + dash1;
+                        xx = xfin + dash1;
                     } while (xx < x1);
                 }
             }
@@ -1619,9 +1619,9 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 }
                 Int32 ipiu = (ipr9 + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 PointF pd = new PointF(xx, Y);
-                PointF pa = new PointF(yy, Y);
+                PointF pa = new PointF(xfin, Y);
 
                 // No dash-grid snapping here, so rows start exactly at the edge crossing and
                 // successive rows are not staggered.
@@ -1741,53 +1741,53 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                 Single x11 = x3i[ipai92];
                                 do
                                 {
-                                    yy = xx + dash0;
-                                    if (yy > x11)
+                                    xfin = xx + dash0;
+                                    if (xfin > x11)
                                     {
-                                        yy = x11;
+                                        xfin = x11;
                                     }
                                     // Inverse rotation back to screen space: x' = x*co - y*si, y'
                                     // = x*si + y*co.
                                     pd.X = xx * co - Y * si;
                                     pd.Y = xx * si + Y * co;
-                                    pa.X = yy * co - Y * si;
-                                    pa.Y = yy * si + Y * co;
+                                    pa.X = xfin * co - Y * si;
+                                    pa.Y = xfin * si + Y * co;
                                     buffer.Graphics.DrawLine(iPen, pd, pa);
-                                    xx = yy + dash1;
+                                    xx = xfin + dash1;
                                 } while (xx < x11);
                                 xx = x3i[ipai92 + 1];
                                 ipai92 = ipai92 + 2;
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx * co - Y * si;
                                 pd.Y = xx * si + Y * co;
-                                pa.X = yy * co - Y * si;
-                                pa.Y = yy * si + Y * co;
+                                pa.X = xfin * co - Y * si;
+                                pa.Y = xfin * si + Y * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                             continue;
                         }
                     }
                     do
                     {
-                        yy = xx + dash0;
-                        if (yy > x1)
+                        xfin = xx + dash0;
+                        if (xfin > x1)
                         {
-                            yy = x1;
+                            xfin = x1;
                         }
                         pd.X = xx * co - Y * si;
                         pd.Y = xx * si + Y * co;
-                        pa.X = yy * co - Y * si;
-                        pa.Y = yy * si + Y * co;
+                        pa.X = xfin * co - Y * si;
+                        pa.Y = xfin * si + Y * co;
                         buffer.Graphics.DrawLine(iPen, pd, pa);
-                        xx = yy + dash1;
+                        xx = xfin + dash1;
                     } while (xx < x1);
                 }
             }
@@ -2331,10 +2331,10 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 }
                 Int32 ipiu = (ipr11 + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 Single sp = dash0 + dash1;
                 PointF pd = new PointF(xx, ymini);
-                PointF pa = new PointF(yy, ymini);
+                PointF pa = new PointF(xfin, ymini);
 
                 for (Int32 i = 0; i < ipiu; i++)
                 {
@@ -2439,17 +2439,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             Single xh = xI3[0];
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > xh)
+                                xfin = xx + dash0;
+                                if (xfin > xh)
                                 {
-                                    yy = xh;
+                                    xfin = xh;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < xh);
                             xx = xI3[1];
                             if (offs < xx)
@@ -2476,17 +2476,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                         }
                         if (ipr11 == 4)
@@ -2494,17 +2494,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             Single xh = xI3[0];
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > xh)
+                                xfin = xx + dash0;
+                                if (xfin > xh)
                                 {
-                                    yy = xh;
+                                    xfin = xh;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < xh);
                             xx = xI3[1];
                             if (offs < xx)
@@ -2532,17 +2532,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             xh = xI3[2];
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > xh)
+                                xfin = xx + dash0;
+                                if (xfin > xh)
                                 {
-                                    yy = xh;
+                                    xfin = xh;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < xh);
                             xx = xI3[3];
                             if (offs < xx)
@@ -2569,17 +2569,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                         }
                     }
@@ -2587,17 +2587,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     {
                         do
                         {
-                            yy = xx + dash0;
-                            if (yy > x1)
+                            xfin = xx + dash0;
+                            if (xfin > x1)
                             {
-                                yy = x1;
+                                xfin = x1;
                             }
                             pd.X = xx * co - ymini * si;
                             pd.Y = xx * si + ymini * co;
-                            pa.X = yy * co - ymini * si;
-                            pa.Y = yy * si + ymini * co;
+                            pa.X = xfin * co - ymini * si;
+                            pa.Y = xfin * si + ymini * co;
                             buffer.Graphics.DrawLine(iPen, pd, pa);
-                            xx = yy + dash1;
+                            xx = xfin + dash1;
                         } while (xx < x1);
                     }
                 }
