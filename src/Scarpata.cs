@@ -2076,14 +2076,14 @@ namespace TorbeVia
             float resol = 1f;
             normalize(poly2, ref poly, resol, ist);
             int count2 = poly.Length;
-            float x1 = (float)Math.Sin(alpha);
-            float x2 = (float)Math.Cos(alpha);
+            float sena = (float)Math.Sin(alpha);
+            float cosa = (float)Math.Cos(alpha);
 
             poly1 = new PointF[count2];
             for (int ii = 0; ii < count2; ii++)
             {
-                poly1[ii].X = poly[ii].X *x2 + poly[ii].Y * x1;
-                poly1[ii].Y = -poly[ii].X * x1 + poly[ii].Y * x2;
+                poly1[ii].X = poly[ii].X *cosa + poly[ii].Y * sena;
+                poly1[ii].Y = -poly[ii].X * sena + poly[ii].Y * cosa;
             }
 
             nSim = 0;
@@ -2136,8 +2136,8 @@ namespace TorbeVia
                 for (int ii = 0; ii < count3; ii++)
                 {
                     float xv = poly[ii].X;
-                    poly[ii].X = xv * x2 + poly[ii].Y * x1;
-                    poly[ii].Y = -xv * x1 + poly[ii].Y * x2;
+                    poly[ii].X = xv * cosa + poly[ii].Y * sena;
+                    poly[ii].Y = -xv * sena + poly[ii].Y * cosa;
                 }
             }
 
@@ -2364,8 +2364,8 @@ namespace TorbeVia
                             {
                                 xc = xa + dash0;
                                 if (xc > xi1) xc = xi1;
-                                pol1.X = xa * x2 - y33 * x1; pol1.Y = xa * x1 + y33 * x2;
-                                pol2.X = xc * x2 - y33 * x1; pol2.Y = xc * x1 + y33 * x2;
+                                pol1.X = xa * cosa - y33 * sena; pol1.Y = xa * sena + y33 * cosa;
+                                pol2.X = xc * cosa - y33 * sena; pol2.Y = xc * sena + y33 * cosa;
                                 dc0.DrawLine(iPen, pol1, pol2);
                                 xa = xc + dash1;
                             }
@@ -2399,8 +2399,8 @@ namespace TorbeVia
                                 xc = xa + dash0;
                                 if (xc > xb) xc = xb;
 
-                                pol1.X = xa * x2 - y33 * x1; pol1.Y = xa * x1 + y33 * x2;
-                                pol2.X = xc * x2 - y33 * x1; pol2.Y = xc * x1 + y33 * x2;
+                                pol1.X = xa * cosa - y33 * sena; pol1.Y = xa * sena + y33 * cosa;
+                                pol2.X = xc * cosa - y33 * sena; pol2.Y = xc * sena + y33 * cosa;
                                 dc0.DrawLine(iPen, pol1, pol2);
                                 xa = xc + dash1;
                             }
@@ -2414,8 +2414,8 @@ namespace TorbeVia
                             {
                                 xc = xa + dash0;
                                 if (xc > xi1) xc = xi1;
-                                pol1.X = xa * x2 - y33 * x1; pol1.Y = xa * x1 + y33 * x2;
-                                pol2.X = xc * x2 - y33 * x1; pol2.Y = xc * x1 + y33 * x2;
+                                pol1.X = xa * cosa - y33 * sena; pol1.Y = xa * sena + y33 * cosa;
+                                pol2.X = xc * cosa - y33 * sena; pol2.Y = xc * sena + y33 * cosa;
                                 dc0.DrawLine(iPen, pol1, pol2);
                                 xa = xc + dash1;
                             }
@@ -2448,10 +2448,10 @@ namespace TorbeVia
                             {
                                 xc = xa + dash0;
                                 if (xc > xi1) xc = xi1;
-                                pol1.X = xa * x2 - y33 * x1;
-                                pol1.Y = xa * x1 + y33 * x2;
-                                pol2.X = xc * x2 - y33 * x1;
-                                pol2.Y = xc * x1 + y33 * x2;
+                                pol1.X = xa * cosa - y33 * sena;
+                                pol1.Y = xa * sena + y33 * cosa;
+                                pol2.X = xc * cosa - y33 * sena;
+                                pol2.Y = xc * sena + y33 * cosa;
                                 dc0.DrawLine(iPen, pol1, pol2);
                                 xa = xc + dash1;
                             }
@@ -2483,10 +2483,10 @@ namespace TorbeVia
                             {
                                 xc = xa + dash0;
                                 if (xc > xb) xc = xb;
-                                pol1.X = xa * x2 - y33 * x1;
-                                pol1.Y = xa * x1 + y33 * x2;
-                                pol2.X = xc * x2 - y33 * x1;
-                                pol2.Y = xc * x1 + y33 * x2;
+                                pol1.X = xa * cosa - y33 * sena;
+                                pol1.Y = xa * sena + y33 * cosa;
+                                pol2.X = xc * cosa - y33 * sena;
+                                pol2.Y = xc * sena + y33 * cosa;
                                 dc0.DrawLine(iPen, pol1, pol2);
                                 xa = xc + dash1;
                             }
@@ -2499,10 +2499,10 @@ namespace TorbeVia
                         {
                             xc = xa + dash0;
                             if (xc > xb) xc = xb;
-                            pol1.X = xa * x2 - y33 * x1;
-                            pol1.Y = xa * x1 + y33 * x2;
-                            pol2.X = xc * x2 - y33 * x1;
-                            pol2.Y = xc * x1 + y33 * x2;
+                            pol1.X = xa * cosa - y33 * sena;
+                            pol1.Y = xa * sena + y33 * cosa;
+                            pol2.X = xc * cosa - y33 * sena;
+                            pol2.Y = xc * sena + y33 * cosa;
                             dc0.DrawLine(iPen, pol1, pol2);
                             xa = xc + dash1;
                         }
