@@ -1955,16 +1955,16 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 {
                     return;
                 }
-                Int32[] quota1 = new Int32[iii];
+                Int32[] distLinea = new Int32[iii];
                 Int32[] qq1 = new Int32[iii];
                 for (Int32 i = 0; i < iii; i++)
                 {
                     Int32 ipuntL = linee[i];
                     qq1[i] = 0;
-                    quota1[i] = Int32.MaxValue;
+                    distLinea[i] = Int32.MaxValue;
                     if (ipuntL >= 0)
                     {
-                        // A parsed elevation of 0 leaves quota1 at the largest Int32, so the
+                        // A parsed elevation of 0 leaves distLinea at the largest Int32, so the
                         // nearest-line search below picks such a line only when no line with an
                         // elevation is near.
                         qq1[i] = (Int32)(Single.Parse(ViewQ.vectShapes[ipuntL].quota, nfi));
@@ -1992,7 +1992,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                     distq = dist1[mm];
                                 }
                             }
-                            quota1[i] = distq;
+                            distLinea[i] = distq;
                         }
                     }
                 }
@@ -2012,7 +2012,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     System.Windows.Forms.MessageBox.Show(ppp);
                     return;
                 }
-                Int32 qqa = quota1[iisx];
+                Int32 distMin = distLinea[iisx];
                 Int32 iidis = iisx;
                 for (Int32 i = iisx; i < iii; i++)
                 {
@@ -2020,9 +2020,9 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     {
                         continue;
                     }
-                    if (qqa > quota1[i])
+                    if (distMin > distLinea[i])
                     {
-                        qqa = quota1[i];
+                        distMin = distLinea[i];
                         iidis = i;
                     }
                 }
