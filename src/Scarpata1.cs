@@ -46,8 +46,8 @@ namespace TorbeVia
             PointF[] poly = new PointF[npp];
             for (int i = 0; i < npp; i++)
             {
-                poly[i].X = (Single)polygon[i].X;
-                poly[i].Y = (Single)polygon[i].Y;
+                poly[i].X = polygon[i].X;
+                poly[i].Y = polygon[i].Y;
             }
             scarpata(iPen, poly, width, dash0, dash1, interp, buffer, ist, itype);
         }
@@ -307,26 +307,26 @@ namespace TorbeVia
                     double cost = 1 / dr;
                     double sint1;
                     sint1 = Math.Abs(slope / dr);
-                    double dy1 = ddd * cost;
+                    double dx1 = ddd * cost;
                     if (dx < 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
-                    double dx1 = ddd * sint1;
+                    double dy1 = ddd * sint1;
                     if (dx > 0 && dy > 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
-                    poly2[i].X = poly1[i].X - (Single)dy1;
-                    poly2[i].Y = poly1[i].Y - (Single)dx1;
+                    poly2[i].X = poly1[i].X - (Single)dx1;
+                    poly2[i].Y = poly1[i].Y - (Single)dy1;
                 }
             }
             // The first and last vertices have no incoming segment of their own, so they reuse the
@@ -387,26 +387,26 @@ namespace TorbeVia
                     double cost = 1 / dr;
                     double sint1;
                     sint1 = Math.Abs(slope / dr);
-                    double dy1 = d0 * cost;
+                    double dx1 = d0 * cost;
                     if (dx < 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dy1 = -dy1;
+                        dx1 = -dx1;
                     }
-                    double dx1 = d0 * sint1;
+                    double dy1 = d0 * sint1;
                     if (dx > 0 && dy > 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
                     if (dx > 0 && dy < 0)
                     {
-                        dx1 = -dx1;
+                        dy1 = -dy1;
                     }
-                    poly2[i].X = poly1[i].X - (Single)dy1;
-                    poly2[i].Y = poly1[i].Y - (Single)dx1;
+                    poly2[i].X = poly1[i].X - (Single)dx1;
+                    poly2[i].Y = poly1[i].Y - (Single)dy1;
                 }
             }
             PointF d = new PointF(0, 0);
@@ -463,26 +463,26 @@ namespace TorbeVia
                         double cost = 1 / dr;
                         double sint1;
                         sint1 = Math.Abs(slope / dr);
-                        double dy1 = dddd * cost;
+                        double dx1 = dddd * cost;
                         if (dx < 0 && dy < 0)
                         {
-                            dy1 = -dy1;
+                            dx1 = -dx1;
                         }
                         if (dx > 0 && dy < 0)
                         {
-                            dy1 = -dy1;
+                            dx1 = -dx1;
                         }
-                        double dx1 = dddd * sint1;
+                        double dy1 = dddd * sint1;
                         if (dx > 0 && dy > 0)
                         {
-                            dx1 = -dx1;
+                            dy1 = -dy1;
                         }
                         if (dx > 0 && dy < 0)
                         {
-                            dx1 = -dx1;
+                            dy1 = -dy1;
                         }
-                        poly1[i].X = poly1[i].X - (Single)dy1;
-                        poly1[i].Y = poly1[i].Y - (Single)dx1;
+                        poly1[i].X = poly1[i].X - (Single)dx1;
+                        poly1[i].Y = poly1[i].Y - (Single)dy1;
                     }
                 }
             }
@@ -713,10 +713,10 @@ namespace TorbeVia
                 // [x3[2],x3[3]], and so on.
                 Int32 ipiu = (ipr + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 Single sp = dash0 + dash1;
                 PointF pd = new PointF(xx, Y);
-                PointF pa = new PointF(yy, Y);
+                PointF pa = new PointF(xfin, Y);
                 // The span start snaps onto this row's dash grid offs + k*sp, so dashes line up
                 // with the phase and not with the polygon edge. Each search is capped at 1000
                 // steps.
@@ -757,15 +757,15 @@ namespace TorbeVia
                     // at x1. sp must be positive, otherwise the loop never advances.
                     do
                     {
-                        yy = xx + dash0;
-                        if (yy > x1)
+                        xfin = xx + dash0;
+                        if (xfin > x1)
                         {
-                            yy = x1;
+                            xfin = x1;
                         }
                         pd.X = xx;
-                        pa.X = yy;
+                        pa.X = xfin;
                         buffer.Graphics.DrawLine(iPen, pd, pa);
-                        xx = yy + dash1;
+                        xx = xfin + dash1;
                     } while (xx < x1);
                 }
             }
@@ -780,7 +780,7 @@ namespace TorbeVia
         , Single dash1, Single dist_linee, Single offset, Int32 ist, Int32 lst)
         {
             char[] delim0 = new char[] { ',', '/' };
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             Int32 ipo = ViewQ.vectShapesA[ist].nParts;
             int[] Parts = new Int32[ipo + 1];
             if (ipo > 1)
@@ -788,10 +788,10 @@ namespace TorbeVia
                 // Parts_string holds the start index of each part, separated by ',' or '/'.
                 // Parts[ipo] = nVertices closes the last range, so each part spans
                 // Parts[i]..Parts[i+1].
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -1051,10 +1051,10 @@ namespace TorbeVia
                 }
                 Int32 ipiu = (ipr + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 Single sp = dash0 + dash1;
                 PointF pd = new PointF(xx, Y);
-                PointF pa = new PointF(yy, Y);
+                PointF pa = new PointF(xfin, Y);
                 for (Int32 i = 0; i < ipiu; i++)
                 {
                     Int32 ipai = 2 * i;
@@ -1199,15 +1199,15 @@ namespace TorbeVia
                                 Single x11 = x3i[ipai92];
                                 do
                                 {
-                                    yy = xx + dash0;
-                                    if (yy > x11)
+                                    xfin = xx + dash0;
+                                    if (xfin > x11)
                                     {
-                                        yy = x11;
+                                        xfin = x11;
                                     }
                                     pd.X = xx;
-                                    pa.X = yy;
+                                    pa.X = xfin;
                                     buffer.Graphics.DrawLine(iPen, pd, pa);
-                                    xx = yy + dash1;
+                                    xx = xfin + dash1;
                                 } while (xx < x11);
                                 xx = x3i[ipai92 + 1];
                                 if (offs < xx)
@@ -1236,15 +1236,15 @@ namespace TorbeVia
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx;
-                                pa.X = yy;
+                                pa.X = xfin;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                             // Skips the unholed drawing below, because this span has already been
                             // drawn around its holes.
@@ -1253,15 +1253,15 @@ namespace TorbeVia
                     }
                     do
                     {
-                        yy = xx + dash0;
-                        if (yy > x1)
+                        xfin = xx + dash0;
+                        if (xfin > x1)
                         {
-                            yy = x1;
+                            xfin = x1;
                         }
                         pd.X = xx;
-                        pa.X = yy;
+                        pa.X = xfin;
                         buffer.Graphics.DrawLine(iPen, pd, pa);
-                        xx = yy + dash1;
+                        xx = xfin + dash1;
                     } while (xx < x1);
                 }
             }
@@ -1282,8 +1282,8 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
             PointF[] poly = new PointF[npp];
             for (int i = 0; i < npp; i++)
             {
-                poly[i].X = (Single)polygon[i].X;
-                poly[i].Y = (Single)polygon[i].Y;
+                poly[i].X = polygon[i].X;
+                poly[i].Y = polygon[i].Y;
             }
             limiteDiBosco(iPen, poly, width, dash0, dash1, interp, diam, buffer, ist);
         }
@@ -1340,17 +1340,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
         , Single dash1, Single dist_linee, Single inclinazione, Int32 ist, Int32 lst)
         {
             char[] delim0 = new char[] { ',', '/' };
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             Int32 ipo = ViewQ.vectShapesA[ist].nParts;
             int[] Parts = new Int32[ipo + 1];
             double alphaR;
             double alpha;
             if (ipo > 1)
             {
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -1619,9 +1619,9 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 }
                 Int32 ipiu = (ipr9 + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 PointF pd = new PointF(xx, Y);
-                PointF pa = new PointF(yy, Y);
+                PointF pa = new PointF(xfin, Y);
 
                 // No dash-grid snapping here, so rows start exactly at the edge crossing and
                 // successive rows are not staggered.
@@ -1741,53 +1741,53 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                 Single x11 = x3i[ipai92];
                                 do
                                 {
-                                    yy = xx + dash0;
-                                    if (yy > x11)
+                                    xfin = xx + dash0;
+                                    if (xfin > x11)
                                     {
-                                        yy = x11;
+                                        xfin = x11;
                                     }
                                     // Inverse rotation back to screen space: x' = x*co - y*si, y'
                                     // = x*si + y*co.
                                     pd.X = xx * co - Y * si;
                                     pd.Y = xx * si + Y * co;
-                                    pa.X = yy * co - Y * si;
-                                    pa.Y = yy * si + Y * co;
+                                    pa.X = xfin * co - Y * si;
+                                    pa.Y = xfin * si + Y * co;
                                     buffer.Graphics.DrawLine(iPen, pd, pa);
-                                    xx = yy + dash1;
+                                    xx = xfin + dash1;
                                 } while (xx < x11);
                                 xx = x3i[ipai92 + 1];
                                 ipai92 = ipai92 + 2;
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx * co - Y * si;
                                 pd.Y = xx * si + Y * co;
-                                pa.X = yy * co - Y * si;
-                                pa.Y = yy * si + Y * co;
+                                pa.X = xfin * co - Y * si;
+                                pa.Y = xfin * si + Y * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                             continue;
                         }
                     }
                     do
                     {
-                        yy = xx + dash0;
-                        if (yy > x1)
+                        xfin = xx + dash0;
+                        if (xfin > x1)
                         {
-                            yy = x1;
+                            xfin = x1;
                         }
                         pd.X = xx * co - Y * si;
                         pd.Y = xx * si + Y * co;
-                        pa.X = yy * co - Y * si;
-                        pa.Y = yy * si + Y * co;
+                        pa.X = xfin * co - Y * si;
+                        pa.Y = xfin * si + Y * co;
                         buffer.Graphics.DrawLine(iPen, pd, pa);
-                        xx = yy + dash1;
+                        xx = xfin + dash1;
                     } while (xx < x1);
                 }
             }
@@ -1802,7 +1802,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
         private void calcolo_inclinazione(Int32 ist, ref double alphaR)
         {
             char[] delim0 = new char[] { ',', '/' };
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             NumberFormatInfo nfi = new NumberFormatInfo();
             // Contour elevations are parsed with invariant-style en-US formatting, so a decimal
             // point parses the same under any local culture.
@@ -1812,10 +1812,10 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
             int[] Parts = new Int32[ipo + 1];
             if (ipo > 1)
             {
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -1955,16 +1955,16 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 {
                     return;
                 }
-                Int32[] quota1 = new Int32[iii];
+                Int32[] distLinea = new Int32[iii];
                 Int32[] qq1 = new Int32[iii];
                 for (Int32 i = 0; i < iii; i++)
                 {
                     Int32 ipuntL = linee[i];
                     qq1[i] = 0;
-                    quota1[i] = Int32.MaxValue;
+                    distLinea[i] = Int32.MaxValue;
                     if (ipuntL >= 0)
                     {
-                        // A parsed elevation of 0 leaves quota1 at the largest Int32, so the
+                        // A parsed elevation of 0 leaves distLinea at the largest Int32, so the
                         // nearest-line search below picks such a line only when no line with an
                         // elevation is near.
                         qq1[i] = (Int32)(Single.Parse(ViewQ.vectShapes[ipuntL].quota, nfi));
@@ -1992,7 +1992,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                                     distq = dist1[mm];
                                 }
                             }
-                            quota1[i] = distq;
+                            distLinea[i] = distq;
                         }
                     }
                 }
@@ -2012,7 +2012,7 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     System.Windows.Forms.MessageBox.Show(ppp);
                     return;
                 }
-                Int32 qqa = quota1[iisx];
+                Int32 distMin = distLinea[iisx];
                 Int32 iidis = iisx;
                 for (Int32 i = iisx; i < iii; i++)
                 {
@@ -2020,9 +2020,9 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     {
                         continue;
                     }
-                    if (qqa > quota1[i])
+                    if (distMin > distLinea[i])
                     {
-                        qqa = quota1[i];
+                        distMin = distLinea[i];
                         iidis = i;
                     }
                 }
@@ -2103,15 +2103,15 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
         {
             char[] delim0 = new char[] { ',', '/' };
             
-            string[] cripristi = new string[5];
+            string[] words = new string[5];
             Int32 ipo = ViewQ.vectShapesA[ist].nParts;
             int[] Parts = new Int32[ipo + 1];
             if (ipo > 1)
             {
-                cripristi = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
+                words = ViewQ.vectShapesA[ist].Parts_string.Split(delim0);
                 for (Int32 i = 0; i < ipo; i++)
                 {
-                    Parts[i] = Int32.Parse(cripristi[i]);
+                    Parts[i] = Int32.Parse(words[i]);
                 }
             }
             else
@@ -2331,10 +2331,10 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                 }
                 Int32 ipiu = (ipr11 + 1) / 2;
                 Single xx = 0;
-                Single yy = 0;
+                Single xfin = 0;
                 Single sp = dash0 + dash1;
                 PointF pd = new PointF(xx, ymini);
-                PointF pa = new PointF(yy, ymini);
+                PointF pa = new PointF(xfin, ymini);
 
                 for (Int32 i = 0; i < ipiu; i++)
                 {
@@ -2439,17 +2439,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             Single xh = xI3[0];
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > xh)
+                                xfin = xx + dash0;
+                                if (xfin > xh)
                                 {
-                                    yy = xh;
+                                    xfin = xh;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < xh);
                             xx = xI3[1];
                             if (offs < xx)
@@ -2476,17 +2476,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                         }
                         if (ipr11 == 4)
@@ -2494,17 +2494,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             Single xh = xI3[0];
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > xh)
+                                xfin = xx + dash0;
+                                if (xfin > xh)
                                 {
-                                    yy = xh;
+                                    xfin = xh;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < xh);
                             xx = xI3[1];
                             if (offs < xx)
@@ -2532,17 +2532,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             xh = xI3[2];
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > xh)
+                                xfin = xx + dash0;
+                                if (xfin > xh)
                                 {
-                                    yy = xh;
+                                    xfin = xh;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < xh);
                             xx = xI3[3];
                             if (offs < xx)
@@ -2569,17 +2569,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                             }
                             do
                             {
-                                yy = xx + dash0;
-                                if (yy > x1)
+                                xfin = xx + dash0;
+                                if (xfin > x1)
                                 {
-                                    yy = x1;
+                                    xfin = x1;
                                 }
                                 pd.X = xx * co - ymini * si;
                                 pd.Y = xx * si + ymini * co;
-                                pa.X = yy * co - ymini * si;
-                                pa.Y = yy * si + ymini * co;
+                                pa.X = xfin * co - ymini * si;
+                                pa.Y = xfin * si + ymini * co;
                                 buffer.Graphics.DrawLine(iPen, pd, pa);
-                                xx = yy + dash1;
+                                xx = xfin + dash1;
                             } while (xx < x1);
                         }
                     }
@@ -2587,17 +2587,17 @@ Single dash0, Single dash1, Single interp, Single diam, BufferedGraphics buffer,
                     {
                         do
                         {
-                            yy = xx + dash0;
-                            if (yy > x1)
+                            xfin = xx + dash0;
+                            if (xfin > x1)
                             {
-                                yy = x1;
+                                xfin = x1;
                             }
                             pd.X = xx * co - ymini * si;
                             pd.Y = xx * si + ymini * co;
-                            pa.X = yy * co - ymini * si;
-                            pa.Y = yy * si + ymini * co;
+                            pa.X = xfin * co - ymini * si;
+                            pa.Y = xfin * si + ymini * co;
                             buffer.Graphics.DrawLine(iPen, pd, pa);
-                            xx = yy + dash1;
+                            xx = xfin + dash1;
                         } while (xx < x1);
                     }
                 }
