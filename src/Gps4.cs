@@ -110,16 +110,16 @@ namespace TorbeVia
             double miLat, miLon;
             // Bounds start from the first point, so the track must hold at least one point; with
             // zero points this index throws after the file is already open.
-            double eleLat = miLon = GPS.vectG[0].lon;
+            double estLon = miLon = GPS.vectG[0].lon;
             double nordLat = miLat = GPS.vectG[0].lat;
             for (int i = 1; i < nv; i++)
             {
                 if (miLon > GPS.vectG[i].lon)
                     miLon = GPS.vectG[i].lon;
-                // eleLat and nordLat hold the maximum longitude and latitude, miLon and miLat the
+                // estLon and nordLat hold the maximum longitude and latitude, miLon and miLat the
                 // minimums, matching maxlon, maxlat, minlon and minlat in the bounds element.
-                if(eleLat < GPS.vectG[i].lon)
-                    eleLat = GPS.vectG[i].lon;
+                if(estLon < GPS.vectG[i].lon)
+                    estLon = GPS.vectG[i].lon;
                 if (miLat > GPS.vectG[i].lat)
                     miLat = GPS.vectG[i].lat;
                 if (nordLat < GPS.vectG[i].lat)
@@ -128,7 +128,7 @@ namespace TorbeVia
 
 
 
-            strWrite = "<bounds maxlat=\"" + nordLat.ToString(setPrecision) + "\" maxlon=\"" + eleLat.ToString(setPrecision) + "\" minlat=\"" + miLat.ToString(setPrecision) + "\" minlon=\"" +miLon.ToString(setPrecision) + "\"/>";
+            strWrite = "<bounds maxlat=\"" + nordLat.ToString(setPrecision) + "\" maxlon=\"" + estLon.ToString(setPrecision) + "\" minlat=\"" + miLat.ToString(setPrecision) + "\" minlon=\"" +miLon.ToString(setPrecision) + "\"/>";
             sw.WriteLine(strWrite);
 
             strWrite = "</metadata> ";
@@ -265,14 +265,14 @@ namespace TorbeVia
 
             double miLat, miLon;
             // As in SaveFile, bounds are seeded from point zero, so ipL must be at least one.
-            double eleLat = miLon = GPS.vectG[0].lon;
+            double estLon = miLon = GPS.vectG[0].lon;
             double nordLat = miLat = GPS.vectG[0].lat;
             for (int i = 1; i < ipL; i++)
             {
                 if (miLon > GPS.vectG[i].lon)
                     miLon = GPS.vectG[i].lon;
-                if (eleLat < GPS.vectG[i].lon)
-                    eleLat = GPS.vectG[i].lon;
+                if (estLon < GPS.vectG[i].lon)
+                    estLon = GPS.vectG[i].lon;
                 if (miLat > GPS.vectG[i].lat)
                     miLat = GPS.vectG[i].lat;
                 if (nordLat < GPS.vectG[i].lat)
@@ -281,7 +281,7 @@ namespace TorbeVia
 
 
 
-            strWrite = "<bounds maxlat=\"" + nordLat.ToString(setPrecision) + "\" maxlon=\"" + eleLat.ToString(setPrecision) + "\" minlat=\"" + miLat.ToString(setPrecision) + "\" minlon=\"" + miLon.ToString(setPrecision) + "\"/>";
+            strWrite = "<bounds maxlat=\"" + nordLat.ToString(setPrecision) + "\" maxlon=\"" + estLon.ToString(setPrecision) + "\" minlat=\"" + miLat.ToString(setPrecision) + "\" minlon=\"" + miLon.ToString(setPrecision) + "\"/>";
             sw.WriteLine(strWrite);
 
             strWrite = "</metadata> ";
