@@ -150,7 +150,7 @@ namespace TorbeVia
             if (f.ShowDialog() == DialogResult.OK)
             {
                 _name = GPS3_text.name1;
-                _desc = GPS3_text.desc1; ;
+                _desc = GPS3_text.desc1;
             }
 
             // Name and description are XML-escaped, so characters such as '<' or '&' in user text
@@ -169,8 +169,7 @@ namespace TorbeVia
                 sw.WriteLine(strWrite);
                 strWrite = "<ele>" + GPS.vectG[i].ele.ToString(setPrecision) + "</ele>";
                 sw.WriteLine(strWrite);
-                string strTestOut = GPS.vectG[i].time;
-                strWrite = "<time>" + strTestOut + "</time>";
+                strWrite = "<time>" + GPS.vectG[i].time + "</time>";
                 sw.WriteLine(strWrite);
                 strWrite = "</trkpt>";
                 sw.WriteLine(strWrite);
@@ -301,7 +300,7 @@ namespace TorbeVia
             if (f.ShowDialog() == DialogResult.OK)
             {
                 _name = GPS3_text.name1;
-                _desc = GPS3_text.desc1; ;
+                _desc = GPS3_text.desc1;
             }
 
             strWrite = "<name>" + SecurityElement.Escape(_name) + "</name>";
@@ -318,8 +317,7 @@ namespace TorbeVia
                 sw.WriteLine(strWrite);
                 strWrite = "<ele>" + GPS.vectG[i].ele.ToString(setPrecision) + "</ele>";
                 sw.WriteLine(strWrite);
-                string strTestOut = GPS.vectG[i].time;
-                strWrite = "<time>" + strTestOut + "</time>";
+                strWrite = "<time>" + GPS.vectG[i].time + "</time>";
                 sw.WriteLine(strWrite);
                 strWrite = "</trkpt>";
                 sw.WriteLine(strWrite);
