@@ -61,20 +61,20 @@ namespace TorbeVia
             settings.Schemas = schemas;
             // The reader validates against gps.xsd while it reads, so a file that breaks the
             // schema throws during Read.
-            XmlReader readora = XmlReader.Create(path, settings);
+            XmlReader reader1 = XmlReader.Create(path, settings);
             int mode = 0;
             int point = 0;
             // First pass only counts wpt elements so that GPS.vectG can be allocated at its exact
             // size before the second pass fills it.
-            while (readora.Read())
+            while (reader1.Read())
             {
-                XmlNodeType nType = readora.NodeType;
-                if (nType == XmlNodeType.Element && readora.Name.Equals("wpt"))
+                XmlNodeType nType = reader1.NodeType;
+                if (nType == XmlNodeType.Element && reader1.Name.Equals("wpt"))
                 {
                     point++;
                 }
             }
-            readora.Close();
+            reader1.Close();
             if (point == 0)
             {
                 MessageBox.Show("non vi sono waypoints");
@@ -111,14 +111,14 @@ namespace TorbeVia
             int ko = -1;
             point = 0;//
             mode = 0;
-            XmlReader readord = XmlReader.Create(path, settings);
-            // format readord con punti
-            while (readord.Read())
+            XmlReader reader = XmlReader.Create(path, settings);
+            // format reader con punti
+            while (reader.Read())
             {
-                switch (readord.NodeType)
+                switch (reader.NodeType)
                 {
                     case XmlNodeType.Element:
-                        if (readord.Name.Equals("wpt"))
+                        if (reader.Name.Equals("wpt"))
                         {
                             point++;
                             ko++;
@@ -127,32 +127,32 @@ namespace TorbeVia
                             // only in modes 2 and 3, so time and desc nested under extensions are
                             // ignored.
                             mode = 1;
-                            if (readord.HasAttributes)
+                            if (reader.HasAttributes)
                             {
-                                while (readord.MoveToNextAttribute())
+                                while (reader.MoveToNextAttribute())
                                 {
-                                    if (readord.Name.Equals("lat"))
+                                    if (reader.Name.Equals("lat"))
                                     {
-                                        string wrd = readord.Value;
+                                        string wrd = reader.Value;
                                         GPS.vectG[ko].lat = double.Parse(wrd, nfi);
                                     }
-                                    if (readord.Name.Equals("lon"))
+                                    if (reader.Name.Equals("lon"))
                                     {
-                                        string wrd = readord.Value;
+                                        string wrd = reader.Value;
                                         GPS.vectG[ko].lon = double.Parse(wrd, nfi);
                                     }
                                 }
                             }
                         }
-                        if (readord.Name.Equals("time") && mode == 1)
+                        if (reader.Name.Equals("time") && mode == 1)
                         {
                             mode = 2;
                         }
-                        if (readord.Name.Equals("desc") && mode == 1)
+                        if (reader.Name.Equals("desc") && mode == 1)
                         {
                             mode = 3;
                         }
-                        if (readord.Name.Equals("extensions"))
+                        if (reader.Name.Equals("extensions"))
                         {
                             mode = 0;
                         }
@@ -160,7 +160,7 @@ namespace TorbeVia
                     case XmlNodeType.Text:
                         if (mode == 2)
                         {
-                            string wrd = readord.Value;
+                            string wrd = reader.Value;
                             GPS.vectG[ko].time = wrd;
                             // Going back to 1 lets the next time or desc element of the same
                             // waypoint still be captured.
@@ -168,14 +168,14 @@ namespace TorbeVia
                         }
                         if (mode == 3)
                         {
-                            string wrd = readord.Value;
+                            string wrd = reader.Value;
                             GPS.vectG[ko].desc = wrd;
                             mode = 1;
                         }
                         break;
                 }
             }
-            readord.Close();
+            reader.Close();
             //colloca waypoints geografici
 
             GPS.nPoints = point;
