@@ -133,13 +133,11 @@ namespace TorbeVia
                                 {
                                     if (reader.Name.Equals("lat"))
                                     {
-                                        string wrd = reader.Value;
-                                        GPS.vectG[ko].lat = double.Parse(wrd, nfi);
+                                        GPS.vectG[ko].lat = double.Parse(reader.Value, nfi);
                                     }
                                     if (reader.Name.Equals("lon"))
                                     {
-                                        string wrd = reader.Value;
-                                        GPS.vectG[ko].lon = double.Parse(wrd, nfi);
+                                        GPS.vectG[ko].lon = double.Parse(reader.Value, nfi);
                                     }
                                 }
                             }
@@ -160,16 +158,14 @@ namespace TorbeVia
                     case XmlNodeType.Text:
                         if (mode == 2)
                         {
-                            string wrd = reader.Value;
-                            GPS.vectG[ko].time = wrd;
+                            GPS.vectG[ko].time = reader.Value;
                             // Going back to 1 lets the next time or desc element of the same
                             // waypoint still be captured.
                             mode = 1;
                         }
                         if (mode == 3)
                         {
-                            string wrd = reader.Value;
-                            GPS.vectG[ko].desc = wrd;
+                            GPS.vectG[ko].desc = reader.Value;
                             mode = 1;
                         }
                         break;

@@ -183,13 +183,11 @@ namespace TorbeVia
                                   {
                                       if (reader.Name.Equals("lat"))
                                       {
-                                          string val = reader.Value;
-                                          GPS.vectG[ntrkSeg].lat = Double.Parse(val,provider);   
+                                          GPS.vectG[ntrkSeg].lat = Double.Parse(reader.Value,provider);   
                                       }
                                       if (reader.Name.Equals("lon"))
                                       {
-                                          string val = reader.Value;
-                                          GPS.vectG[ntrkSeg].lon = Double.Parse(val,provider);     
+                                          GPS.vectG[ntrkSeg].lon = Double.Parse(reader.Value,provider);     
                                       }
                                   }
                               }
@@ -1000,13 +998,11 @@ namespace TorbeVia
                                 {
                                     if (reader.Name.Equals("lat"))
                                     {
-                                        string val = reader.Value;
-                                        GPS.vectG[ntrkSeg].lat = Double.Parse(val,provider);
+                                        GPS.vectG[ntrkSeg].lat = Double.Parse(reader.Value,provider);
                                     }
                                     if (reader.Name.Equals("lon"))
                                     {
-                                        string val = reader.Value;
-                                        GPS.vectG[ntrkSeg].lon = Double.Parse(val,provider);
+                                        GPS.vectG[ntrkSeg].lon = Double.Parse(reader.Value,provider);
                                     }
                                 }
                             }
