@@ -321,7 +321,7 @@ namespace TorbeVia
             int idAttr = (ViewQ.nShapesP == 0) ? 1 : ViewQ.vectShapesP[ViewQ.nShapesP - 1].numID + 1;
             string nEl = FormIniz.nameElement;
             // The element name stored on each shape is cut to six characters.
-            if (nEl.Length > 6) nEl = nEl = FormIniz.nameElement.Substring(0, 6); 
+            if (nEl.Length > 6) nEl = FormIniz.nameElement.Substring(0, 6); 
             for (int k = 0; k < GPS.nPoints; k++)
             {
                 bool corr = true;
@@ -541,7 +541,7 @@ namespace TorbeVia
             {
                 int j = index;
                 long A, B, C, d, d1, d2, d3;
-                int i1; ;
+                int i1;
                 //d è il determinante, d1, d2, d3  per trovare da che parte e' il punto rispetto alla retta
                 A = ivect[j].P2.Y - ivect[j].P1.Y;
                 B = ivect[j].P1.X - ivect[j].P2.X;
