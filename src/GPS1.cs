@@ -59,8 +59,8 @@ namespace TorbeVia
             schemas.Add(null, FileName);
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.Schemas = schemas;
-            // The reader validates against gps.xsd while it reads, so a file that breaks the
-            // schema throws during Read.
+            // gps.xsd is handed to the reader, but ValidationType stays None, so the file is
+            // read without being validated against it.
             XmlReader reader1 = XmlReader.Create(path, settings);
             int mode = 0;
             int point = 0;
