@@ -830,15 +830,15 @@ namespace TorbeVia
             ArchivioSent.elenco[ir].denom = ds;
             // salvataggio sentieri selezionati
             ArchivioSent.elenco[ir].no_segmenti = inumSel;
-            string segmenTi;
-            segmenTi = string.Empty;
+            string segmenti;
+            segmenti = string.Empty;
             for (int jj = 0; jj < inumSel; jj++)
             {
                 // Segments are saved as "sheet / numID ; " repeated, e.g. "123456a / 17 ; 123456a
                 // / 23 ; ".
-                segmenTi = segmenTi + sezioneFound1 + " / " + numSelez[jj].ToString().Trim() + " ; ";
+                segmenti = segmenti + sezioneFound1 + " / " + numSelez[jj].ToString().Trim() + " ; ";
             }
-            ArchivioSent.elenco[ir].segmento = segmenTi;
+            ArchivioSent.elenco[ir].segmento = segmenti;
             Point ptmin;
             Point ptmax;
             
