@@ -306,8 +306,7 @@ namespace TorbeVia
                 Int32.Parse(lineS[0]);
                 vectNote[ii].numID = Int32.Parse(lineS[0]);
                 vectNote[ii].denom = lineS[1];
-                String nn = lineS[2];
-                vectNote[ii].note = recuperaCR(nn);
+                vectNote[ii].note = recuperaCR(lineS[2]);
 
                 vectNote[ii].waypoints = lineS[3];
                 vectNote[ii].foto = lineS[4];
@@ -409,8 +408,7 @@ namespace TorbeVia
                     vectShapes[i].pntSimb = j;
                 }
 
-                string tt = ss[0].Trim();
-                vectShapes[i].numID = Int32.Parse(tt);
+                vectShapes[i].numID = Int32.Parse(ss[0].Trim());
                 vectShapes[i].quota = ss[7].Trim();
                 vectShapes[i].tipo = 0;
                 // Only contour codes get tipo 1 or 2; altitudine below is filled only for those.
@@ -428,8 +426,7 @@ namespace TorbeVia
                 // Heights are parsed with en-US rules so a '.' decimal point works whatever the
                 // machine culture; the fraction is truncated, e.g. "412.7" gives 412.
                 double dd = double.Parse(vectShapes[i].quota, culture.NumberFormat);
-                int jj = (int)dd;
-                vectShapes[i].altitudine = jj;
+                vectShapes[i].altitudine = (int)dd;
             }
             
             //n shapes
@@ -655,8 +652,7 @@ namespace TorbeVia
                 cn.Open();
                 using (cmd = cn.CreateCommand())
                 {
-                    string qu = "select * from QU_5000 WHERE foglio = @foglio";
-                    cmd.CommandText = qu;
+                    cmd.CommandText = "select * from QU_5000 WHERE foglio = @foglio";
                     cmd.Parameters.AddWithValue("@foglio", sezione1);
                     string numero;
                     numero = string.Empty;

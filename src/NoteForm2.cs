@@ -242,8 +242,7 @@ namespace TorbeVia
 				int numID = int.Parse(words[0]);
 				vectNote[jjj].numID = int.Parse(words[0]);
 				vectNote[jjj].denom = words[1];
-				string aa = words[2];
-				vectNote[jjj].note = recuperaCR(aa);
+				vectNote[jjj].note = recuperaCR(words[2]);
 				vectNote[jjj].waypoints = words[3];
 				vectNote[jjj].foto = words[4];
 			}
