@@ -303,7 +303,6 @@ namespace TorbeVia
                 // Each following line is "numID#denom#note#waypoints#foto"; fewer than five fields
                 // throw IndexOutOfRangeException, which is not caught here.
                 lineS = file1.ReadLine().Split(separator);
-                Int32.Parse(lineS[0]);
                 vectNote[ii].numID = Int32.Parse(lineS[0]);
                 vectNote[ii].denom = lineS[1];
                 vectNote[ii].note = recuperaCR(lineS[2]);

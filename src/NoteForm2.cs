@@ -239,7 +239,6 @@ namespace TorbeVia
 			for (int jjj = 0; jjj < jj; jjj++)
 			{
 				words = filer2.ReadLine().Split(separator);
-				int numID = int.Parse(words[0]);
 				vectNote[jjj].numID = int.Parse(words[0]);
 				vectNote[jjj].denom = words[1];
 				vectNote[jjj].note = recuperaCR(words[2]);
