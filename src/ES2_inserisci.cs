@@ -575,8 +575,8 @@ namespace TorbeVia
             ii = Xmax - Xmin;
             jj = Ymax - Ymin;
             // A zero width or height of the box gives an infinite scale here.
-            scalaX = (float)(PTmax.X - PTmin.X) / (float)ii;
-            scalaY = (float)(PTmax.Y - PTmin.Y) / (float)jj;
+            scalaX = (float)(PTmax.X - PTmin.X) / ii;
+            scalaY = (float)(PTmax.Y - PTmin.Y) / jj;
             float scalaC;
             if (scalaX < scalaY)
             {
