@@ -303,11 +303,9 @@ namespace TorbeVia
                 // Each following line is "numID#denom#note#waypoints#foto"; fewer than five fields
                 // throw IndexOutOfRangeException, which is not caught here.
                 lineS = file1.ReadLine().Split(separator);
-                Int32.Parse(lineS[0]);
                 vectNote[ii].numID = Int32.Parse(lineS[0]);
                 vectNote[ii].denom = lineS[1];
-                String nn = lineS[2];
-                vectNote[ii].note = recuperaCR(nn);
+                vectNote[ii].note = recuperaCR(lineS[2]);
 
                 vectNote[ii].waypoints = lineS[3];
                 vectNote[ii].foto = lineS[4];
@@ -409,8 +407,7 @@ namespace TorbeVia
                     vectShapes[i].pntSimb = j;
                 }
 
-                string tt = ss[0].Trim();
-                vectShapes[i].numID = Int32.Parse(tt);
+                vectShapes[i].numID = Int32.Parse(ss[0].Trim());
                 vectShapes[i].quota = ss[7].Trim();
                 vectShapes[i].tipo = 0;
                 // Only contour codes get tipo 1 or 2; altitudine below is filled only for those.
@@ -428,8 +425,7 @@ namespace TorbeVia
                 // Heights are parsed with en-US rules so a '.' decimal point works whatever the
                 // machine culture; the fraction is truncated, e.g. "412.7" gives 412.
                 double dd = double.Parse(vectShapes[i].quota, culture.NumberFormat);
-                int jj = (int)dd;
-                vectShapes[i].altitudine = jj;
+                vectShapes[i].altitudine = (int)dd;
             }
             
             //n shapes
@@ -579,8 +575,8 @@ namespace TorbeVia
             ii = Xmax - Xmin;
             jj = Ymax - Ymin;
             // A zero width or height of the box gives an infinite scale here.
-            scalaX = (float)(PTmax.X - PTmin.X) / (float)ii;
-            scalaY = (float)(PTmax.Y - PTmin.Y) / (float)jj;
+            scalaX = (float)(PTmax.X - PTmin.X) / ii;
+            scalaY = (float)(PTmax.Y - PTmin.Y) / jj;
             float scalaC;
             if (scalaX < scalaY)
             {
@@ -655,8 +651,7 @@ namespace TorbeVia
                 cn.Open();
                 using (cmd = cn.CreateCommand())
                 {
-                    string qu = "select * from QU_5000 WHERE foglio = @foglio";
-                    cmd.CommandText = qu;
+                    cmd.CommandText = "select * from QU_5000 WHERE foglio = @foglio";
                     cmd.Parameters.AddWithValue("@foglio", sezione1);
                     string numero;
                     numero = string.Empty;
@@ -830,15 +825,15 @@ namespace TorbeVia
             ArchivioSent.elenco[ir].denom = ds;
             // salvataggio sentieri selezionati
             ArchivioSent.elenco[ir].no_segmenti = inumSel;
-            string segmenTi;
-            segmenTi = string.Empty;
+            string segmenti;
+            segmenti = string.Empty;
             for (int jj = 0; jj < inumSel; jj++)
             {
                 // Segments are saved as "sheet / numID ; " repeated, e.g. "123456a / 17 ; 123456a
                 // / 23 ; ".
-                segmenTi = segmenTi + sezioneFound1 + " / " + numSelez[jj].ToString().Trim() + " ; ";
+                segmenti = segmenti + sezioneFound1 + " / " + numSelez[jj].ToString().Trim() + " ; ";
             }
-            ArchivioSent.elenco[ir].segmento = segmenTi;
+            ArchivioSent.elenco[ir].segmento = segmenti;
             Point ptmin;
             Point ptmax;
             

@@ -59,22 +59,22 @@ namespace TorbeVia
             schemas.Add(null, FileName);
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.Schemas = schemas;
-            // The reader validates against gps.xsd while it reads, so a file that breaks the
-            // schema throws during Read.
-            XmlReader readora = XmlReader.Create(path, settings);
+            // gps.xsd is handed to the reader, but ValidationType stays None, so the file is
+            // read without being validated against it.
+            XmlReader reader1 = XmlReader.Create(path, settings);
             int mode = 0;
             int point = 0;
             // First pass only counts wpt elements so that GPS.vectG can be allocated at its exact
             // size before the second pass fills it.
-            while (readora.Read())
+            while (reader1.Read())
             {
-                XmlNodeType nType = readora.NodeType;
-                if (nType == XmlNodeType.Element && readora.Name.Equals("wpt"))
+                XmlNodeType nType = reader1.NodeType;
+                if (nType == XmlNodeType.Element && reader1.Name.Equals("wpt"))
                 {
                     point++;
                 }
             }
-            readora.Close();
+            reader1.Close();
             if (point == 0)
             {
                 MessageBox.Show("non vi sono waypoints");
@@ -111,14 +111,14 @@ namespace TorbeVia
             int ko = -1;
             point = 0;//
             mode = 0;
-            XmlReader readord = XmlReader.Create(path, settings);
-            // format readord con punti
-            while (readord.Read())
+            XmlReader reader = XmlReader.Create(path, settings);
+            // format reader con punti
+            while (reader.Read())
             {
-                switch (readord.NodeType)
+                switch (reader.NodeType)
                 {
                     case XmlNodeType.Element:
-                        if (readord.Name.Equals("wpt"))
+                        if (reader.Name.Equals("wpt"))
                         {
                             point++;
                             ko++;
@@ -127,32 +127,30 @@ namespace TorbeVia
                             // only in modes 2 and 3, so time and desc nested under extensions are
                             // ignored.
                             mode = 1;
-                            if (readord.HasAttributes)
+                            if (reader.HasAttributes)
                             {
-                                while (readord.MoveToNextAttribute())
+                                while (reader.MoveToNextAttribute())
                                 {
-                                    if (readord.Name.Equals("lat"))
+                                    if (reader.Name.Equals("lat"))
                                     {
-                                        string wrd = readord.Value;
-                                        GPS.vectG[ko].lat = double.Parse(wrd, nfi);
+                                        GPS.vectG[ko].lat = double.Parse(reader.Value, nfi);
                                     }
-                                    if (readord.Name.Equals("lon"))
+                                    if (reader.Name.Equals("lon"))
                                     {
-                                        string wrd = readord.Value;
-                                        GPS.vectG[ko].lon = double.Parse(wrd, nfi);
+                                        GPS.vectG[ko].lon = double.Parse(reader.Value, nfi);
                                     }
                                 }
                             }
                         }
-                        if (readord.Name.Equals("time") && mode == 1)
+                        if (reader.Name.Equals("time") && mode == 1)
                         {
                             mode = 2;
                         }
-                        if (readord.Name.Equals("desc") && mode == 1)
+                        if (reader.Name.Equals("desc") && mode == 1)
                         {
                             mode = 3;
                         }
-                        if (readord.Name.Equals("extensions"))
+                        if (reader.Name.Equals("extensions"))
                         {
                             mode = 0;
                         }
@@ -160,22 +158,20 @@ namespace TorbeVia
                     case XmlNodeType.Text:
                         if (mode == 2)
                         {
-                            string wrd = readord.Value;
-                            GPS.vectG[ko].time = wrd;
+                            GPS.vectG[ko].time = reader.Value;
                             // Going back to 1 lets the next time or desc element of the same
                             // waypoint still be captured.
                             mode = 1;
                         }
                         if (mode == 3)
                         {
-                            string wrd = readord.Value;
-                            GPS.vectG[ko].desc = wrd;
+                            GPS.vectG[ko].desc = reader.Value;
                             mode = 1;
                         }
                         break;
                 }
             }
-            readord.Close();
+            reader.Close();
             //colloca waypoints geografici
 
             GPS.nPoints = point;
@@ -325,7 +321,7 @@ namespace TorbeVia
             int idAttr = (ViewQ.nShapesP == 0) ? 1 : ViewQ.vectShapesP[ViewQ.nShapesP - 1].numID + 1;
             string nEl = FormIniz.nameElement;
             // The element name stored on each shape is cut to six characters.
-            if (nEl.Length > 6) nEl = nEl = FormIniz.nameElement.Substring(0, 6); 
+            if (nEl.Length > 6) nEl = FormIniz.nameElement.Substring(0, 6); 
             for (int k = 0; k < GPS.nPoints; k++)
             {
                 bool corr = true;
@@ -545,7 +541,7 @@ namespace TorbeVia
             {
                 int j = index;
                 long A, B, C, d, d1, d2, d3;
-                int i1; ;
+                int i1;
                 //d è il determinante, d1, d2, d3  per trovare da che parte e' il punto rispetto alla retta
                 A = ivect[j].P2.Y - ivect[j].P1.Y;
                 B = ivect[j].P1.X - ivect[j].P2.X;
