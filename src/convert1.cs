@@ -46,9 +46,7 @@ namespace TorbeVia
         private static Fieldt[] vecT = new Fieldt[20];
 
         /// <summary>
-        /// Shape type codes as stored in the shapefile header and in each record. The dbf readers
-        /// also use SHPT_POINTZ (11), SHPT_ARCZ (13) and SHPT_POLYGONZ (15) as plain byte widths or
-        /// field indexes.
+        /// Shape type codes as stored in the shapefile header and in each record.
         /// </summary>
         private const int SHPT_NULL = 0;
         private const int SHPT_POINT = 1;
@@ -388,9 +386,9 @@ namespace TorbeVia
                     {
                         // Field descriptor: 11-byte nul-padded name, type letter, 4 unused bytes,
                         // width, decimals, 14 reserved bytes, 32 in all.
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -437,7 +435,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -481,7 +479,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 6) //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 num = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -493,7 +491,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 7) // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 8 || i4 == 9)  // 6 + 6
@@ -503,7 +501,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 10)  // 15
                             {
-                                len = SHPT_POLYGONZ;
+                                len = 15;
 
                                 Byte[] bytes3 = new byte[len];
 
@@ -524,7 +522,7 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
                                 len = 1;
                                 in0 = in0 + len;
@@ -541,7 +539,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
 
                             }
@@ -601,9 +599,9 @@ namespace TorbeVia
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -649,7 +647,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -691,12 +689,12 @@ namespace TorbeVia
                             }
                             else if (i4 == 6)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 7) // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
 
@@ -708,11 +706,11 @@ namespace TorbeVia
                             else if (i4 == 10)  // 15
                             {
 
-                                len = SHPT_POLYGONZ;
+                                len = 15;
                                 in0 = in0 + len;
                             }
 
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
                                 len = 1;
                                 in0 = in0 + len;
@@ -723,7 +721,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
 
                             }
@@ -781,9 +779,9 @@ namespace TorbeVia
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -841,17 +839,17 @@ namespace TorbeVia
                             }
                             else if (i4 == 2)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 3)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 4)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -896,7 +894,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 10)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -906,9 +904,9 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 12)  //12
@@ -917,7 +915,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
                                 // 80-byte label text. text_dbf later reads it back as the sixth
                                 // "#" column and takes its trimmed length as the character count.
@@ -942,7 +940,7 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POLYGONZ)  //15
+                            else if (i4 == 15)  //15
                             {
 
                             }
@@ -1004,9 +1002,9 @@ namespace TorbeVia
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -1051,7 +1049,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1097,7 +1095,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 6)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1110,8 +1108,6 @@ namespace TorbeVia
                             }
                             else if (i4 == 7)  //11
                             {
-                                // Width 11 written literally here where the other readers use
-                                // SHPT_POINTZ. Both are 11 bytes.
                                 len = 11;
                                 in0 = in0 + len;
 
@@ -1131,7 +1127,7 @@ namespace TorbeVia
                                 len = 60;
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ) // 15
+                            else if (i4 == 11) // 15
                             {
                                 len = 15;
                                 in0 = in0 + len;
@@ -1141,7 +1137,7 @@ namespace TorbeVia
                                 len = 15;
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
 
                             }
@@ -1203,9 +1199,9 @@ namespace TorbeVia
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -1251,7 +1247,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1344,9 +1340,9 @@ namespace TorbeVia
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -1399,17 +1395,17 @@ namespace TorbeVia
                             }
                             else if (i4 == 2)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 3)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 4)  //20
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1454,7 +1450,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 10)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1464,9 +1460,9 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 12)  //12
@@ -1475,7 +1471,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13  Z [8]; Double
+                            else if (i4 == 13)//13  Z [8]; Double
                             {
                                 len = 20;
                                 Byte[] bytes3 = new byte[len];
@@ -1503,7 +1499,7 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POLYGONZ)  //15
+                            else if (i4 == 15)  //15
                             {
 
                             }
