@@ -379,7 +379,7 @@ namespace TorbeVia
 
                     // 32 bytes of file header plus one terminator byte, then 32 bytes per field.
                     // Example: a header length of 449 gives (449 - 33) / 32 = 13 fields.
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
@@ -400,9 +400,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -594,7 +594,7 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
@@ -613,9 +613,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -774,7 +774,7 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
@@ -793,9 +793,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
 
                         bytes2 = myBinReader.ReadBytes(14);
@@ -997,7 +997,7 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
@@ -1016,9 +1016,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -1194,7 +1194,7 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
@@ -1213,9 +1213,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
 
                         bytes2 = myBinReader.ReadBytes(14);
@@ -1335,7 +1335,7 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
@@ -1358,9 +1358,9 @@ namespace TorbeVia
 
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -3378,7 +3378,7 @@ namespace TorbeVia
                     in1 = BitConverter.ToInt32(bytes2, 0);
                     // Content length in words, minus 40, divided by 16. Negative results count as
                     // zero. Example: 120 gives (120 - 40) / 16 = 5.
-                    int nlunghezzaRec = (int)(in1 - 40) / 16;
+                    int nlunghezzaRec = (in1 - 40) / 16;
                     if (nlunghezzaRec < 0)
                     {
                         nlunghezzaRec = 0;
