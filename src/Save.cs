@@ -226,9 +226,9 @@ namespace TorbeVia
             path += "text_shp.txt";
             string AppoggioPath = FormIniz.quadroUnione5000;
             AppoggioPath += "text_shpA.txt";
-            int nChanged = 0;
-            int nnew = 0;
-            int nold = 0;
+            int nCancellati = 0;
+            int nModificati = 0;
+            int nNuovi = 0;
             int ndel = 0;
             int nShapes = ViewQ.nShapesT;
             //ciclo iniziale solo per conteggio dei shapes
@@ -238,21 +238,21 @@ namespace TorbeVia
                 {
                     if (ViewQ.vectShapesT[i].modifica == (int)statusMod.modified)
                     {
-                        nnew++;
+                        nModificati++;
                     }
                     if (ViewQ.vectShapesT[i].modifica == (int)statusMod.deleted)
                     {
-                        nChanged++;
+                        nCancellati++;
                     }
                     if (ViewQ.vectShapesT[i].modifica == (int)statusMod.newItem)
                     {
-                        nold++;
+                        nNuovi++;
                     }
                     //============================
                     if (ViewQ.vectShapesT[i].modifica == (int)statusMod.newItemAndDeleted)
                     {
-                        nold++;
-                        nChanged++;
+                        nNuovi++;
+                        nCancellati++;
                     }
                     if (ViewQ.vectShapesT[i].modifica == (int)statusMod.old_deleted)
                     {
@@ -287,14 +287,14 @@ namespace TorbeVia
             // The memory array must equal the file's records plus the items never written to it.
             // For example, 10 on disk, 2 appended and 1 old_deleted must give nShapes 13. Any
             // other total means the file and memory are out of step, so the save is refused.
-            if (nShapes != noOldPBaseFile + nold + ndel)
+            if (nShapes != noOldPBaseFile + nNuovi + ndel)
             {
-                System.Windows.Forms.MessageBox.Show("text_shp: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " / " + nChanged.ToString() + "  " + ndel.ToString());
+                System.Windows.Forms.MessageBox.Show("text_shp: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString() + " / " + nCancellati.ToString() + "  " + ndel.ToString());
                 return 1;
             }
             // Records to write. With nShapes 13, one deleted and one old_deleted, this gives 13 -
-            // 1 - 1 = 11 (a newItemAndDeleted counts in both nChanged and nold).
-            int nn = nShapes - nChanged - ndel;
+            // 1 - 1 = 11 (a newItemAndDeleted counts in both nCancellati and nNuovi).
+            int nn = nShapes - nCancellati - ndel;
             // Output goes to a separate "A" file. The original stays intact until both files of
             // the family are complete, and is only then replaced.
             System.IO.StreamWriter file3 = new System.IO.StreamWriter(AppoggioPath);
@@ -404,9 +404,9 @@ namespace TorbeVia
             result = linea.Split(charSeparators);
             // "numero records:   10" splits on ':' into two parts, and result[1] is the count.
             noOldPBaseFile = int.Parse(result[1]);
-            if (nShapes != noOldPBaseFile + nold + ndel)
+            if (nShapes != noOldPBaseFile + nNuovi + ndel)
             {
-                System.Windows.Forms.MessageBox.Show("text_dbf: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString());
+                System.Windows.Forms.MessageBox.Show("text_dbf: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString());
                 return 1;
             }
             System.IO.StreamWriter file5 = new System.IO.StreamWriter(AppoggioPath);
@@ -606,9 +606,9 @@ namespace TorbeVia
             path += "line_shp.txt";
             string AppoggioPath = FormIniz.quadroUnione5000;
             AppoggioPath += "line_shpA.txt";
-            int nChanged = 0;
-            int nnew = 0;
-            int nold = 0;
+            int nCancellati = 0;
+            int nModificati = 0;
+            int nNuovi = 0;
             int ndel = 0;
             int ndel1 = 0;
             int nShapes = ViewQ.nShapes;
@@ -619,27 +619,27 @@ namespace TorbeVia
                 {
                     if (ViewQ.vectShapes[i].modifica == (int)statusMod.modified)
                     {
-                        nnew++;
+                        nModificati++;
                     }
                     if (ViewQ.vectShapes[i].modifica == (int)statusMod.deleted)
                     {
-                        nChanged++;
+                        nCancellati++;
                     }
                     if (ViewQ.vectShapes[i].modifica == (int)statusMod.newItem)
                     {
-                        nold++;
+                        nNuovi++;
                     }
                     // A line whose vertices were added or removed keeps its record on disk and is
                     // rewritten like a modified one.
                     if (ViewQ.vectShapes[i].modifica == (int)statusMod.addedOrDeletedNodi)
                     {
-                        nnew++;
+                        nModificati++;
                     }
                     //============================
                     if (ViewQ.vectShapes[i].modifica == (int)statusMod.newItemAndDeleted)
                     {
-                        nold++;
-                        nChanged++;
+                        nNuovi++;
+                        nCancellati++;
                         ndel1++;
                     }
                     if (ViewQ.vectShapes[i].modifica == (int)statusMod.old_deleted)
@@ -671,9 +671,9 @@ namespace TorbeVia
             // In debug mode the count check is logged through track_oper before it is enforced.
             if ( FormIniz.opzione_debug == 1)
             {
-                string ss = "records  " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " + " + ndel1.ToString() + " " + nChanged.ToString() + 
+                string ss = "records  " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString() + " + " + ndel1.ToString() + " " + nCancellati.ToString() + 
                     " " + ndel.ToString();
-                if (nShapes != noOldPBaseFile + nold + ndel)
+                if (nShapes != noOldPBaseFile + nNuovi + ndel)
                 {
                     ss += "  numero record non idoneo: ";
                 }
@@ -682,12 +682,12 @@ namespace TorbeVia
             
             // Same rule as for text: for example, 20 on disk + 3 appended + 2 old_deleted = 25 in
             // memory.
-            if (nShapes != noOldPBaseFile + nold + ndel)
+            if (nShapes != noOldPBaseFile + nNuovi + ndel)
             {
-                System.Windows.Forms.MessageBox.Show("line_shp: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " + " + ndel1.ToString());
+                System.Windows.Forms.MessageBox.Show("line_shp: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString() + " + " + ndel1.ToString());
                 return 1;
             }
-            int nn = nShapes - nChanged - ndel;
+            int nn = nShapes - nCancellati - ndel;
             int k;
             // The parsed point count is overwritten at once. The header's point total is recounted
             // from memory, over every shape that will be written.
@@ -906,17 +906,17 @@ namespace TorbeVia
             noOldPBaseFile = int.Parse(result[1]);
             if (FormIniz.opzione_debug == 1)
             {
-                string ss = "records  " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " + " + ndel1.ToString() + "  " + nChanged.ToString() + "  " + ndel.ToString();
-                if (nShapes != noOldPBaseFile + nold + ndel)
+                string ss = "records  " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString() + " + " + ndel1.ToString() + "  " + nCancellati.ToString() + "  " + ndel.ToString();
+                if (nShapes != noOldPBaseFile + nNuovi + ndel)
                 {
                     ss += "  numero record non idoneo-2 ";
                 }
                 FormIniz.track_oper("Save-line_dbf", ss);
             }
             //
-            if (nShapes != noOldPBaseFile + nold + ndel) //
+            if (nShapes != noOldPBaseFile + nNuovi + ndel) //
             {
-                System.Windows.Forms.MessageBox.Show("line_dbf: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " + " + ndel1.ToString() + "  " + ndel.ToString() );
+                System.Windows.Forms.MessageBox.Show("line_dbf: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString() + " + " + ndel1.ToString() + "  " + ndel.ToString() );
                 return 1;
             }
             System.IO.StreamWriter file5 = new System.IO.StreamWriter(AppoggioPath);
@@ -1084,9 +1084,9 @@ namespace TorbeVia
             path += "point_shp.txt";
             string AppoggioPath = FormIniz.quadroUnione5000;
             AppoggioPath += "point_shpA.txt";
-            int nChanged = 0;
-            int nnew = 0;
-            int nold = 0;
+            int nCancellati = 0;
+            int nModificati = 0;
+            int nNuovi = 0;
             int nold1 = 0;
             int nShapes = ViewQ.nShapesP;
             //ciclo iniziale solo per conteggio dei shapes
@@ -1096,26 +1096,26 @@ namespace TorbeVia
                 {
                     if (ViewQ.vectShapesP[i].modifica == (int)statusMod.modified)
                     {
-                        nnew++;
+                        nModificati++;
                     }
                     if (ViewQ.vectShapesP[i].modifica == (int)statusMod.deleted)
                     {
-                        nChanged++;
+                        nCancellati++;
                     }
                     if (ViewQ.vectShapesP[i].modifica == (int)statusMod.newItem)
                     {
-                        nold++;
+                        nNuovi++;
                     }
                     //============================
                     if (ViewQ.vectShapesP[i].modifica == (int)statusMod.newItemAndDeleted)
                     {
-                        nold++;
-                        nChanged++;
+                        nNuovi++;
+                        nCancellati++;
                     }
                     // Here newItemAndModified is counted as appended as well.
                     if (ViewQ.vectShapesP[i].modifica == (int)statusMod.newItemAndModified)
                     {
-                        nold++;
+                        nNuovi++;
                     }
                     if (ViewQ.vectShapesP[i].modifica == (int)statusMod.old_deleted)
                     {
@@ -1141,14 +1141,14 @@ namespace TorbeVia
             char[] charSeparators = new char[] { ':', ';' };
             string[] result = linea.Split(charSeparators);
             int noOldPBaseFile = int.Parse(result[2]);
-            // The check uses nold plus old_deleted (nold1). For example, 30 on disk + 4 appended +
+            // The check uses nNuovi plus old_deleted (nold1). For example, 30 on disk + 4 appended +
             // 1 old_deleted = 35.
-            if (nShapes != noOldPBaseFile + nold + nold1)
+            if (nShapes != noOldPBaseFile + nNuovi + nold1)
             {
-                System.Windows.Forms.MessageBox.Show("point_shp: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString());
+                System.Windows.Forms.MessageBox.Show("point_shp: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString());
                 return 1;
             }
-            int nn = nShapes - nChanged - nold1;
+            int nn = nShapes - nCancellati - nold1;
             System.IO.StreamWriter file3 = new System.IO.StreamWriter(AppoggioPath);
             linea = "Shapefile type: MultiPointZ  # of Shape: ";
             // Each point shape has one point, so the point total equals the shape total.
@@ -1246,9 +1246,9 @@ namespace TorbeVia
 
             result = linea.Split(charSeparators);
             noOldPBaseFile = int.Parse(result[1]);
-            if (nShapes != noOldPBaseFile + nold + nold1) //
+            if (nShapes != noOldPBaseFile + nNuovi + nold1) //
             {
-                System.Windows.Forms.MessageBox.Show("point_dbf: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString());
+                System.Windows.Forms.MessageBox.Show("point_dbf: numero record non idoneo: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString());
                 return 1;
             }
             System.IO.StreamWriter file5 = new System.IO.StreamWriter(AppoggioPath);
@@ -1413,9 +1413,9 @@ namespace TorbeVia
         {
             string path;
             string AppoggioPath;
-            int nChanged = 0;
-            int nnew = 0;
-            int nold = 0;
+            int nCancellati = 0;
+            int nModificati = 0;
+            int nNuovi = 0;
             int nold1 = 0;
             int ndel1 = 0;
             int nShapes = ViewQ.nShapesA;
@@ -1426,25 +1426,25 @@ namespace TorbeVia
                 {
                     if (ViewQ.vectShapesA[i].modifica == (int)statusMod.modified)
                     {
-                        nnew++;
+                        nModificati++;
                     }
                     if (ViewQ.vectShapesA[i].modifica == (int)statusMod.deleted)
                     {
-                        nChanged++;
+                        nCancellati++;
                     }
                     if (ViewQ.vectShapesA[i].modifica == (int)statusMod.newItem)
                     {
-                        nold++;
+                        nNuovi++;
                     }
                     if (ViewQ.vectShapesA[i].modifica == (int)statusMod.addedOrDeletedNodi)
                     {
-                        nnew++;
+                        nModificati++;
                     }
                     //============================
                     if (ViewQ.vectShapesA[i].modifica == (int)statusMod.newItemAndDeleted)
                     {
-                        nold++;
-                        nChanged++;
+                        nNuovi++;
+                        nCancellati++;
                         ndel1++;
                     }
                     if (ViewQ.vectShapesA[i].modifica == (int)statusMod.old_deleted)
@@ -1474,15 +1474,15 @@ namespace TorbeVia
 
             string[] result = linea.Split(charSeparators);
             int noOldPBaseFile = int.Parse(result[1]);
-            // A newItemAndDeleted is counted once, inside nold. For example, 8 on disk + 1 newItem
-            // + 1 newItemAndDeleted + 1 old_deleted needs nold 2, so 8 + 2 + 1 = 11.
-            if (nShapes != noOldPBaseFile + nold + nold1)
+            // A newItemAndDeleted is counted once, inside nNuovi. For example, 8 on disk + 1 newItem
+            // + 1 newItemAndDeleted + 1 old_deleted needs nNuovi 2, so 8 + 2 + 1 = 11.
+            if (nShapes != noOldPBaseFile + nNuovi + nold1)
             {
-                System.Windows.Forms.MessageBox.Show("area_dbf.txt: numero record non idoneo-2: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nold.ToString() + " + " + ndel1.ToString());
+                System.Windows.Forms.MessageBox.Show("area_dbf.txt: numero record non idoneo-2: " + nShapes.ToString() + " != " + noOldPBaseFile.ToString() + " + " + nNuovi.ToString() + " + " + ndel1.ToString());
                 return 1;
             }
-            // newItemAndDeleted is subtracted once, through nChanged.
-            int nn = nShapes - nChanged - nold1;
+            // newItemAndDeleted is subtracted once, through nCancellati.
+            int nn = nShapes - nCancellati - nold1;
             System.IO.StreamWriter file5 = new System.IO.StreamWriter(AppoggioPath);
             linea = "numero records:   ";
             linea += nn.ToString();
