@@ -491,12 +491,12 @@ namespace TorbeVia
                         }
                         c = c + cls + "#";
                         //
-                        string alfabeto = ViewQ.vectT[nPoint].elemento;
-                        if (alfabeto.Length < 8)
+                        string elemento = ViewQ.vectT[nPoint].elemento;
+                        if (elemento.Length < 8)
                         {
-                            alfabeto = alfabeto.PadRight(8, ' ');
+                            elemento = elemento.PadRight(8, ' ');
                         }
-                        c = c + alfabeto + "#";
+                        c = c + elemento + "#";
                         //
                         string edizione = ViewQ.vectShapesT[i].edizione;
                         if (edizione.Length < 8)
@@ -993,12 +993,12 @@ namespace TorbeVia
                         }
                         c = c + cls + "#";
                         //
-                        string alfabeto = ViewQ.vectS[nPoint].elemento;
-                        if (alfabeto.Length < 8)
+                        string elemento = ViewQ.vectS[nPoint].elemento;
+                        if (elemento.Length < 8)
                         {
-                            alfabeto = alfabeto.PadRight(8, ' ');
+                            elemento = elemento.PadRight(8, ' ');
                         }
-                        c = c + alfabeto + "#";
+                        c = c + elemento + "#";
                         //
                         string edizione = ViewQ.vectShapes[i].edizione;
                         // A null edizione, lunghezza or quota becomes a single blank, then gets
@@ -1319,12 +1319,12 @@ namespace TorbeVia
                         }
                         c = c + cls + "#";
                         //
-                        string alfabeto = ViewQ.vectShapesP[i].elemento;
-                        if (alfabeto.Length < 8)
+                        string elemento = ViewQ.vectShapesP[i].elemento;
+                        if (elemento.Length < 8)
                         {
-                            alfabeto = alfabeto.PadRight(8, ' ');
+                            elemento = elemento.PadRight(8, ' ');
                         }
-                        c = c + alfabeto + "#";
+                        c = c + elemento + "#";
                         //
                         int edizione = ViewQ.vectShapesP[i].edizione;
                         string txt = edizione.ToString();
@@ -1556,12 +1556,12 @@ namespace TorbeVia
                         }
                         c = c + cls + "#";
                         ///
-                        string alfabeto = ViewQ.vectA[nPoint].elemento;
-                        if (alfabeto.Length < 8)
+                        string elemento = ViewQ.vectA[nPoint].elemento;
+                        if (elemento.Length < 8)
                         {
-                            alfabeto = alfabeto.PadRight(8, ' ');
+                            elemento = elemento.PadRight(8, ' ');
                         }
-                        c = c + alfabeto + "#";
+                        c = c + elemento + "#";
                         ///
                         string edizione = ViewQ.vectShapesA[i].edizione.ToString();
                         if (edizione == null)
