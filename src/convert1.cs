@@ -3671,7 +3671,7 @@ namespace TorbeVia
                 int nnumRec = int.Parse(words[2]);
                 nShapeT = nnumRec;
                 str1 = file1.ReadLine();
-                int early4 = 0;
+                int iUguale = 0;
                 int idot = 0;
                 string str2 = string.Empty;
                 for (int i1 = 0; i1 < nnumRec; i1++)
@@ -3681,13 +3681,13 @@ namespace TorbeVia
                     int nleft = str1.Length;
                     // The search starts at column 20 to skip past "Shape:i, TypeName" before the
                     // first '='.
-                    early4 = str1.IndexOf('=', 20, nleft - 20);
+                    iUguale = str1.IndexOf('=', 20, nleft - 20);
                     idot = 0;
-                    if (early4 > 0)
+                    if (iUguale > 0)
                     {
-                        early4++;
-                        idot = str1.IndexOf(',', early4, nleft - early4);
-                        int inum1 = int.Parse(str1.Substring(early4, idot - early4));
+                        iUguale++;
+                        idot = str1.IndexOf(',', iUguale, nleft - iUguale);
+                        int inum1 = int.Parse(str1.Substring(iUguale, idot - iUguale));
                         // Runs K + 1 times: one Bounds line and K vertex lines.
                         for (int i2 = 0; i2 <= inum1; i2++)
                         {
@@ -3743,8 +3743,8 @@ namespace TorbeVia
                 str1 = file1.ReadLine();
                 str1 += "\n";
                 file_x.Write(str1);
-                int early4 = 0;
-                int niExist = 0;
+                int iUguale = 0;
+                int iVirgola = 0;
                 string str2 = string.Empty;
 
                 for (int i1 = 0; i1 < nnumRec; i1++)
@@ -3754,13 +3754,13 @@ namespace TorbeVia
                     str1 += "\n";
                     file_x.Write(str1);
                     int nread = str1.Length;
-                    early4 = str1.IndexOf('=', 20, nread - 20);
-                    niExist = 0;
-                    if (early4 > 0)
+                    iUguale = str1.IndexOf('=', 20, nread - 20);
+                    iVirgola = 0;
+                    if (iUguale > 0)
                     {
-                        early4++;
-                        niExist = str1.IndexOf(',', early4, nread - early4);
-                        int inum1 = int.Parse(str1.Substring(early4, niExist - early4));
+                        iUguale++;
+                        iVirgola = str1.IndexOf(',', iUguale, nread - iUguale);
+                        int inum1 = int.Parse(str1.Substring(iUguale, iVirgola - iUguale));
                         for (int i2 = 0; i2 <= inum1; i2++)
                         {
                             str1 = file1.ReadLine();
@@ -3825,12 +3825,12 @@ namespace TorbeVia
                 file_x.Write(str1);
                 nread = str1.Length;
                 num1 = str1.IndexOf('=', 20, nread - 20);
-                int early4 = 0;
+                int iVirgola = 0;
                 if (num1 > 0)
                 {
                     num1++;
-                    early4 = str1.IndexOf(',', num1, nread - num1);
-                    int inum1 = int.Parse(str1.Substring(num1, early4 - num1));
+                    iVirgola = str1.IndexOf(',', num1, nread - num1);
+                    int inum1 = int.Parse(str1.Substring(num1, iVirgola - num1));
                     for (int i2 = 0; i2 <= inum1; i2++)
                     {
                         str1 = file1.ReadLine();
@@ -3873,12 +3873,12 @@ namespace TorbeVia
                     file_x.Write(str1);
                     nread = str1.Length;
                     num1 = str1.IndexOf('=', 20, nread - 20);
-                    int early4 = 0;
+                    int iVirgola = 0;
                     if (num1 > 0)
                     {
                         num1++;
-                        early4 = str1.IndexOf(',', num1, nread - num1);
-                        int inum1 = int.Parse(str1.Substring(num1, early4 - num1));
+                        iVirgola = str1.IndexOf(',', num1, nread - num1);
+                        int inum1 = int.Parse(str1.Substring(num1, iVirgola - num1));
                         for (int i2 = 0; i2 <= inum1; i2++)
                         {
                             str1 = file1.ReadLine();
