@@ -1661,8 +1661,8 @@ namespace TorbeVia
                 string[] words = str1.Split(words3);
                 // Splitting "numero records: N" on ':' ',' '=' puts " N" in words[1]. int.Parse
                 // tolerates the leading space.
-                int i66 = int.Parse(words[1]);
-                for (int i = 0; i < i66; i++)
+                int num1 = int.Parse(words[1]);
+                for (int i = 0; i < num1; i++)
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
@@ -1747,7 +1747,7 @@ namespace TorbeVia
 
                 file1.Close();
                 file_x.Close();
-                nPoints = i66;
+                nPoints = num1;
                 File.Delete(nameShape);
             }
 
@@ -3364,9 +3364,9 @@ namespace TorbeVia
                 // records.
                 int in1 = BitConverter.ToInt32(bytes2, 0);
                 int nrec1 = (in1 - 50) / 4;
-                int int0 = myBinReader.ReadInt32();
+                int versione = myBinReader.ReadInt32();
                 // Version is little-endian, unlike the file code and length.
-                if (int0 != 1000) { return 2; }
+                if (versione != 1000) { return 2; }
                 bytes2 = myBinReader.ReadBytes(68);
 
 
@@ -3378,12 +3378,12 @@ namespace TorbeVia
                     in1 = BitConverter.ToInt32(bytes2, 0);
                     // Content length in words, minus 40, divided by 16. Negative results count as
                     // zero. Example: 120 gives (120 - 40) / 16 = 5.
-                    int nlunghezzaRec = (in1 - 40) / 16;
-                    if (nlunghezzaRec < 0)
+                    int nPuntiRec = (in1 - 40) / 16;
+                    if (nPuntiRec < 0)
                     {
-                        nlunghezzaRec = 0;
+                        nPuntiRec = 0;
                     }
-                    itot += nlunghezzaRec;
+                    itot += nPuntiRec;
                 }
 
 
@@ -3410,8 +3410,8 @@ namespace TorbeVia
                     Array.Reverse(bytes2);
                     int in1 = BitConverter.ToInt32(bytes2, 0);
                     int nrec1 = (in1 - 50) / 4;
-                    int int0 = myBinReader.ReadInt32();
-                    if (int0 != 1000) { return 2; }
+                    int versione = myBinReader.ReadInt32();
+                    if (versione != 1000) { return 2; }
                     int shpType = myBinReader.ReadInt32();
                     double xmin = myBinReader.ReadDouble();
                     double ymin = myBinReader.ReadDouble();
