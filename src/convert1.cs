@@ -1640,7 +1640,7 @@ namespace TorbeVia
             string nameShape = newpath + "curve_dbf.txtx";
             string nameShape2 = newpath + "line_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
 
             if (File.Exists(nameShape2))
@@ -1667,33 +1667,33 @@ namespace TorbeVia
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
 
-                    quad54 = string.Copy(words5[0]);
-                    quad54 = quad54.PadLeft(6, ' ');
-                    quad54 = quad54 + "#";
+                    riga = string.Copy(words5[0]);
+                    riga = riga.PadLeft(6, ' ');
+                    riga = riga + "#";
 
 
                     // D producer
                     if (words5[3].Contains("1001"))
                     {
                         str2 = "1L000CD   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "CURVA DI LIVELLO DIRETTRICE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     // D producer
                     else if (words5[3].Contains("1002"))
                     {
                         str2 = "1L000CI   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "CURVA DI LIVELLO INTERMEDIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                     }
@@ -1701,46 +1701,46 @@ namespace TorbeVia
                     else if (words5[3].Contains("1003"))
                     {
                         str2 = "1L000CA   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "CURVA DI LIVELLO AUSILIARIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
 
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 1 is the 6-byte field of the source table, kept as an 8-wide column.
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 5 is the elevation written by curve_dbf with two decimals.
                     str2 = words5[5];
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + "#";
+                    riga += "\n";
+                    file_x.Write(riga);
 
 
                 }
@@ -1772,7 +1772,7 @@ namespace TorbeVia
             string nameShape = newpath + "astevia_dbf.txtx";
             string nameShape2 = newpath + "line_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -1790,10 +1790,10 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words5[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Only code A217 is classified. Other records keep the line with a blank
@@ -1801,45 +1801,45 @@ namespace TorbeVia
                     if (words5[3].Contains("A217"))
                     {
                         str2 = "5L000SE   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SENTIERO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
                     str2 = "VIABILITA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -1872,7 +1872,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -1894,23 +1894,23 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
 
                     if (words[3].Contains("0401"))
                     {
                         str2 = "2L000CR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "CORSO D'ACQUA ";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1918,13 +1918,13 @@ namespace TorbeVia
                     if (words[3].Contains("0414"))
                     {
                         str2 = "2L000AC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "ACQUEDOTTO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1932,13 +1932,13 @@ namespace TorbeVia
                     if (words[3].Contains("0427"))
                     {
                         str2 = "2L000FR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "IMPLUVIO DI MONTAGNA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1946,13 +1946,13 @@ namespace TorbeVia
                     if (words[3].Contains("0408"))
                     {
                         str2 = "2L000BG   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "BRIGLIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1964,33 +1964,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
 
 
@@ -2025,7 +2025,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -2047,22 +2047,22 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
                     if (words[3].Contains("0608"))
                     {
                         str2 = "1L000SP   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SCARPATA (PIEDE) ";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2071,13 +2071,13 @@ namespace TorbeVia
                     if (words[3].Contains("2208"))
                     {
                         str2 = "1L000SC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SCARPATA (CIGLIO)";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2086,33 +2086,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
                 }
                 file1.Close();
                 file_x.Close();
@@ -2144,7 +2144,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -2166,23 +2166,23 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
 
                     if (words[3].Contains("A401"))
                     {
                         str2 = "2L001CR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "CORSO D'ACQUA ";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2190,13 +2190,13 @@ namespace TorbeVia
                     if (words[3].Contains("A414"))
                     {
                         str2 = "2L001AC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "ACQUEDOTTO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2204,13 +2204,13 @@ namespace TorbeVia
                     if (words[3].Contains("A427"))
                     {
                         str2 = "2L001FR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "IMPLUVIO DI MONTAGNA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2219,33 +2219,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2279,7 +2279,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -2301,23 +2301,23 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
 
                     if (words[3].Contains("0217"))
                     {
                         str2 = "5L000SE   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SENTIERO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2326,33 +2326,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "VIABILITA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2468,7 +2468,7 @@ namespace TorbeVia
 
             string str1 = string.Empty;
             string str2 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             if (File.Exists(nameShape))
             {
                 System.IO.StreamReader file1 = System.IO.File.OpenText(nameShape);
@@ -2486,9 +2486,9 @@ namespace TorbeVia
                     words = str1.Split(wordsHash);
                     iExist = 0;
 
-                    quad54 = string.Copy(words[0]);
-                    quad54 = quad54.PadLeft(6, ' ');
-                    quad54 = quad54 + "#";
+                    riga = string.Copy(words[0]);
+                    riga = riga.PadLeft(6, ' ');
+                    riga = riga + "#";
 
 
                     if (words[3].Contains("1004"))  // D producer; B e A regione norlebex
@@ -2496,12 +2496,12 @@ namespace TorbeVia
                     {
 
                         str2 = "1T000VD   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "VALORE ALTIMETRICO DI CURVA DIRETTRICE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
 
@@ -2509,11 +2509,11 @@ namespace TorbeVia
                     {
 
                         str2 = "4T000EF   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         str2 = "TOPONOMASTICA EDIFICI";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 4;
                     }
 
@@ -2521,36 +2521,36 @@ namespace TorbeVia
                     {
 
                         str2 = "1T000OS   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFICA SECODARIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     if (words[3].Contains("1410"))  // D producer; B e A regione norlebex
                     {
 
                         str2 = "1T000DO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFIA MINORE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     if (words[3].Contains("1416"))  // D producer; B e A regione norlebex
                     {
 
                         str2 = "2T000TI   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "SCRITTURE PICCOLI CORSI D`ACQUA, FONTANE, ACQUEDOTTI";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 2;
                     }
@@ -2558,30 +2558,30 @@ namespace TorbeVia
                     {
 
                         str2 = "1T000DO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFIA MINORE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     if (words[3].Contains("1604"))  // D producer; B e A regione norlebex
                     {
 
                         str2 = "1T000DO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFIA MINORE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     switch (iExist)
                     {
                         case 0:
-                            quad54 = quad54 + codiceVuoto;
+                            riga = riga + codiceVuoto;
                             str2 = string.Empty;
                             break;
                         case 1:
@@ -2600,34 +2600,34 @@ namespace TorbeVia
 
                     }
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 5 is the integer written by testi_dbf at index 10. It is copied here
                     // as a 10-wide column.
                     str2 = words[5];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     // Fixed value written for every label.
                     str2 = "130.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Character count of the label text. Example: "  12.5  " trims to "12.5",
@@ -2635,20 +2635,20 @@ namespace TorbeVia
                     str2 = words[5].Trim();
                     str2 = str2.Length.ToString();
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "2";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 6 is the 80-byte label text from testi_dbf.
                     str2 = words[6];
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + "#";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2677,7 +2677,7 @@ namespace TorbeVia
             string nameShape = newpath + "aree_ter_dbf.txtx";
             string nameShape2 = newpath + "area_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = -1;
 
@@ -2703,68 +2703,68 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words5[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // B regione norlebex  ROCCIA
                     if (words5[3].Contains("1301"))
                     {
                         str2 = "1A000RO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "ROCCIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
 
                     // B regione norlebex  GHIAIONI
                     else if (words5[3].Contains("1302"))
                     {
                         str2 = "1A000GH   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "GHIAIONI";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
 
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " # ";
+                    riga = riga + str2 + " # ";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
 
@@ -2796,7 +2796,7 @@ namespace TorbeVia
             string nameShape = newpath + "veget_a_dbf.txtx";
             string nameShape2 = newpath + "area_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = -1;
 
@@ -2814,79 +2814,79 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words5[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // B regione norlebex  BOSCO, TAGLIATA
                     if (words5[3].Contains("0502 "))
                     {
                         str2 = "3A000LB   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "LIMITE DI BOSCO, TAGLIATA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     // B regione norlebex  BOSCO, TAGLIATA
                     else if (words5[3].Contains("0503"))
                     {
                         str2 = "3A000LB   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "LIMITE DI BOSCO, TAGLIATA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     // B regione norlebex  BOSCO
                     else if (words5[3].Contains("0504"))
                     {
                         str2 = "3A000BC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "BOSCO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
 
                     str2 = "VEGETAZIONE";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2921,7 +2921,7 @@ namespace TorbeVia
             string nameShape = newpath + "area_dbf.txtx";
             string nameShape2 = newpath + "area_dbf.txt";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = -1;
 
@@ -2995,7 +2995,7 @@ namespace TorbeVia
             string nameShape = newpath + "punti_q_dbf.txtx";
             string nameShape2 = newpath + "point_dbf.txt";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int nnum;
             if (File.Exists(nameShape))
@@ -3011,9 +3011,9 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Copy(words5[0]);
-                    quad54 = quad54.PadLeft(10, ' ');
-                    quad54 = quad54 + "#";
+                    riga = string.Copy(words5[0]);
+                    riga = riga.PadLeft(10, ' ');
+                    riga = riga + "#";
 
 
                     // B regione norlebex  QUOTA STEREO TERRENO
@@ -3022,24 +3022,24 @@ namespace TorbeVia
 
 
                         str2 = "1P000QS   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "QUOTA STEREO TERRENO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         str2 = "OROGRAFIA";
                         str2 = str2.PadRight(20, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto + new string(' ', 20) + "#";
+                        riga = riga + codiceVuoto + new string(' ', 20) + "#";
                     }
 
 
@@ -3047,35 +3047,35 @@ namespace TorbeVia
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 5 is the integer written by punti_q_dbf at index 10.
                     str2 = words5[5];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     str2 = "80.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     // Column 6 is the elevation written by punti_q_dbf at index 13, with two
                     // decimals.
                     str2 = words5[6];
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga += "\n";
+                    file_x.Write(riga);
                 }
                 file1.Close();
                 file_x.Close();
