@@ -215,7 +215,7 @@ namespace TorbeVia
 						vecT[i].length=a;
 						a=binReader.ReadByte();
 						vecT[i].dec=a;
-						byte []c=binReader.ReadBytes(14);
+						binReader.ReadBytes(14);
 						
 					}
 					binReader.ReadBytes(1);// byte 0x0D

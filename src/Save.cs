@@ -531,16 +531,14 @@ namespace TorbeVia
                         }
                         c = c + txt + "#";
                         // ncar_testo
-                        int nn1 = ViewQ.vectShapesT[i].ncar_testo;
-                        txt = nn1.ToString();
+                        txt = ViewQ.vectShapesT[i].ncar_testo.ToString();
                         if (txt.Length < 5)
                         {
                             txt = txt.PadRight(5, ' ');
                         }
                         c = c + txt + "#";
                         // posizione
-                        int nn2 = ViewQ.vectShapesT[i].cod_posiz;
-                        txt = nn2.ToString();
+                        txt = ViewQ.vectShapesT[i].cod_posiz.ToString();
                         if (txt.Length < 10)
                         {
                             txt = txt.PadRight(10, ' ');
