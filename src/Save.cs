@@ -1641,7 +1641,7 @@ namespace TorbeVia
                 return 0;
             }
 
-            int no_Cambiati = 0;
+            int no_Presenti = 0;
             for (int i = 0; i < ViewQ.nShapesP; i++)
             {
                 int nPoint = ViewQ.vectShapesP[i].pntSimb;
@@ -1650,13 +1650,13 @@ namespace TorbeVia
                 if (ViewQ.vectP[nPoint].codice.Contains("5P000WP")
                     && ViewQ.vectShapesP[i].modifica != (int)statusMod.deleted && ViewQ.vectShapesP[i].modifica != (int)statusMod.old_deleted)
                 {
-                    no_Cambiati++;
+                    no_Presenti++;
                 }
             }
             int tot = ViewQ.no_Waypoints;
-            if (no_Cambiati != tot)
+            if (no_Presenti != tot)
             {
-                System.Windows.Forms.MessageBox.Show("numeri waypoints non coincidenti  " + no_Cambiati.ToString() + " /  " + tot.ToString());
+                System.Windows.Forms.MessageBox.Show("numeri waypoints non coincidenti  " + no_Presenti.ToString() + " /  " + tot.ToString());
                 return 1;
             }
 
@@ -1665,7 +1665,7 @@ namespace TorbeVia
 
             // The first line holds the count followed by '#'. Then there is one line per waypoint,
             // written in vectShapesP order.
-            linea = no_Cambiati.ToString() + "#";
+            linea = no_Presenti.ToString() + "#";
             file3.WriteLine(linea);
             //
             // da punti a carattere
@@ -1758,18 +1758,18 @@ namespace TorbeVia
                 return 0;
             }
 
-            int no_Cambiati = 0;
+            int no_Presenti = 0;
             int tot = ViewQ.no_noteSentieri;
             for (int i = 0; i < ViewQ.no_noteSentieri; i++)
             {
                 if (ViewQ.vectNote[i].numID != 0)
                 {
-                    no_Cambiati++;
+                    no_Presenti++;
                 }
             }
-            if (no_Cambiati != tot)
+            if (no_Presenti != tot)
             {
-                System.Windows.Forms.MessageBox.Show("numeri note non coincidenti  " + no_Cambiati.ToString() + " /  " + tot.ToString());
+                System.Windows.Forms.MessageBox.Show("numeri note non coincidenti  " + no_Presenti.ToString() + " /  " + tot.ToString());
                 return 1;
             }
 
