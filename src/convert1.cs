@@ -46,9 +46,7 @@ namespace TorbeVia
         private static Fieldt[] vecT = new Fieldt[20];
 
         /// <summary>
-        /// Shape type codes as stored in the shapefile header and in each record. The dbf readers
-        /// also use SHPT_POINTZ (11), SHPT_ARCZ (13) and SHPT_POLYGONZ (15) as plain byte widths or
-        /// field indexes.
+        /// Shape type codes as stored in the shapefile header and in each record.
         /// </summary>
         private const int SHPT_NULL = 0;
         private const int SHPT_POINT = 1;
@@ -381,16 +379,16 @@ namespace TorbeVia
 
                     // 32 bytes of file header plus one terminator byte, then 32 bytes per field.
                     // Example: a header length of 449 gives (449 - 33) / 32 = 13 fields.
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
                         // Field descriptor: 11-byte nul-padded name, type letter, 4 unused bytes,
                         // width, decimals, 14 reserved bytes, 32 in all.
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -402,9 +400,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -437,7 +435,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -481,7 +479,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 6) //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 num = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -493,7 +491,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 7) // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 8 || i4 == 9)  // 6 + 6
@@ -503,7 +501,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 10)  // 15
                             {
-                                len = SHPT_POLYGONZ;
+                                len = 15;
 
                                 Byte[] bytes3 = new byte[len];
 
@@ -524,7 +522,7 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
                                 len = 1;
                                 in0 = in0 + len;
@@ -541,7 +539,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
 
                             }
@@ -596,14 +594,14 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -615,9 +613,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -649,7 +647,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -691,12 +689,12 @@ namespace TorbeVia
                             }
                             else if (i4 == 6)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 7) // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
 
@@ -708,11 +706,11 @@ namespace TorbeVia
                             else if (i4 == 10)  // 15
                             {
 
-                                len = SHPT_POLYGONZ;
+                                len = 15;
                                 in0 = in0 + len;
                             }
 
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
                                 len = 1;
                                 in0 = in0 + len;
@@ -723,7 +721,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
 
                             }
@@ -776,14 +774,14 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -795,9 +793,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
 
                         bytes2 = myBinReader.ReadBytes(14);
@@ -841,17 +839,17 @@ namespace TorbeVia
                             }
                             else if (i4 == 2)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 3)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 4)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -896,7 +894,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 10)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -906,9 +904,9 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 12)  //12
@@ -917,7 +915,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
                                 // 80-byte label text. text_dbf later reads it back as the sixth
                                 // "#" column and takes its trimmed length as the character count.
@@ -942,7 +940,7 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POLYGONZ)  //15
+                            else if (i4 == 15)  //15
                             {
 
                             }
@@ -999,14 +997,14 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -1018,9 +1016,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -1051,7 +1049,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1097,7 +1095,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 6)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1110,8 +1108,6 @@ namespace TorbeVia
                             }
                             else if (i4 == 7)  //11
                             {
-                                // Width 11 written literally here where the other readers use
-                                // SHPT_POINTZ. Both are 11 bytes.
                                 len = 11;
                                 in0 = in0 + len;
 
@@ -1131,7 +1127,7 @@ namespace TorbeVia
                                 len = 60;
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ) // 15
+                            else if (i4 == 11) // 15
                             {
                                 len = 15;
                                 in0 = in0 + len;
@@ -1141,7 +1137,7 @@ namespace TorbeVia
                                 len = 15;
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_ARCZ)//13
+                            else if (i4 == 13)//13
                             {
 
                             }
@@ -1198,14 +1194,14 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -1217,9 +1213,9 @@ namespace TorbeVia
                         vecT[i].type = (char)aa2;
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
 
                         bytes2 = myBinReader.ReadBytes(14);
@@ -1251,7 +1247,7 @@ namespace TorbeVia
 
                             if (i4 == 0)  // 10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, 0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1339,14 +1335,14 @@ namespace TorbeVia
                     bytes2 = myBinReader.ReadBytes(20);
 
 
-                    numberOfFields = (int)(headerr - 33) / 32;
+                    numberOfFields = (headerr - 33) / 32;
 
 
                     for (int i = 0; i < numberOfFields; i++)
                     {
-                        bytes2 = myBinReader.ReadBytes(SHPT_POINTZ);
+                        bytes2 = myBinReader.ReadBytes(11);
                         int inull = 0;
-                        for (; inull < SHPT_POINTZ; inull++)
+                        for (; inull < 11; inull++)
                         {
                             if (bytes2[inull] == 0) { break; }
                         }
@@ -1362,9 +1358,9 @@ namespace TorbeVia
 
                         int len = myBinReader.ReadInt32();
                         byte len8 = myBinReader.ReadByte();
-                        vecT[i].length = (int)len8;
+                        vecT[i].length = len8;
                         byte dec8 = myBinReader.ReadByte();
-                        vecT[i].dec = (int)dec8;
+                        vecT[i].dec = dec8;
 
                         bytes2 = myBinReader.ReadBytes(14);
                     }
@@ -1399,17 +1395,17 @@ namespace TorbeVia
                             }
                             else if (i4 == 2)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 3)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 4)  //20
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1454,7 +1450,7 @@ namespace TorbeVia
                             }
                             else if (i4 == 10)  //10
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 Byte[] bytes3 = new byte[len];
                                 Buffer.BlockCopy(bytes2, in0, bytes3, 0, len);
                                 field = System.Text.Encoding.UTF7.GetString(bytes3);
@@ -1464,9 +1460,9 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POINTZ)  //11
+                            else if (i4 == 11)  //11
                             {
-                                len = SHPT_POINTZ;
+                                len = 11;
                                 in0 = in0 + len;
                             }
                             else if (i4 == 12)  //12
@@ -1475,7 +1471,7 @@ namespace TorbeVia
                                 in0 = in0 + len;
 
                             }
-                            else if (i4 == SHPT_ARCZ)//13  Z [8]; Double
+                            else if (i4 == 13)//13  Z [8]; Double
                             {
                                 len = 20;
                                 Byte[] bytes3 = new byte[len];
@@ -1503,7 +1499,7 @@ namespace TorbeVia
 
                                 in0 = in0 + len;
                             }
-                            else if (i4 == SHPT_POLYGONZ)  //15
+                            else if (i4 == 15)  //15
                             {
 
                             }
@@ -1644,7 +1640,7 @@ namespace TorbeVia
             string nameShape = newpath + "curve_dbf.txtx";
             string nameShape2 = newpath + "line_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
 
             if (File.Exists(nameShape2))
@@ -1665,39 +1661,39 @@ namespace TorbeVia
                 string[] words = str1.Split(words3);
                 // Splitting "numero records: N" on ':' ',' '=' puts " N" in words[1]. int.Parse
                 // tolerates the leading space.
-                int i66 = int.Parse(words[1]);
-                for (int i = 0; i < i66; i++)
+                int num1 = int.Parse(words[1]);
+                for (int i = 0; i < num1; i++)
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
 
-                    quad54 = string.Copy(words5[0]);
-                    quad54 = quad54.PadLeft(6, ' ');
-                    quad54 = quad54 + "#";
+                    riga = string.Copy(words5[0]);
+                    riga = riga.PadLeft(6, ' ');
+                    riga = riga + "#";
 
 
                     // D producer
                     if (words5[3].Contains("1001"))
                     {
                         str2 = "1L000CD   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "CURVA DI LIVELLO DIRETTRICE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     // D producer
                     else if (words5[3].Contains("1002"))
                     {
                         str2 = "1L000CI   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "CURVA DI LIVELLO INTERMEDIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                     }
@@ -1705,53 +1701,53 @@ namespace TorbeVia
                     else if (words5[3].Contains("1003"))
                     {
                         str2 = "1L000CA   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "CURVA DI LIVELLO AUSILIARIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
 
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 1 is the 6-byte field of the source table, kept as an 8-wide column.
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 5 is the elevation written by curve_dbf with two decimals.
                     str2 = words5[5];
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + "#";
+                    riga += "\n";
+                    file_x.Write(riga);
 
 
                 }
 
                 file1.Close();
                 file_x.Close();
-                nPoints = i66;
+                nPoints = num1;
                 File.Delete(nameShape);
             }
 
@@ -1776,7 +1772,7 @@ namespace TorbeVia
             string nameShape = newpath + "astevia_dbf.txtx";
             string nameShape2 = newpath + "line_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -1794,10 +1790,10 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words5[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Only code A217 is classified. Other records keep the line with a blank
@@ -1805,45 +1801,45 @@ namespace TorbeVia
                     if (words5[3].Contains("A217"))
                     {
                         str2 = "5L000SE   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SENTIERO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
                     str2 = "VIABILITA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -1876,7 +1872,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -1898,23 +1894,23 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
 
                     if (words[3].Contains("0401"))
                     {
                         str2 = "2L000CR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "CORSO D'ACQUA ";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1922,13 +1918,13 @@ namespace TorbeVia
                     if (words[3].Contains("0414"))
                     {
                         str2 = "2L000AC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "ACQUEDOTTO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1936,13 +1932,13 @@ namespace TorbeVia
                     if (words[3].Contains("0427"))
                     {
                         str2 = "2L000FR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "IMPLUVIO DI MONTAGNA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1950,13 +1946,13 @@ namespace TorbeVia
                     if (words[3].Contains("0408"))
                     {
                         str2 = "2L000BG   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "BRIGLIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -1968,33 +1964,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
 
 
@@ -2029,7 +2025,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -2051,22 +2047,22 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
                     if (words[3].Contains("0608"))
                     {
                         str2 = "1L000SP   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SCARPATA (PIEDE) ";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2075,13 +2071,13 @@ namespace TorbeVia
                     if (words[3].Contains("2208"))
                     {
                         str2 = "1L000SC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SCARPATA (CIGLIO)";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2090,33 +2086,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
                 }
                 file1.Close();
                 file_x.Close();
@@ -2148,7 +2144,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -2170,23 +2166,23 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
 
                     if (words[3].Contains("A401"))
                     {
                         str2 = "2L001CR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "CORSO D'ACQUA ";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2194,13 +2190,13 @@ namespace TorbeVia
                     if (words[3].Contains("A414"))
                     {
                         str2 = "2L001AC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "ACQUEDOTTO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2208,13 +2204,13 @@ namespace TorbeVia
                     if (words[3].Contains("A427"))
                     {
                         str2 = "2L001FR   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "IMPLUVIO DI MONTAGNA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2223,33 +2219,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "IDROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2283,7 +2279,7 @@ namespace TorbeVia
             string nameShape2 = newpath + "line_dbf.txtx";
             string[] words;
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = 0;
 
@@ -2305,23 +2301,23 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     words = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     int iExist = 0;
 
                     if (words[3].Contains("0217"))
                     {
                         str2 = "5L000SE   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "SENTIERO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 1;
 
@@ -2330,33 +2326,33 @@ namespace TorbeVia
                     if (iExist == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("non esiste corrispondenza con " + words[3]);
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
                     str2 = "VIABILITA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2472,7 +2468,7 @@ namespace TorbeVia
 
             string str1 = string.Empty;
             string str2 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             if (File.Exists(nameShape))
             {
                 System.IO.StreamReader file1 = System.IO.File.OpenText(nameShape);
@@ -2490,9 +2486,9 @@ namespace TorbeVia
                     words = str1.Split(wordsHash);
                     iExist = 0;
 
-                    quad54 = string.Copy(words[0]);
-                    quad54 = quad54.PadLeft(6, ' ');
-                    quad54 = quad54 + "#";
+                    riga = string.Copy(words[0]);
+                    riga = riga.PadLeft(6, ' ');
+                    riga = riga + "#";
 
 
                     if (words[3].Contains("1004"))  // D producer; B e A regione norlebex
@@ -2500,12 +2496,12 @@ namespace TorbeVia
                     {
 
                         str2 = "1T000VD   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "VALORE ALTIMETRICO DI CURVA DIRETTRICE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
 
@@ -2513,11 +2509,11 @@ namespace TorbeVia
                     {
 
                         str2 = "4T000EF   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         str2 = "TOPONOMASTICA EDIFICI";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 4;
                     }
 
@@ -2525,36 +2521,36 @@ namespace TorbeVia
                     {
 
                         str2 = "1T000OS   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFICA SECODARIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     if (words[3].Contains("1410"))  // D producer; B e A regione norlebex
                     {
 
                         str2 = "1T000DO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFIA MINORE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     if (words[3].Contains("1416"))  // D producer; B e A regione norlebex
                     {
 
                         str2 = "2T000TI   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "SCRITTURE PICCOLI CORSI D`ACQUA, FONTANE, ACQUEDOTTI";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         iExist = 2;
                     }
@@ -2562,30 +2558,30 @@ namespace TorbeVia
                     {
 
                         str2 = "1T000DO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFIA MINORE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     if (words[3].Contains("1604"))  // D producer; B e A regione norlebex
                     {
 
                         str2 = "1T000DO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
                         str2 = "TOPONOMASTICA OROGRAFIA MINORE";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                         iExist = 1;
                     }
                     switch (iExist)
                     {
                         case 0:
-                            quad54 = quad54 + codiceVuoto;
+                            riga = riga + codiceVuoto;
                             str2 = string.Empty;
                             break;
                         case 1:
@@ -2604,34 +2600,34 @@ namespace TorbeVia
 
                     }
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 5 is the integer written by testi_dbf at index 10. It is copied here
                     // as a 10-wide column.
                     str2 = words[5];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     // Fixed value written for every label.
                     str2 = "130.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Character count of the label text. Example: "  12.5  " trims to "12.5",
@@ -2639,20 +2635,20 @@ namespace TorbeVia
                     str2 = words[5].Trim();
                     str2 = str2.Length.ToString();
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "2";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 6 is the 80-byte label text from testi_dbf.
                     str2 = words[6];
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + "#";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2681,7 +2677,7 @@ namespace TorbeVia
             string nameShape = newpath + "aree_ter_dbf.txtx";
             string nameShape2 = newpath + "area_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = -1;
 
@@ -2707,68 +2703,68 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words5[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // B regione norlebex  ROCCIA
                     if (words5[3].Contains("1301"))
                     {
                         str2 = "1A000RO   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "ROCCIA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
 
                     // B regione norlebex  GHIAIONI
                     else if (words5[3].Contains("1302"))
                     {
                         str2 = "1A000GH   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "GHIAIONI";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
 
                     str2 = "OROGRAFIA";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " # ";
+                    riga = riga + str2 + " # ";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
 
@@ -2800,7 +2796,7 @@ namespace TorbeVia
             string nameShape = newpath + "veget_a_dbf.txtx";
             string nameShape2 = newpath + "area_dbf.txtx";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = -1;
 
@@ -2818,79 +2814,79 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Empty;
+                    riga = string.Empty;
                     str2 = words5[0];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // B regione norlebex  BOSCO, TAGLIATA
                     if (words5[3].Contains("0502 "))
                     {
                         str2 = "3A000LB   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "LIMITE DI BOSCO, TAGLIATA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     // B regione norlebex  BOSCO, TAGLIATA
                     else if (words5[3].Contains("0503"))
                     {
                         str2 = "3A000LB   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "LIMITE DI BOSCO, TAGLIATA";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     // B regione norlebex  BOSCO
                     else if (words5[3].Contains("0504"))
                     {
                         str2 = "3A000BC   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "BOSCO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto;
+                        riga = riga + codiceVuoto;
                     }
 
 
                     str2 = "VEGETAZIONE";
                     str2 = str2.PadRight(20, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + " #";
+                    riga = riga + str2 + " #";
 
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + " #";
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga = riga + str2 + " #";
+                    riga += "\n";
+                    file_x.Write(riga);
 
                 }
                 file1.Close();
@@ -2925,7 +2921,7 @@ namespace TorbeVia
             string nameShape = newpath + "area_dbf.txtx";
             string nameShape2 = newpath + "area_dbf.txt";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int num1 = -1;
 
@@ -2999,7 +2995,7 @@ namespace TorbeVia
             string nameShape = newpath + "punti_q_dbf.txtx";
             string nameShape2 = newpath + "point_dbf.txt";
             string str1 = string.Empty;
-            string quad54 = string.Empty;
+            string riga = string.Empty;
             string str2 = string.Empty;
             int nnum;
             if (File.Exists(nameShape))
@@ -3015,9 +3011,9 @@ namespace TorbeVia
                 {
                     str1 = file1.ReadLine();
                     string[] words5 = str1.Split(wordsHash);
-                    quad54 = string.Copy(words5[0]);
-                    quad54 = quad54.PadLeft(10, ' ');
-                    quad54 = quad54 + "#";
+                    riga = string.Copy(words5[0]);
+                    riga = riga.PadLeft(10, ' ');
+                    riga = riga + "#";
 
 
                     // B regione norlebex  QUOTA STEREO TERRENO
@@ -3026,24 +3022,24 @@ namespace TorbeVia
 
 
                         str2 = "1P000QS   ";
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                         str2 = "QUOTA STEREO TERRENO";
                         str2 = str2.PadRight(80, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
                         str2 = "OROGRAFIA";
                         str2 = str2.PadRight(20, ' ');
-                        quad54 = quad54 + str2 + "#";
+                        riga = riga + str2 + "#";
 
 
 
                     }
                     else
                     {
-                        quad54 = quad54 + codiceVuoto + new string(' ', 20) + "#";
+                        riga = riga + codiceVuoto + new string(' ', 20) + "#";
                     }
 
 
@@ -3051,35 +3047,35 @@ namespace TorbeVia
 
                     str2 = words5[1];
                     str2 = str2.PadRight(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     str2 = "1";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
 
                     // Column 5 is the integer written by punti_q_dbf at index 10.
                     str2 = words5[5];
                     str2 = str2.PadLeft(10, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     str2 = "0.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     str2 = "80.0";
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
                     // Column 6 is the elevation written by punti_q_dbf at index 13, with two
                     // decimals.
                     str2 = words5[6];
                     str2 = str2.PadLeft(8, ' ');
-                    quad54 = quad54 + str2 + "#";
+                    riga = riga + str2 + "#";
 
-                    quad54 += "\n";
-                    file_x.Write(quad54);
+                    riga += "\n";
+                    file_x.Write(riga);
                 }
                 file1.Close();
                 file_x.Close();
@@ -3368,9 +3364,9 @@ namespace TorbeVia
                 // records.
                 int in1 = BitConverter.ToInt32(bytes2, 0);
                 int nrec1 = (in1 - 50) / 4;
-                int int0 = myBinReader.ReadInt32();
+                int versione = myBinReader.ReadInt32();
                 // Version is little-endian, unlike the file code and length.
-                if (int0 != 1000) { return 2; }
+                if (versione != 1000) { return 2; }
                 bytes2 = myBinReader.ReadBytes(68);
 
 
@@ -3382,12 +3378,12 @@ namespace TorbeVia
                     in1 = BitConverter.ToInt32(bytes2, 0);
                     // Content length in words, minus 40, divided by 16. Negative results count as
                     // zero. Example: 120 gives (120 - 40) / 16 = 5.
-                    int nlunghezzaRec = (int)(in1 - 40) / 16;
-                    if (nlunghezzaRec < 0)
+                    int nPuntiRec = (in1 - 40) / 16;
+                    if (nPuntiRec < 0)
                     {
-                        nlunghezzaRec = 0;
+                        nPuntiRec = 0;
                     }
-                    itot += nlunghezzaRec;
+                    itot += nPuntiRec;
                 }
 
 
@@ -3414,8 +3410,8 @@ namespace TorbeVia
                     Array.Reverse(bytes2);
                     int in1 = BitConverter.ToInt32(bytes2, 0);
                     int nrec1 = (in1 - 50) / 4;
-                    int int0 = myBinReader.ReadInt32();
-                    if (int0 != 1000) { return 2; }
+                    int versione = myBinReader.ReadInt32();
+                    if (versione != 1000) { return 2; }
                     int shpType = myBinReader.ReadInt32();
                     double xmin = myBinReader.ReadDouble();
                     double ymin = myBinReader.ReadDouble();
@@ -3675,7 +3671,7 @@ namespace TorbeVia
                 int nnumRec = int.Parse(words[2]);
                 nShapeT = nnumRec;
                 str1 = file1.ReadLine();
-                int early4 = 0;
+                int iUguale = 0;
                 int idot = 0;
                 string str2 = string.Empty;
                 for (int i1 = 0; i1 < nnumRec; i1++)
@@ -3685,13 +3681,13 @@ namespace TorbeVia
                     int nleft = str1.Length;
                     // The search starts at column 20 to skip past "Shape:i, TypeName" before the
                     // first '='.
-                    early4 = str1.IndexOf('=', 20, nleft - 20);
+                    iUguale = str1.IndexOf('=', 20, nleft - 20);
                     idot = 0;
-                    if (early4 > 0)
+                    if (iUguale > 0)
                     {
-                        early4++;
-                        idot = str1.IndexOf(',', early4, nleft - early4);
-                        int inum1 = int.Parse(str1.Substring(early4, idot - early4));
+                        iUguale++;
+                        idot = str1.IndexOf(',', iUguale, nleft - iUguale);
+                        int inum1 = int.Parse(str1.Substring(iUguale, idot - iUguale));
                         // Runs K + 1 times: one Bounds line and K vertex lines.
                         for (int i2 = 0; i2 <= inum1; i2++)
                         {
@@ -3747,8 +3743,8 @@ namespace TorbeVia
                 str1 = file1.ReadLine();
                 str1 += "\n";
                 file_x.Write(str1);
-                int early4 = 0;
-                int niExist = 0;
+                int iUguale = 0;
+                int iVirgola = 0;
                 string str2 = string.Empty;
 
                 for (int i1 = 0; i1 < nnumRec; i1++)
@@ -3758,13 +3754,13 @@ namespace TorbeVia
                     str1 += "\n";
                     file_x.Write(str1);
                     int nread = str1.Length;
-                    early4 = str1.IndexOf('=', 20, nread - 20);
-                    niExist = 0;
-                    if (early4 > 0)
+                    iUguale = str1.IndexOf('=', 20, nread - 20);
+                    iVirgola = 0;
+                    if (iUguale > 0)
                     {
-                        early4++;
-                        niExist = str1.IndexOf(',', early4, nread - early4);
-                        int inum1 = int.Parse(str1.Substring(early4, niExist - early4));
+                        iUguale++;
+                        iVirgola = str1.IndexOf(',', iUguale, nread - iUguale);
+                        int inum1 = int.Parse(str1.Substring(iUguale, iVirgola - iUguale));
                         for (int i2 = 0; i2 <= inum1; i2++)
                         {
                             str1 = file1.ReadLine();
@@ -3829,12 +3825,12 @@ namespace TorbeVia
                 file_x.Write(str1);
                 nread = str1.Length;
                 num1 = str1.IndexOf('=', 20, nread - 20);
-                int early4 = 0;
+                int iVirgola = 0;
                 if (num1 > 0)
                 {
                     num1++;
-                    early4 = str1.IndexOf(',', num1, nread - num1);
-                    int inum1 = int.Parse(str1.Substring(num1, early4 - num1));
+                    iVirgola = str1.IndexOf(',', num1, nread - num1);
+                    int inum1 = int.Parse(str1.Substring(num1, iVirgola - num1));
                     for (int i2 = 0; i2 <= inum1; i2++)
                     {
                         str1 = file1.ReadLine();
@@ -3877,12 +3873,12 @@ namespace TorbeVia
                     file_x.Write(str1);
                     nread = str1.Length;
                     num1 = str1.IndexOf('=', 20, nread - 20);
-                    int early4 = 0;
+                    int iVirgola = 0;
                     if (num1 > 0)
                     {
                         num1++;
-                        early4 = str1.IndexOf(',', num1, nread - num1);
-                        int inum1 = int.Parse(str1.Substring(num1, early4 - num1));
+                        iVirgola = str1.IndexOf(',', num1, nread - num1);
+                        int inum1 = int.Parse(str1.Substring(num1, iVirgola - num1));
                         for (int i2 = 0; i2 <= inum1; i2++)
                         {
                             str1 = file1.ReadLine();
