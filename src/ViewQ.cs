@@ -410,7 +410,7 @@ namespace TorbeVia
                strarr = buff.Split(shapeSep);
                int recNo = int.Parse(strarr[1]);
                int nPoints = int.Parse(strarr[3]); // numero punti forma corrente
-               int nGazedOn = int.Parse(strarr[5]);
+               int nParts = int.Parse(strarr[5]);
                vectShapes[i].nVertices = nPoints;
                // pntpL is the shape's start offset in PL. Vertices are stored back to back, so
                // shape i uses PL[pntpL .. pntpL + nVertices - 1].
@@ -427,7 +427,7 @@ namespace TorbeVia
 
                // A shape whose parts count is not 1 has one more line, which is skipped. Leaving
                // it unread would throw off the reading of every line after it.
-               if (nGazedOn != 1)
+               if (nParts != 1)
                {
                     buff = file.ReadLine(); // lettura dati non utilizzati
                }
@@ -613,7 +613,7 @@ namespace TorbeVia
             vectShapesT = new vShapesT[max_nShapesT];
 
             string[] strarr = null;
-            int row, k = 0, nGazedOn;
+            int row, k = 0, nParts;
             NumberFormatInfo provider = new NumberFormatInfo();
 
             // Culture en-US is used so that heights and rotations are read with '.' as the decimal
@@ -755,7 +755,7 @@ namespace TorbeVia
                nRecord = strarr[3];
                int nPoints = int.Parse(nRecord); // numero punti forma corrente
                nRecord = strarr[5];
-               nGazedOn = int.Parse(nRecord);
+               nParts = int.Parse(nRecord);
 
                // Unlike the line file, the box line is always skipped here, whatever the parts
                // count.
@@ -946,7 +946,7 @@ namespace TorbeVia
                 nRecord = strarr[3];
                 int nPoints = int.Parse(nRecord); // numero punti forma corrente
                 nRecord = strarr[5];
-                int nGazedOn = int.Parse(nRecord);
+                int nParts = int.Parse(nRecord);
 
                 buff = file.ReadLine();
                 for (int j = 0; j < nPoints; j++)
@@ -1138,7 +1138,7 @@ namespace TorbeVia
             strarr0 = buff.Split(separa);
 
             int lengthPA = 0;
-            int nGazedOn;
+            int nParts;
             int recNo, nPoints;
             char[] shapeSep = { ':', ',', '=' };
 
@@ -1155,7 +1155,7 @@ namespace TorbeVia
                 nPoints = int.Parse(nRecord); // numero punti forma corrente
 
                 nRecord = strarr0[5];
-                nGazedOn = int.Parse(nRecord);
+                nParts = int.Parse(nRecord);
 
                 vectShapesA[i].nVertices = nPoints;
                 // pntPA is the shape's start offset in PA, following the same back-to-back layout
@@ -1172,17 +1172,17 @@ namespace TorbeVia
                 // When a shape has more than one part, its next line lists the parts. The text
                 // after the first ':' is kept unparsed in Parts_string. A single-part shape has no
                 // such line.
-                if (nGazedOn > 1)
+                if (nParts > 1)
                 {
  
                     buff = file.ReadLine(); // la riga contiene i Parts
-                    int hatStart, hatEnd;
-                    hatStart = buff.IndexOf(":", 0);
-                    hatStart++;
-                    hatEnd = buff.Length;
+                    int inizio, fine;
+                    inizio = buff.IndexOf(":", 0);
+                    inizio++;
+                    fine = buff.Length;
 
-                    vectShapesA[i].nParts = nGazedOn;
-                    vectShapesA[i].Parts_string = buff.Substring(hatStart, hatEnd - hatStart);
+                    vectShapesA[i].nParts = nParts;
+                    vectShapesA[i].Parts_string = buff.Substring(inizio, fine - inizio);
                 }
                 else
                 {
