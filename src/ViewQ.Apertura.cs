@@ -39,8 +39,7 @@ namespace TorbeVia
                 Int32 k = Int32.Parse(lettura[0]);
                 vectNote[i].numID = Int32.Parse(lettura[0]);
                 vectNote[i].denom = lettura[1];
-                string st = lettura[2];
-                vectNote[i].note = recuperaCR(st);
+                vectNote[i].note = recuperaCR(lettura[2]);
                 vectNote[i].waypoints = lettura[3];
                 vectNote[i].foto = lettura[4];
             }

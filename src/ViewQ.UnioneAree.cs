@@ -711,10 +711,9 @@ namespace TorbeVia
 						int.Parse(stringhe[0]);
 						vectNote[k].numID = Int32.Parse(stringhe[0]);
 						vectNote[k].denom = stringhe[1];
-						String desc1 = stringhe[2];
 						// recuperaCR is applied to the stored text field before it is kept as the
 						// note.
-						vectNote[k].note = recuperaCR(desc1);
+						vectNote[k].note = recuperaCR(stringhe[2]);
 						vectNote[k].waypoints = stringhe[3];
 						vectNote[k].foto = stringhe[4];
 						vectNote[k].num_elemento = j;    // salva il numero di elemento per poter riconoscere il proprietario

@@ -230,8 +230,7 @@ namespace TorbeVia
                     vectShapes[row].pntSimb = k;
                 }
 
-                string am = strarr[0].Trim();
-                vectShapes[row].numID = int.Parse(am);
+                vectShapes[row].numID = int.Parse(strarr[0].Trim());
                 // Shapes compare the whole element string with selectedElement, while symbols
                 // further down compare only the first 6 characters.
                 if (string.Compare(strarr[4].Trim(), selectedElement) == 0)
@@ -536,11 +535,8 @@ namespace TorbeVia
         /// </summary>
         public static void computeRet()
         {
-            string s1 = coordVertices.Trim();
-
-            string substringAfter = s1.ToString();
             char[] separator = { ',' };
-            string[] strarr = substringAfter.ToString().Split(separator);
+            string[] strarr = coordVertices.Trim().Split(separator);
             vert[0].X = int.Parse(strarr[0]);
             vert[0].Y = int.Parse(strarr[1]);
             vert[1].X = int.Parse(strarr[2]);
@@ -669,8 +665,7 @@ namespace TorbeVia
                     vectShapesT[row].pntSimb = k;
                 }
 
-                string am = strarr[0].Trim();
-                vectShapesT[row].numID = int.Parse(am);
+                vectShapesT[row].numID = int.Parse(strarr[0].Trim());
                 if (string.Compare(strarr[4].Trim(), selectedElement) == 0)
                 {
                     vectShapesT[row].selected = 1;
@@ -863,8 +858,7 @@ namespace TorbeVia
                     vectShapesP[row].pntSimb = k;
                 }
  
-                string ID = strarr[0].Trim();
-                vectShapesP[row].numID = int.Parse(ID);
+                vectShapesP[row].numID = int.Parse(strarr[0].Trim());
 
                 string sel = strarr[4].Trim();
                 if (string.Compare(sel, selectedElement) == 0)
