@@ -459,8 +459,8 @@ namespace TorbeVia{
                bool rotate=false;
                if(ang!=0){rotate=true;}
                
-               Point pException;
-               pException=new Point();
+               Point pSchermo;
+               pSchermo=new Point();
                // addressBlanks counts the runs of spaces in the trimmed text. Each word is then
                // drawn on its own, with a white backing box, moving along the text direction by
                // the word width plus the skipped spaces.
@@ -476,8 +476,8 @@ namespace TorbeVia{
                         if(cc!=' '){trovaBlank=true;}
               }
 
-               pException.X=(int)((vectShapesT[jj].XX.X-Xmin)*scalaX)+Xoff;   
-               pException.Y=(int)((vectShapesT[jj].XX.Y-Ymin)*scalaY)+Yoff;
+               pSchermo.X=(int)((vectShapesT[jj].XX.X-Xmin)*scalaX)+Xoff;   
+               pSchermo.Y=(int)((vectShapesT[jj].XX.Y-Ymin)*scalaY)+Yoff;
 
               string getBlank=" ";
                
@@ -523,7 +523,7 @@ namespace TorbeVia{
                       float transX=(float).6*hFrase;
                       float transY=(float).8*hFrase;
                    if(rotate==true){
-                      buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                      buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
                       // Labels turn by -ang on the screen, so the step to the next word uses cos
                       // for x and minus sin for y, which keeps it on the same rotated line.
                       buffer.Graphics.RotateTransform(-ang);
@@ -534,19 +534,19 @@ namespace TorbeVia{
                       buffer.Graphics.RotateTransform(alpha);
                       if(addressBlanks>0){ // if is a blank
                            double  gradRad=Math.PI*ang/180;
-                           pException.X=pException.X+(int)((bFrase+getBlankBehind*ww1)*Math.Cos(gradRad));
-                           pException.Y=pException.Y-(int)((bFrase+getBlankBehind*ww1)*Math.Sin(gradRad));
+                           pSchermo.X=pSchermo.X+(int)((bFrase+getBlankBehind*ww1)*Math.Cos(gradRad));
+                           pSchermo.Y=pSchermo.Y-(int)((bFrase+getBlankBehind*ww1)*Math.Sin(gradRad));
                            }
                        }
                        
                    if(rotate==false){
-                       RectangleF r1=new RectangleF((float)pException.X,(pException.Y-transX)
+                       RectangleF r1=new RectangleF((float)pSchermo.X,(pSchermo.Y-transX)
                        ,bFrase,transY);
                        
                       buffer.Graphics.FillRectangle(bBrush,r1);
                       buffer.Graphics.DrawString(getFrase,myFont,myBrush,r1);
                       
-                      if(addressBlanks>0){pException.X=pException.X+(int)(bFrase+getBlankBehind*ww1);}
+                      if(addressBlanks>0){pSchermo.X=pSchermo.X+(int)(bFrase+getBlankBehind*ww1);}
                       }
                       }
 
@@ -585,10 +585,10 @@ namespace TorbeVia{
                    if(fact==0){fact=vectP[ii].dimensione;}
                    fact=fact/100;
                    }
-               Point pException;
-               pException=new Point();
-               pException.X=(int)((vectShapesP[jj].XX.X-Xmin)*scalaX)+Xoff;   
-               pException.Y=(int)((vectShapesP[jj].XX.Y-Ymin)*scalaY)+Yoff;
+               Point pSchermo;
+               pSchermo=new Point();
+               pSchermo.X=(int)((vectShapesP[jj].XX.X-Xmin)*scalaX)+Xoff;   
+               pSchermo.Y=(int)((vectShapesP[jj].XX.Y-Ymin)*scalaY)+Yoff;
                     // Types 2 to 60 are bitmaps loaded from bitmapFolder. Type 55 can use its own
                     // per-shape image file instead.
                     if((TipoE>1) && (TipoE<=60)){
@@ -635,7 +635,7 @@ namespace TorbeVia{
                            alt=(int)(fact2*larg);
                            
                            if(rotate==true){
-                               buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                               buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
                                buffer.Graphics.RotateTransform(ang);
                                Rectangle r2=new Rectangle(-larg/2,-alt/2,larg,alt);
                                buffer.Graphics.DrawImage(aBitmap,r2);
@@ -643,7 +643,7 @@ namespace TorbeVia{
                                buffer.Graphics.RotateTransform(alpha);
                                }
                           if(rotate==false){
-                              Rectangle r2=new Rectangle(pException.X-larg/2,pException.Y-alt/2,
+                              Rectangle r2=new Rectangle(pSchermo.X-larg/2,pSchermo.Y-alt/2,
                                            larg,alt);
                               buffer.Graphics.DrawImage(aBitmap,r2);
                                    } 
@@ -651,12 +651,12 @@ namespace TorbeVia{
                          }
                         // The selected waypoint gets its marker only on the bitmap path, and only
                         // for types 2 to 60.
-                        if (jj+1==selectedWaypoint){drawSquare1(pException);}   // selectedWaypoint: indice+1, 0 nessuno
+                        if (jj+1==selectedWaypoint){drawSquare1(pSchermo);}   // selectedWaypoint: indice+1, 0 nessuno
                         
                         }
                        
                         if(TipoE==1){
-                               Rectangle r2=new Rectangle(pException.X,pException.Y,4,4);
+                               Rectangle r2=new Rectangle(pSchermo.X,pSchermo.Y,4,4);
                                buffer.Graphics.DrawEllipse(p1,r2);
                             }
                          
@@ -687,10 +687,10 @@ namespace TorbeVia{
                                // -ang around the point, so its total length is 2*alt.
                                double grad=-(ang*Math.PI)/180;
                                Point [] ptxx1=new Point[nVert];
-                               ptxx1[0].X=(int)(ptxx[0].X*Math.Cos(grad))+pException.X;
-                               ptxx1[0].Y=(int)(ptxx[0].X*Math.Sin(grad))+pException.Y;
-                               ptxx1[1].X=(int)(ptxx[1].X*Math.Cos(grad))+pException.X;
-                               ptxx1[1].Y=(int)(ptxx[1].X*Math.Sin(grad))+pException.Y;
+                               ptxx1[0].X=(int)(ptxx[0].X*Math.Cos(grad))+pSchermo.X;
+                               ptxx1[0].Y=(int)(ptxx[0].X*Math.Sin(grad))+pSchermo.Y;
+                               ptxx1[1].X=(int)(ptxx[1].X*Math.Cos(grad))+pSchermo.X;
+                               ptxx1[1].Y=(int)(ptxx[1].X*Math.Sin(grad))+pSchermo.Y;
                                   buffer.Graphics.DrawCurve(p3,ptxx1);
                            break;
                            case 62://croce
@@ -711,7 +711,7 @@ namespace TorbeVia{
                                    ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X));
                                    ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X));
                                    ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X));
-                                   buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                                   buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
                                    buffer.Graphics.RotateTransform(ang);
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
@@ -725,16 +725,16 @@ namespace TorbeVia{
                                    buffer.Graphics.RotateTransform(alpha);
                                   }
                                   else{
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
+                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
+                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
+                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
+                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
                                    
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    }
@@ -770,7 +770,7 @@ namespace TorbeVia{
                                ptx2[7]=ptx2[0];
                                Point [] ptx3=new Point[nVert2];
                                if(rotate){
-                                  buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                                  buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
                                   buffer.Graphics.RotateTransform(ang);
                                   buffer.Graphics.DrawLines(p5,ptx2);
                                   buffer.Graphics.ResetTransform();
@@ -779,8 +779,8 @@ namespace TorbeVia{
                                   }
                                   else{for(int k=0;k<nVert2;k++){
                                  
-                                 ptx3[k].X=ptx2[k].X+pException.X;
-                                 ptx3[k].Y=ptx2[k].Y+pException.Y;
+                                 ptx3[k].X=ptx2[k].X+pSchermo.X;
+                                 ptx3[k].Y=ptx2[k].Y+pSchermo.Y;
                                  }
                                  buffer.Graphics.DrawLines(p5,ptx3);
                                  }
@@ -797,10 +797,10 @@ namespace TorbeVia{
                                int largCerchio=(int)(fact*alt);
                                int altCerchio=(int)(fact*penColorBF3);
                                Pen p6=new Pen(colP,larg);
-                               Point ptxx3=new Point(pException.X-largCerchio/2,
-                                       pException.Y-altCerchio/2);
+                               Point ptxx3=new Point(pSchermo.X-largCerchio/2,
+                                       pSchermo.Y-altCerchio/2);
                                if(rotate){
-                               buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                               buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
                                buffer.Graphics.RotateTransform(ang);
                                Rectangle r2=new Rectangle(-largCerchio/2,-altCerchio/2,largCerchio,altCerchio);
                                  buffer.Graphics.DrawEllipse(p6,r2);
