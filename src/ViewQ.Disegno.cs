@@ -461,16 +461,16 @@ namespace TorbeVia{
                
                Point pSchermo;
                pSchermo=new Point();
-               // addressBlanks counts the runs of spaces in the trimmed text. Each word is then
+               // nBlank counts the runs of spaces in the trimmed text. Each word is then
                // drawn on its own, with a white backing box, moving along the text direction by
                // the word width plus the skipped spaces.
                char [] input=vectShapesT[jj].testo.Trim().ToCharArray();
-               int addressBlanks=0;
+               int nBlank=0;
                bool trovaBlank=true;
                foreach(char cc in input)
 	               {
 	               if((trovaBlank==true) && (cc==' ')){
-                        addressBlanks=addressBlanks+1;
+                        nBlank=nBlank+1;
                         trovaBlank=false;
                         }
                         if(cc!=' '){trovaBlank=true;}
@@ -479,45 +479,45 @@ namespace TorbeVia{
                pSchermo.X=(int)((vectShapesT[jj].XX.X-Xmin)*scalaX)+Xoff;   
                pSchermo.Y=(int)((vectShapesT[jj].XX.Y-Ymin)*scalaY)+Yoff;
 
-              string getBlank=" ";
+              string blank=" ";
                
-              float ww1=buffer.Graphics.MeasureString(getBlank,myFont).Width;
+              float ww1=buffer.Graphics.MeasureString(blank,myFont).Width;
               
               int start=0;
-              int getBlankBehind=0;
+              int nBlankDopo=0;
               int len=input.Length;
-              for(int i=0;i<addressBlanks+1;i++){
-                   string getFrase=string.Empty;
+              for(int i=0;i<nBlank+1;i++){
+                   string frase=string.Empty;
                    int j;
-                   if(addressBlanks==0){
-                       getFrase=new string(input);
+                   if(nBlank==0){
+                       frase=new string(input);
                     }
-                   if(addressBlanks>0){
+                   if(nBlank>0){
                         j=start;
                         for(;j<len;j++){
                             if(input[j]==' '){break;}
                             }
                         int leng=j-start;
-                        getBlankBehind=1;
+                        nBlankDopo=1;
                         char[] ch=new char[leng];
                         for(int jjj=0;jjj<leng;jjj++){
                             ch[jjj]=input[jjj+start];
                             }
                         start=j+1;
-                        getFrase=new string(ch);
+                        frase=new string(ch);
                         
-               // This skips the rest of a run of spaces. getBlankBehind ends up as the number of
+               // This skips the rest of a run of spaces. nBlankDopo ends up as the number of
                // spaces after the word, and each one advances by the measured width of a single
                // space.
                while(start<len){
                         if(input[start]!=' '){break;}start++;
-                       getBlankBehind=getBlankBehind+1;
+                       nBlankDopo=nBlankDopo+1;
                         }
                    
                        }
-                      buffer.Graphics.MeasureString(getFrase,myFont);
-                      float bFrase=buffer.Graphics.MeasureString(getFrase,myFont).Width;
-                      float hFrase=buffer.Graphics.MeasureString(getFrase,myFont).Height;
+                      buffer.Graphics.MeasureString(frase,myFont);
+                      float bFrase=buffer.Graphics.MeasureString(frase,myFont).Width;
+                      float hFrase=buffer.Graphics.MeasureString(frase,myFont).Height;
                       // The box starts 0.6 of the text height above the anchor and is 0.8 of the
                       // height tall, so the baseline sits close to the anchor point.
                       float transX=(float).6*hFrase;
@@ -529,13 +529,13 @@ namespace TorbeVia{
                       buffer.Graphics.RotateTransform(-ang);
                       RectangleF r1=new RectangleF(0,-transX,bFrase,transY);
                       buffer.Graphics.FillRectangle(bBrush,r1);
-                      buffer.Graphics.DrawString(getFrase,myFont,myBrush,r1);
+                      buffer.Graphics.DrawString(frase,myFont,myBrush,r1);
                       buffer.Graphics.ResetTransform();
                       buffer.Graphics.RotateTransform(alpha);
-                      if(addressBlanks>0){ // if is a blank
+                      if(nBlank>0){ // if is a blank
                            double  gradRad=Math.PI*ang/180;
-                           pSchermo.X=pSchermo.X+(int)((bFrase+getBlankBehind*ww1)*Math.Cos(gradRad));
-                           pSchermo.Y=pSchermo.Y-(int)((bFrase+getBlankBehind*ww1)*Math.Sin(gradRad));
+                           pSchermo.X=pSchermo.X+(int)((bFrase+nBlankDopo*ww1)*Math.Cos(gradRad));
+                           pSchermo.Y=pSchermo.Y-(int)((bFrase+nBlankDopo*ww1)*Math.Sin(gradRad));
                            }
                        }
                        
@@ -544,9 +544,9 @@ namespace TorbeVia{
                        ,bFrase,transY);
                        
                       buffer.Graphics.FillRectangle(bBrush,r1);
-                      buffer.Graphics.DrawString(getFrase,myFont,myBrush,r1);
+                      buffer.Graphics.DrawString(frase,myFont,myBrush,r1);
                       
-                      if(addressBlanks>0){pSchermo.X=pSchermo.X+(int)(bFrase+getBlankBehind*ww1);}
+                      if(nBlank>0){pSchermo.X=pSchermo.X+(int)(bFrase+nBlankDopo*ww1);}
                       }
                       }
 
