@@ -703,38 +703,38 @@ namespace TorbeVia{
                                Pen p4=new Pen(colP,larg);
                                // This angle is pi/6 (30 degrees). The cross is two strokes of
                                // half-length alt at plus and minus 30 degrees from horizontal.
-                               double dimCroce1X=0.5235987755982988;
+                               double angCroce=0.5235987755982988;
                                    int dimCroce1=(int)( alt);
                                    Point [] ptx1=new Point[nVert1];
                                if(rotate){
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X));
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X));
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(angCroce));
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(angCroce));
                                    buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
                                    buffer.Graphics.RotateTransform(ang);
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X));
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(dimCroce1X));
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(angCroce));
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(angCroce));
                                    
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    buffer.Graphics.ResetTransform();
                                    buffer.Graphics.RotateTransform(alpha);
                                   }
                                   else{
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
-                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
-                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
-                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pSchermo.X;
-                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pSchermo.Y;
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
                                    
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    }
@@ -744,11 +744,11 @@ namespace TorbeVia{
                                words=parSimb1.Substring(0,nj).Split(chSep);
                                larg=Int32.Parse(words[0],nfo);
                                alt=Int32.Parse(words[1],nfo);
-                               int penColorBF=Int32.Parse(words[2],nfo);
+                               int lungAsta=Int32.Parse(words[2],nfo);
                                // The flag outline is closed by repeating the first point. lung1 is
                                // how far the staff reaches to the left, and the flag body is
                                // 1.5*alt1 wide and 2*alt1 tall.
-                               double lung1=fact*penColorBF;
+                               double lung1=fact*lungAsta;
                                int nVert2=8;
                                Pen p5=new Pen(colP,larg);
                                Point [] ptx2=new Point[nVert2];
@@ -791,11 +791,11 @@ namespace TorbeVia{
                                words=parSimb1.Substring(0,nj3).Split(chSep);
                                larg=Int32.Parse(words[0],nfo);
                                alt=Int32.Parse(words[1],nfo);
-                               int penColorBF3=Int32.Parse(words[2],nfo);
+                               int altParam=Int32.Parse(words[2],nfo);
                                // The ellipse uses the second parameter, scaled, as its width and
                                // the third, scaled, as its height, centred on the point.
                                int largCerchio=(int)(fact*alt);
-                               int altCerchio=(int)(fact*penColorBF3);
+                               int altCerchio=(int)(fact*altParam);
                                Pen p6=new Pen(colP,larg);
                                Point ptxx3=new Point(pSchermo.X-largCerchio/2,
                                        pSchermo.Y-altCerchio/2);
