@@ -426,8 +426,8 @@ namespace TorbeVia
             // Codes containing 6L000LE are drawn with straight segments further down instead of an
             // interpolated curve.
             string formatto = vectS[ipt2].codice;
-            bool multi_look = false;
-            if (formatto.Contains("6L000LE")) multi_look = true;
+            bool toLine = false;
+            if (formatto.Contains("6L000LE")) toLine = true;
 
             if (vectS[ipt2].visib == 0) return;
             Color icolor = new Color();
@@ -580,7 +580,7 @@ namespace TorbeVia
                     pen.DashPattern = Ltratto;
                     buffer.Graphics.DrawCurve(pen, altPoint);
                 }
-                else if (multi_look)
+                else if (toLine)
                 {
                     // disegna con DrawLines per evitare interpolazione di DrawCurve
                     buffer.Graphics.DrawLines(pen, altPoint);
