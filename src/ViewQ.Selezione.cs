@@ -64,7 +64,7 @@ namespace TorbeVia
 
 			Scarpata scarp = new Scarpata();
 
-			int ffff;
+			int posBarra;
 			switch (penType)
 			{
 				default: width = 0; break;
@@ -72,17 +72,17 @@ namespace TorbeVia
 				case 1:                                   // 1
 					// The style string is read only up to the first '/', so every case here needs
 					// a '/' in tratto; without one IndexOf gives -1 and Substring throws.
-					ffff = tratto.IndexOf('/');
-					width = float.Parse(tratto.Substring(0, ffff), nfi);
+					posBarra = tratto.IndexOf('/');
+					width = float.Parse(tratto.Substring(0, posBarra), nfi);
 					break;
 
 
 				case 11: case 12: case 13:       // 11
-					ffff = tratto.IndexOf('/');
+					posBarra = tratto.IndexOf('/');
 					// For types 11 to 13 the fields before '/' are dash, gap, offset, width in
 					// that order; for example "2,1,0.5,3/" gives a 3-pixel pen with a 2-on 1-off
 					// dash and offset 0.5.
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[3], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -90,10 +90,10 @@ namespace TorbeVia
 					break;
 
 				case 26:                          // 26
-					ffff = tratto.IndexOf('/');
+					posBarra = tratto.IndexOf('/');
 					// For type 26 there are five fields: dash, gap, woff1, woff, width; woff1
 					// drives the extra pass at the end of the method.
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[4], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -102,28 +102,28 @@ namespace TorbeVia
 					break;
 
 				case 33:                          // 33
-					ffff = tratto.IndexOf('/');
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					posBarra = tratto.IndexOf('/');
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
 					width = float.Parse(fields[2], nfi);
 					break;
 
 				case 40: case 41:             // 40
-					ffff = tratto.IndexOf('/');
-					width = float.Parse(tratto.Substring(0, ffff), nfi);
+					posBarra = tratto.IndexOf('/');
+					width = float.Parse(tratto.Substring(0, posBarra), nfi);
 					break;
 
 				case 42:                              // 42
-					ffff = tratto.IndexOf('/');
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					posBarra = tratto.IndexOf('/');
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[0], nfi);
 					pattern[0] = 0;
 					break;
 
 				case 43: case 44: case 60:             // 43
-					ffff = tratto.IndexOf('/');
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					posBarra = tratto.IndexOf('/');
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[2], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -1037,7 +1037,7 @@ namespace TorbeVia
 			int penType = vectA[pntSimb].codice_bordo;
 			string bordo = vectA[pntSimb].bordo;
 			float[] pattern = new float[2];
-			int ffff;
+			int posBarra;
 			float width = 0.0f;
 
 
@@ -1047,13 +1047,13 @@ namespace TorbeVia
 			{
 				default: width = 0; break;
 				case 1:                                   // 1
-					ffff = bordo.IndexOf('/');
-					width = float.Parse(bordo.Substring(0, ffff), nfi);
+					posBarra = bordo.IndexOf('/');
+					width = float.Parse(bordo.Substring(0, posBarra), nfi);
 					break;
 
 				case 5:
-					ffff = bordo.IndexOf('/');
-					fields = bordo.Substring(0, ffff).Split(delimiterP1);
+					posBarra = bordo.IndexOf('/');
+					fields = bordo.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[2], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
