@@ -584,25 +584,25 @@ namespace TorbeVia
       if (DialogResult.OK == fg.ShowDialog())
       {
         // Open the selected file to write.
-        StreamWriter objReader = new StreamWriter(fg.FileName);
+        StreamWriter objWriter = new StreamWriter(fg.FileName);
         int nVert = vectShapes[selected_linea].nVertices;
 
         string sLine = FormIniz.nameElement;
         sLine = sLine + " " + nVert.ToString();
 
-        objReader.WriteLine(sLine);
+        objWriter.WriteLine(sLine);
 
         int j = vectShapes[selected_linea].pntpL;
 
         for (int i = 0; i < nVert; i++)
         {
           sLine = PL[j].X.ToString() + " " + PL[j].Y.ToString();
-          objReader.WriteLine(sLine);
+          objWriter.WriteLine(sLine);
 
           j++;
         }
 
-        objReader.Close();
+        objWriter.Close();
       }
     }
     /// <summary>
