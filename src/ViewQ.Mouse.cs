@@ -524,16 +524,16 @@ namespace TorbeVia
                             if ((fil_link != "0;") & (fil_link != null))
                             {
                                 char[] sep = { ';' };
-                                string[] sel_ele_type = fil_link.Split(sep);
+                                string[] campi_link = fil_link.Split(sep);
 
                                 // The count at the start decides how many fields are read after
                                 // it. If fewer names follow than the count, indexing past the end
                                 // throws; a count that is not a number makes Parse throw.
-                                int number = Int32.Parse(sel_ele_type[0]);  // numero delle foto
+                                int number = Int32.Parse(campi_link[0]);  // numero delle foto
                                 Way1.Files = number.ToString() + " ; ";
                                 for (int j = 1; j <= number; j++)           // i file delle fotografie
                                 {
-                                    string fileN = sel_ele_type[j];
+                                    string fileN = campi_link[j];
                                     Way1.Files = Way1.Files + fileN + " ; ";
                                 }
                                 Foto f = new Foto();
