@@ -78,10 +78,10 @@ namespace TorbeVia
             int n3 = int.Parse(sx);
             //
 
-            int nSimbA1 = n0 + n1 + n2 + n3;
+            int no_recordsA = n0 + n1 + n2 + n3;
 
-            nShapesA = nSimbA1;
-            vectShapesA = new vShapesA[nSimbA1];  // dimensiona array di strutture per il numero di shapes
+            nShapesA = no_recordsA;
+            vectShapesA = new vShapesA[no_recordsA];  // dimensiona array di strutture per il numero di shapes
             int i;
             int nA = 0;
             int nv = 0;
@@ -90,7 +90,7 @@ namespace TorbeVia
             // The reader is picked from cumulative counts. With n0=3 and n1=2, i=0..2 read from
             // data0, i=3..4 from data1 and i=5 onward from data2 or data3. A file with 0 records
             // is skipped because its range is empty.
-            for (i = 0; i < nSimbA1; i++)
+            for (i = 0; i < no_recordsA; i++)
             {
                 if (i >= n0)
                 {
@@ -230,13 +230,13 @@ namespace TorbeVia
 
             // Shape and point totals over the four files. nShapesA is replaced by this value,
             // which must equal the dbf record count or the load stops.
-            int nSimbAs = nS0 + nS1 + nS2 + nS3;
+            int nshapesS = nS0 + nS1 + nS2 + nS3;
             nPointsA = nP0 + nP1 + nP2 + nP3;
-            nShapesA = nSimbAs;
+            nShapesA = nshapesS;
 
-            if (nSimbA1 != nSimbAs)
+            if (no_recordsA != nshapesS)
             {
-                MessageBox.Show("file area_shp non congruente con dbf: " + nSimbA1.ToString() + "/  " + nSimbAs.ToString());
+                MessageBox.Show("file area_shp non congruente con dbf: " + no_recordsA.ToString() + "/  " + nshapesS.ToString());
                 return 1;
             }
 
@@ -259,7 +259,7 @@ namespace TorbeVia
             int ix, iy;
             char[] ch4 = new char[] { ':', ',', '=' };
             data = data0;
-            for (i = 0; i < nSimbA1; i++)
+            for (i = 0; i < no_recordsA; i++)
             {
                 if (i >= n0)
                 {
