@@ -46,8 +46,8 @@ namespace TorbeVia
                     // Width gets 10 extra pixels of slack so the measured string is not clipped
                     // when it is drawn into a rectangle of that width.
                     float lunghezza = g.MeasureString(Stx, myFont).Width + 1 * 10;   // lunghezza scritta
-                    float larghezza = g.MeasureString(Stx, myFont).Height;       // altezza scritta
-                    larghezza = lunghezza;
+                    float altezza = g.MeasureString(Stx, myFont).Height;       // altezza scritta
+                    altezza = lunghezza;
                     // The whole frame is turned by the map angle first, so the frame and the text
                     // follow the map rotation.
                     g.RotateTransform(ViewQ.alpha);
@@ -88,10 +88,10 @@ namespace TorbeVia
                     g.DrawRectangle(pp, ss);
                     g.FillRectangle(rr, ss);
 
-                    // The sizes are measured again after the map rotation; the earlier larghezza =
+                    // The sizes are measured again after the map rotation; the earlier altezza =
                     // lunghezza value is overwritten here.
                     lunghezza = g.MeasureString(Stx, myFont).Width + 1 * 10;
-                    larghezza = g.MeasureString(Stx, myFont).Height;
+                    altezza = g.MeasureString(Stx, myFont).Height;
                     if (angoloT != 0)
                         angolo = true;
                     Point PP = new Point();                                // coordinate dell'origine del controllo
@@ -104,7 +104,7 @@ namespace TorbeVia
                     // top of the map rotation set above.
                     if (angolo)
                     {
-                        RectangleF origin = new RectangleF(0, 0, lunghezza, larghezza);
+                        RectangleF origin = new RectangleF(0, 0, lunghezza, altezza);
                         Rectangle o = new Rectangle(0, 0, 2, 2);
                         g.TranslateTransform((float)PP.X, (float)PP.Y);        // la traslazione avviene rispetto alla rotazione di tutta la mappa
                         g.RotateTransform(angoloT);
@@ -115,15 +115,15 @@ namespace TorbeVia
                     }
                     else
                     {
-                        RectangleF o = new RectangleF(PP.X, PP.Y, lunghezza, larghezza);
+                        RectangleF o = new RectangleF(PP.X, PP.Y, lunghezza, altezza);
                         Rectangle n = new Rectangle(PP.X, PP.Y, 2, 2);
 
                         g.DrawEllipse(pp, n);
 
                         // The text is placed so its middle sits at the middle of the control, e.g.
                         // a height of 16 and text 13 high gives yy = 8 - 6 = 2.
-                        int yy = (int)this.ClientSize.Height / 2 - (int)(larghezza / 2);       //    Centratura del testo nel contenitore
-                        Rectangle z = new Rectangle(0, yy, (int)lunghezza, (int)larghezza);
+                        int yy = (int)this.ClientSize.Height / 2 - (int)(altezza / 2);       //    Centratura del testo nel contenitore
+                        Rectangle z = new Rectangle(0, yy, (int)lunghezza, (int)altezza);
                         g.DrawString(Stx, myFont, drawBrush, z);
 
                     }
