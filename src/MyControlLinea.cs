@@ -83,7 +83,7 @@ namespace TorbeVia
 
             // W è la coordinata del punto corrispondente in quanto ruotato intorno a P0
             // alpha è positivo se occorre una rotazione in senso orario
-            double ang = -ViewQ.alpha * 3.141592653589793 / 180;        // in radianti
+            double ang = -ViewQ.alpha * Math.PI / 180;        // in radianti
 
             W.X = (int)(X * Math.Cos(ang) - Y * Math.Sin(ang)) - ViewQ.Xoff;
             W.Y = (int)(X * Math.Sin(ang) + Y * Math.Cos(ang)) - ViewQ.Yoff;

@@ -203,7 +203,7 @@ namespace TorbeVia
             F = new Point();
             W = new Point();
             //W è la coordinata del punto ruotato intorno a P0, rispetto a F0
-            double ang = -ViewQ.alpha * 3.141592653589793 / 180;
+            double ang = -ViewQ.alpha * Math.PI / 180;
             // il controllo ha il lato inferiore sul punto del testo (ViewQ.selezioneTesto)
             Y = Y + this.Height;
 

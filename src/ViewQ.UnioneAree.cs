@@ -931,7 +931,7 @@ namespace TorbeVia
 			PointF punto1 = new PointF();
 			// The map is drawn rotated by alpha degrees, so the click is rotated by -alpha back
 			// into unrotated panel space.
-			double alphac = -alpha * (3.141592653589793238462643383) / 180;
+			double alphac = -alpha * Math.PI / 180;
 
 			punto1.X = (float)((float)(e.X) * Math.Cos(alphac) - (float)(e.Y) * Math.Sin(alphac)) - Xoff;
 			punto1.Y = (float)((float)(e.X) * Math.Sin(alphac) + (float)(e.Y) * Math.Cos(alphac)) - Yoff;
