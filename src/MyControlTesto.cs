@@ -106,7 +106,7 @@ namespace TorbeVia
                     {
                         RectangleF origin = new RectangleF(0, 0, lunghezza, altezza);
                         Rectangle o = new Rectangle(0, 0, 2, 2);
-                        g.TranslateTransform((float)PP.X, (float)PP.Y);        // la traslazione avviene rispetto alla rotazione di tutta la mappa
+                        g.TranslateTransform(PP.X, PP.Y);        // la traslazione avviene rispetto alla rotazione di tutta la mappa
                         g.RotateTransform(angoloT);
                         g.DrawEllipse(pp, o);
                         g.DrawString(Stx, myFont, drawBrush, origin);
@@ -122,7 +122,7 @@ namespace TorbeVia
 
                         // The text is placed so its middle sits at the middle of the control, e.g.
                         // a height of 16 and text 13 high gives yy = 8 - 6 = 2.
-                        int yy = (int)this.ClientSize.Height / 2 - (int)(altezza / 2);       //    Centratura del testo nel contenitore
+                        int yy = this.ClientSize.Height / 2 - (int)(altezza / 2);       //    Centratura del testo nel contenitore
                         Rectangle z = new Rectangle(0, yy, (int)lunghezza, (int)altezza);
                         g.DrawString(Stx, myFont, drawBrush, z);
 

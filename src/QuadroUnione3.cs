@@ -127,8 +127,8 @@ namespace TorbeVia
             //  trovo quadrante
             int nxq = P4.X - nx * ndivX;
             int nyq = P4.Y - ny * ndivY;
-            int ndivx1 = (int)(ndivX / 2);
-            int ndivy1 = (int)(ndivY / 2);
+            int ndivx1 = ndivX / 2;
+            int ndivy1 = ndivY / 2;
             string nq=string.Empty;
             // Quarters are numbered 4 at top-left, 1 at top-right, 3 at bottom-left and 2 at
             // bottom-right, split at half the cell size.

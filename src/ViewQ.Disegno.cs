@@ -271,7 +271,7 @@ namespace TorbeVia{
       // 0 in the full-sheet view.
       buffer.Graphics.TranslateTransform(Xtrans,Ytrans);
 
-      buffer.Graphics.RotateTransform((float)alpha);
+      buffer.Graphics.RotateTransform(alpha);
 
           for(int jj=0;jj<nShapes;jj++){
                // Shapes whose modifica is 2, 5 or 7 are skipped here and in every later layer.
@@ -402,8 +402,8 @@ namespace TorbeVia{
                   // the gap is barb_length minus pattern. With 3 and 10 that gives a 3-on, 7-off
                   // dash.
                   if(penType==38){
-                      dash_pattern[0]=(float)pattern;
-                       dash_pattern[1]=(float)(barb_length-pattern);
+                      dash_pattern[0]=pattern;
+                       dash_pattern[1]=barb_length-pattern;
                        penna.DashPattern=dash_pattern;
                       buffer.Graphics.DrawCurve(penna,pt);
                       continue;
@@ -523,7 +523,7 @@ namespace TorbeVia{
                       float transX=(float).6*hFrase;
                       float transY=(float).8*hFrase;
                    if(rotate==true){
-                      buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
+                      buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                       // Labels turn by -ang on the screen, so the step to the next word uses cos
                       // for x and minus sin for y, which keeps it on the same rotated line.
                       buffer.Graphics.RotateTransform(-ang);
@@ -540,7 +540,7 @@ namespace TorbeVia{
                        }
                        
                    if(rotate==false){
-                       RectangleF r1=new RectangleF((float)pSchermo.X,(pSchermo.Y-transX)
+                       RectangleF r1=new RectangleF(pSchermo.X,(pSchermo.Y-transX)
                        ,bFrase,transY);
                        
                       buffer.Graphics.FillRectangle(bBrush,r1);
@@ -635,7 +635,7 @@ namespace TorbeVia{
                            alt=(int)(fact2*larg);
                            
                            if(rotate==true){
-                               buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
+                               buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                buffer.Graphics.RotateTransform(ang);
                                Rectangle r2=new Rectangle(-larg/2,-alt/2,larg,alt);
                                buffer.Graphics.DrawImage(aBitmap,r2);
@@ -704,14 +704,14 @@ namespace TorbeVia{
                                // This angle is pi/6 (30 degrees). The cross is two strokes of
                                // half-length alt at plus and minus 30 degrees from horizontal.
                                double angCroce=0.5235987755982988;
-                                   int dimCroce1=(int)( alt);
+                                   int dimCroce1=alt;
                                    Point [] ptx1=new Point[nVert1];
                                if(rotate){
                                    ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce));
                                    ptx1[0].Y=(int)(dimCroce1*Math.Sin(angCroce));
                                    ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce));
                                    ptx1[1].Y=-(int)(dimCroce1*Math.Sin(angCroce));
-                                   buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
+                                   buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                    buffer.Graphics.RotateTransform(ang);
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
@@ -770,7 +770,7 @@ namespace TorbeVia{
                                ptx2[7]=ptx2[0];
                                Point [] ptx3=new Point[nVert2];
                                if(rotate){
-                                  buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
+                                  buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                   buffer.Graphics.RotateTransform(ang);
                                   buffer.Graphics.DrawLines(p5,ptx2);
                                   buffer.Graphics.ResetTransform();
@@ -800,7 +800,7 @@ namespace TorbeVia{
                                Point ptxx3=new Point(pSchermo.X-largCerchio/2,
                                        pSchermo.Y-altCerchio/2);
                                if(rotate){
-                               buffer.Graphics.TranslateTransform((float)pSchermo.X,(float)pSchermo.Y);
+                               buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                buffer.Graphics.RotateTransform(ang);
                                Rectangle r2=new Rectangle(-largCerchio/2,-altCerchio/2,largCerchio,altCerchio);
                                  buffer.Graphics.DrawEllipse(p6,r2);

@@ -856,7 +856,7 @@ namespace TorbeVia
             Int32 iy = (int)((lal - Ymin) * scalaY) + Yoff;
             Int32 idiff2 = (int)(2 * idiff * scalaX);
             
-            Rectangle rect = new Rectangle(ix, (int)iy, idiff2, idiff2);
+            Rectangle rect = new Rectangle(ix, iy, idiff2, idiff2);
             Pen pen = new Pen(Color.Red, 1);
             dc0.DrawRectangle(pen, rect);
 

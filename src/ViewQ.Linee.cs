@@ -531,7 +531,7 @@ namespace TorbeVia
       {
         double x = (double)PL[ip1].X - PL[ip].X;
         double y = (double)PL[ip1].Y - PL[ip].Y;
-        double d1 = (double)Math.Sqrt((x * x) + (y * y));
+        double d1 = Math.Sqrt((x * x) + (y * y));
         perc = perc + d1;
         ip++;
         ip1++;
@@ -894,9 +894,9 @@ namespace TorbeVia
         double dx = PL[iPL].X - PL[iPL - 1].X;
         double dy = PL[iPL].Y - PL[iPL - 1].Y;
         double dz = Alt[k] - Alt[k - 1];
-        double dlen = (double)Math.Sqrt((dx * dx) + (dy * dy));
+        double dlen = Math.Sqrt((dx * dx) + (dy * dy));
         dPL[k] = dPL[k - 1] + dlen;
-        dlen = (double)Math.Sqrt((dx * dx) + (dy * dy) + (dz * dz));
+        dlen = Math.Sqrt((dx * dx) + (dy * dy) + (dz * dz));
         ddperc = ddperc + dlen;
         // dquota started from the first altitude before smoothing and adds the smoothed values
         // from vertex 1 on. It is then divided by the vertex count.

@@ -145,11 +145,11 @@ namespace TorbeVia
 
 			for (i = 0; i < nVertices; i++)
 			{
-				pp[i].X = (int)((PL[pnt].X - Xmin) * scalaX) + (int)(Xoff);
+				pp[i].X = (int)((PL[pnt].X - Xmin) * scalaX) + Xoff;
 				// Map coordinates become screen pixels by offsetting from Xmin/Ymin, scaling, then
 				// adding the pan offset; scalaY may be negative to flip the axis, so the cast
 				// truncates toward zero on either side.
-				pp[i].Y = (int)((PL[pnt].Y - Ymin) * scalaY) + (int)(Yoff);
+				pp[i].Y = (int)((PL[pnt].Y - Ymin) * scalaY) + Yoff;
 				pnt = pnt + 1;
 				Rectangle r1 = new Rectangle(pp[i].X, pp[i].Y, 4, 4);
 				if (penType == 12) { }
@@ -295,7 +295,7 @@ namespace TorbeVia
 			int pntSimb = vectShapes[ipt].pntSimb;
 			// The 6-unit box is not divided by scalaX, so its size in map units does not follow
 			// the zoom.
-			idiff = (int)(6);
+			idiff = 6;
 			int Xa = Hit.X - idiff;
 			int Ya = Hit.Y - idiff;
 			int Xb = Hit.X + idiff;
@@ -342,7 +342,7 @@ namespace TorbeVia
 
 			int pnt = vectShapes[ipt].pntpL;
 			int pntSimb = vectShapes[ipt].pntSimb;
-			idiff = (int)(6);
+			idiff = 6;
 			int Xa = Hit.X - idiff;
 			int Ya = Hit.Y - idiff;
 			int Xb = Hit.X + idiff;
@@ -1076,8 +1076,8 @@ namespace TorbeVia
 				pp = new Point[namp];
 				for ( i = 0; i < namp; i++)
 				{
-					pp[i].X = (int)((PA[pnt].X - Xmin) * scalaX) + (int)(Xoff);
-					pp[i].Y = (int)((PA[pnt].Y - Ymin) * scalaY) + (int)(Yoff);
+					pp[i].X = (int)((PA[pnt].X - Xmin) * scalaX) + Xoff;
+					pp[i].Y = (int)((PA[pnt].Y - Ymin) * scalaY) + Yoff;
 					Rectangle r1 = new Rectangle(pp[i].X, pp[i].Y, 4, 4);
 
 					dc0.DrawEllipse(pen1, r1);

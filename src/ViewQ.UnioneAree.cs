@@ -933,12 +933,12 @@ namespace TorbeVia
 			// into unrotated panel space.
 			double alphac = -alpha * Math.PI / 180;
 
-			punto1.X = (float)((float)(e.X) * Math.Cos(alphac) - (float)(e.Y) * Math.Sin(alphac)) - Xoff;
-			punto1.Y = (float)((float)(e.X) * Math.Sin(alphac) + (float)(e.Y) * Math.Cos(alphac)) - Yoff;
+			punto1.X = (float)(e.X * Math.Cos(alphac) - e.Y * Math.Sin(alphac)) - Xoff;
+			punto1.Y = (float)(e.X * Math.Sin(alphac) + e.Y * Math.Cos(alphac)) - Yoff;
 			// Converts from panel pixels to map coordinates. For example, with Xoff=0, scalaX=0.5
 			// and Xmin=1000, a rotated x of 100 becomes 1200.
-			punto.X = (float)(punto1.X / scalaX) + Xmin;
-			punto.Y = (float)(punto1.Y / scalaY) + Ymin;
+			punto.X = punto1.X / scalaX + Xmin;
+			punto.Y = punto1.Y / scalaY + Ymin;
 
 			// The selection kind codes are 1 area, 2 line, 3 text and 4 point. Any other value
 			// ignores the click.
