@@ -112,12 +112,10 @@ namespace TorbeVia{
             // The saved scroll positions are put back so a repaint keeps the current pan. Setting
             // Value outside Minimum..Maximum throws.
             vScrollBar1.Value=oldY;
-            float ctrl1=100-vScrollBar1.LargeChange;
-            ScrollVbarPar=ctrl1;
+            ScrollVbarPar=100-vScrollBar1.LargeChange;
             hScrollBar1.LargeChange=(int)Math.Round(fact1,0);
             hScrollBar1.Value=oldX;
-            float ctrl2=100-hScrollBar1.LargeChange;
-            ScrollHBarPar=ctrl2;
+            ScrollHBarPar=100-hScrollBar1.LargeChange;
             
             // On the first zoomed paint the scrollbars are placed so the picked rectangle comes
             // into view. The vertical position is the distance from the rectangle's bottom to the
@@ -1063,8 +1061,7 @@ namespace TorbeVia{
               // becomes the new starting scale.
               float yDimFoglio=1.13F*yMetri*25.4F/buffer.Graphics.DpiY;
               
-              float fatY=y*1000F/yDimFoglio;
-              fattoreScala=fatY;
+              fattoreScala=y*1000F/yDimFoglio;
               scalaIniziale=(int)fattoreScala;
         }
        else{
