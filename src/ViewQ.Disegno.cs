@@ -1029,27 +1029,27 @@ namespace TorbeVia{
         // out.
         buffer.Graphics.ResetTransform();
         buffer.Graphics.TranslateTransform(-Xtrans,-Ytrans);
-        string temp3=string.Empty;
+        string titolo=string.Empty;
         // With one file loaded the title is the element name and the sheet ID. Otherwise it joins
         // the non-empty names of the joined files with " / ", up to noFilesSelected of them.
         if(noFilesSelected==1){
-            temp3=FormIniz.nameElement;
-            temp3=temp3+"  -  "+IDtavol;
+            titolo=FormIniz.nameElement;
+            titolo=titolo+"  -  "+IDtavol;
             }
          else{
          int ia1=0;
          for(int j=0;j<4;j++){
              string str1=UnioneDialog.fileUnione[j];
              if(str1!=string.Empty){
-                 if(ia1>0){temp3=temp3+" / ";
+                 if(ia1>0){titolo=titolo+" / ";
                          }
-             temp3=temp3+str1.Trim();
+             titolo=titolo+str1.Trim();
              ia1++;
              if(ia1==noFilesSelected){break;}
              }
             }
          }
-      textBox1.Text=temp3;
+      textBox1.Text=titolo;
           
     float yMetri=massimo.Y-minimo.Y;
     
