@@ -1354,5 +1354,5 @@ namespace TorbeVia
       UnioneDialog.callOpenUnione = 2;
       return 0;
     }
-  }  // End of Class ViewQ.cs
+  }  // End of Class ViewQ
 }  // End of namespace TorbeVia
