@@ -112,12 +112,10 @@ namespace TorbeVia{
             // The saved scroll positions are put back so a repaint keeps the current pan. Setting
             // Value outside Minimum..Maximum throws.
             vScrollBar1.Value=oldY;
-            float ctrl1=100-vScrollBar1.LargeChange;
-            ScrollVbarPar=ctrl1;
+            ScrollVbarPar=100-vScrollBar1.LargeChange;
             hScrollBar1.LargeChange=(int)Math.Round(fact1,0);
             hScrollBar1.Value=oldX;
-            float ctrl2=100-hScrollBar1.LargeChange;
-            ScrollHBarPar=ctrl2;
+            ScrollHBarPar=100-hScrollBar1.LargeChange;
             
             // On the first zoomed paint the scrollbars are placed so the picked rectangle comes
             // into view. The vertical position is the distance from the rectangle's bottom to the
@@ -271,7 +269,7 @@ namespace TorbeVia{
       // 0 in the full-sheet view.
       buffer.Graphics.TranslateTransform(Xtrans,Ytrans);
 
-      buffer.Graphics.RotateTransform((float)alpha);
+      buffer.Graphics.RotateTransform(alpha);
 
           for(int jj=0;jj<nShapes;jj++){
                // Shapes whose modifica is 2, 5 or 7 are skipped here and in every later layer.
@@ -402,8 +400,8 @@ namespace TorbeVia{
                   // the gap is barb_length minus pattern. With 3 and 10 that gives a 3-on, 7-off
                   // dash.
                   if(penType==38){
-                      dash_pattern[0]=(float)pattern;
-                       dash_pattern[1]=(float)(barb_length-pattern);
+                      dash_pattern[0]=pattern;
+                       dash_pattern[1]=barb_length-pattern;
                        penna.DashPattern=dash_pattern;
                       buffer.Graphics.DrawCurve(penna,pt);
                       continue;
@@ -459,94 +457,94 @@ namespace TorbeVia{
                bool rotate=false;
                if(ang!=0){rotate=true;}
                
-               Point pException;
-               pException=new Point();
-               // addressBlanks counts the runs of spaces in the trimmed text. Each word is then
+               Point pSchermo;
+               pSchermo=new Point();
+               // nBlank counts the runs of spaces in the trimmed text. Each word is then
                // drawn on its own, with a white backing box, moving along the text direction by
                // the word width plus the skipped spaces.
                char [] input=vectShapesT[jj].testo.Trim().ToCharArray();
-               int addressBlanks=0;
+               int nBlank=0;
                bool trovaBlank=true;
                foreach(char cc in input)
 	               {
 	               if((trovaBlank==true) && (cc==' ')){
-                        addressBlanks=addressBlanks+1;
+                        nBlank=nBlank+1;
                         trovaBlank=false;
                         }
                         if(cc!=' '){trovaBlank=true;}
               }
 
-               pException.X=(int)((vectShapesT[jj].XX.X-Xmin)*scalaX)+Xoff;   
-               pException.Y=(int)((vectShapesT[jj].XX.Y-Ymin)*scalaY)+Yoff;
+               pSchermo.X=(int)((vectShapesT[jj].XX.X-Xmin)*scalaX)+Xoff;   
+               pSchermo.Y=(int)((vectShapesT[jj].XX.Y-Ymin)*scalaY)+Yoff;
 
-              string getBlank=" ";
+              string blank=" ";
                
-              float ww1=buffer.Graphics.MeasureString(getBlank,myFont).Width;
+              float ww1=buffer.Graphics.MeasureString(blank,myFont).Width;
               
               int start=0;
-              int getBlankBehind=0;
+              int nBlankDopo=0;
               int len=input.Length;
-              for(int i=0;i<addressBlanks+1;i++){
-                   string getFrase=string.Empty;
+              for(int i=0;i<nBlank+1;i++){
+                   string frase=string.Empty;
                    int j;
-                   if(addressBlanks==0){
-                       getFrase=new string(input);
+                   if(nBlank==0){
+                       frase=new string(input);
                     }
-                   if(addressBlanks>0){
+                   if(nBlank>0){
                         j=start;
                         for(;j<len;j++){
                             if(input[j]==' '){break;}
                             }
                         int leng=j-start;
-                        getBlankBehind=1;
+                        nBlankDopo=1;
                         char[] ch=new char[leng];
                         for(int jjj=0;jjj<leng;jjj++){
                             ch[jjj]=input[jjj+start];
                             }
                         start=j+1;
-                        getFrase=new string(ch);
+                        frase=new string(ch);
                         
-               // This skips the rest of a run of spaces. getBlankBehind ends up as the number of
+               // This skips the rest of a run of spaces. nBlankDopo ends up as the number of
                // spaces after the word, and each one advances by the measured width of a single
                // space.
                while(start<len){
                         if(input[start]!=' '){break;}start++;
-                       getBlankBehind=getBlankBehind+1;
+                       nBlankDopo=nBlankDopo+1;
                         }
                    
                        }
-                      buffer.Graphics.MeasureString(getFrase,myFont);
-                      float bFrase=buffer.Graphics.MeasureString(getFrase,myFont).Width;
-                      float hFrase=buffer.Graphics.MeasureString(getFrase,myFont).Height;
+                      buffer.Graphics.MeasureString(frase,myFont);
+                      float bFrase=buffer.Graphics.MeasureString(frase,myFont).Width;
+                      float hFrase=buffer.Graphics.MeasureString(frase,myFont).Height;
                       // The box starts 0.6 of the text height above the anchor and is 0.8 of the
                       // height tall, so the baseline sits close to the anchor point.
                       float transX=(float).6*hFrase;
                       float transY=(float).8*hFrase;
                    if(rotate==true){
-                      buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                      buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                       // Labels turn by -ang on the screen, so the step to the next word uses cos
                       // for x and minus sin for y, which keeps it on the same rotated line.
                       buffer.Graphics.RotateTransform(-ang);
                       RectangleF r1=new RectangleF(0,-transX,bFrase,transY);
                       buffer.Graphics.FillRectangle(bBrush,r1);
-                      buffer.Graphics.DrawString(getFrase,myFont,myBrush,r1);
+                      buffer.Graphics.DrawString(frase,myFont,myBrush,r1);
                       buffer.Graphics.ResetTransform();
                       buffer.Graphics.RotateTransform(alpha);
-                      if(addressBlanks>0){ // if is a blank
+                      if(nBlank>0){ // if is a blank
                            double  gradRad=Math.PI*ang/180;
-                           pException.X=pException.X+(int)((bFrase+getBlankBehind*ww1)*Math.Cos(gradRad));
-                           pException.Y=pException.Y-(int)((bFrase+getBlankBehind*ww1)*Math.Sin(gradRad));
+                           pSchermo.X=pSchermo.X+(int)((bFrase+nBlankDopo*ww1)*Math.Cos(gradRad));
+                           pSchermo.Y=pSchermo.Y-(int)((bFrase+nBlankDopo*ww1)*Math.Sin(gradRad));
                            }
                        }
                        
                    if(rotate==false){
-                       RectangleF r1=new RectangleF((float)pException.X,(pException.Y-transX)
+                       RectangleF r1=new RectangleF(pSchermo.X,(pSchermo.Y-transX)
                        ,bFrase,transY);
                        
                       buffer.Graphics.FillRectangle(bBrush,r1);
-                      buffer.Graphics.DrawString(getFrase,myFont,myBrush,r1);
+                      buffer.Graphics.DrawString(frase,myFont,myBrush,r1);
                       
-                      if(addressBlanks>0){pException.X=pException.X+(int)(bFrase+getBlankBehind*ww1);}
+                      if(nBlank>0){pSchermo.X=pSchermo.X+(int)(bFrase+nBlankDopo*ww1);}
                       }
                       }
 
@@ -585,10 +583,10 @@ namespace TorbeVia{
                    if(fact==0){fact=vectP[ii].dimensione;}
                    fact=fact/100;
                    }
-               Point pException;
-               pException=new Point();
-               pException.X=(int)((vectShapesP[jj].XX.X-Xmin)*scalaX)+Xoff;   
-               pException.Y=(int)((vectShapesP[jj].XX.Y-Ymin)*scalaY)+Yoff;
+               Point pSchermo;
+               pSchermo=new Point();
+               pSchermo.X=(int)((vectShapesP[jj].XX.X-Xmin)*scalaX)+Xoff;   
+               pSchermo.Y=(int)((vectShapesP[jj].XX.Y-Ymin)*scalaY)+Yoff;
                     // Types 2 to 60 are bitmaps loaded from bitmapFolder. Type 55 can use its own
                     // per-shape image file instead.
                     if((TipoE>1) && (TipoE<=60)){
@@ -635,7 +633,7 @@ namespace TorbeVia{
                            alt=(int)(fact2*larg);
                            
                            if(rotate==true){
-                               buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                               buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                buffer.Graphics.RotateTransform(ang);
                                Rectangle r2=new Rectangle(-larg/2,-alt/2,larg,alt);
                                buffer.Graphics.DrawImage(aBitmap,r2);
@@ -643,7 +641,7 @@ namespace TorbeVia{
                                buffer.Graphics.RotateTransform(alpha);
                                }
                           if(rotate==false){
-                              Rectangle r2=new Rectangle(pException.X-larg/2,pException.Y-alt/2,
+                              Rectangle r2=new Rectangle(pSchermo.X-larg/2,pSchermo.Y-alt/2,
                                            larg,alt);
                               buffer.Graphics.DrawImage(aBitmap,r2);
                                    } 
@@ -651,12 +649,12 @@ namespace TorbeVia{
                          }
                         // The selected waypoint gets its marker only on the bitmap path, and only
                         // for types 2 to 60.
-                        if (jj+1==selectedWaypoint){drawSquare1(pException);}   // selectedWaypoint: indice+1, 0 nessuno
+                        if (jj+1==selectedWaypoint){drawSquare1(pSchermo);}   // selectedWaypoint: indice+1, 0 nessuno
                         
                         }
                        
                         if(TipoE==1){
-                               Rectangle r2=new Rectangle(pException.X,pException.Y,4,4);
+                               Rectangle r2=new Rectangle(pSchermo.X,pSchermo.Y,4,4);
                                buffer.Graphics.DrawEllipse(p1,r2);
                             }
                          
@@ -687,10 +685,10 @@ namespace TorbeVia{
                                // -ang around the point, so its total length is 2*alt.
                                double grad=-(ang*Math.PI)/180;
                                Point [] ptxx1=new Point[nVert];
-                               ptxx1[0].X=(int)(ptxx[0].X*Math.Cos(grad))+pException.X;
-                               ptxx1[0].Y=(int)(ptxx[0].X*Math.Sin(grad))+pException.Y;
-                               ptxx1[1].X=(int)(ptxx[1].X*Math.Cos(grad))+pException.X;
-                               ptxx1[1].Y=(int)(ptxx[1].X*Math.Sin(grad))+pException.Y;
+                               ptxx1[0].X=(int)(ptxx[0].X*Math.Cos(grad))+pSchermo.X;
+                               ptxx1[0].Y=(int)(ptxx[0].X*Math.Sin(grad))+pSchermo.Y;
+                               ptxx1[1].X=(int)(ptxx[1].X*Math.Cos(grad))+pSchermo.X;
+                               ptxx1[1].Y=(int)(ptxx[1].X*Math.Sin(grad))+pSchermo.Y;
                                   buffer.Graphics.DrawCurve(p3,ptxx1);
                            break;
                            case 62://croce
@@ -703,38 +701,38 @@ namespace TorbeVia{
                                Pen p4=new Pen(colP,larg);
                                // This angle is pi/6 (30 degrees). The cross is two strokes of
                                // half-length alt at plus and minus 30 degrees from horizontal.
-                               double dimCroce1X=0.5235987755982988;
-                                   int dimCroce1=(int)( alt);
+                               double angCroce=0.5235987755982988;
+                                   int dimCroce1=alt;
                                    Point [] ptx1=new Point[nVert1];
                                if(rotate){
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X));
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X));
-                                   buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(angCroce));
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(angCroce));
+                                   buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                    buffer.Graphics.RotateTransform(ang);
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X));
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X));
-                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(dimCroce1X));
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(angCroce));
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce));
+                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(angCroce));
                                    
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    buffer.Graphics.ResetTransform();
                                    buffer.Graphics.RotateTransform(alpha);
                                   }
                                   else{
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[0].Y=(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[1].Y=-(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    
-                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
-                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(dimCroce1X))+pException.X;
-                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(dimCroce1X))+pException.Y;
+                                   ptx1[0].X=-(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[0].Y=-(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
+                                   ptx1[1].X=(int)(dimCroce1*Math.Cos(angCroce))+pSchermo.X;
+                                   ptx1[1].Y=(int)(dimCroce1*Math.Sin(angCroce))+pSchermo.Y;
                                    
                                    buffer.Graphics.DrawLines(p4,ptx1);
                                    }
@@ -744,11 +742,11 @@ namespace TorbeVia{
                                words=parSimb1.Substring(0,nj).Split(chSep);
                                larg=Int32.Parse(words[0],nfo);
                                alt=Int32.Parse(words[1],nfo);
-                               int penColorBF=Int32.Parse(words[2],nfo);
+                               int lungAsta=Int32.Parse(words[2],nfo);
                                // The flag outline is closed by repeating the first point. lung1 is
                                // how far the staff reaches to the left, and the flag body is
                                // 1.5*alt1 wide and 2*alt1 tall.
-                               double lung1=fact*penColorBF;
+                               double lung1=fact*lungAsta;
                                int nVert2=8;
                                Pen p5=new Pen(colP,larg);
                                Point [] ptx2=new Point[nVert2];
@@ -770,7 +768,7 @@ namespace TorbeVia{
                                ptx2[7]=ptx2[0];
                                Point [] ptx3=new Point[nVert2];
                                if(rotate){
-                                  buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                                  buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                   buffer.Graphics.RotateTransform(ang);
                                   buffer.Graphics.DrawLines(p5,ptx2);
                                   buffer.Graphics.ResetTransform();
@@ -779,8 +777,8 @@ namespace TorbeVia{
                                   }
                                   else{for(int k=0;k<nVert2;k++){
                                  
-                                 ptx3[k].X=ptx2[k].X+pException.X;
-                                 ptx3[k].Y=ptx2[k].Y+pException.Y;
+                                 ptx3[k].X=ptx2[k].X+pSchermo.X;
+                                 ptx3[k].Y=ptx2[k].Y+pSchermo.Y;
                                  }
                                  buffer.Graphics.DrawLines(p5,ptx3);
                                  }
@@ -791,16 +789,16 @@ namespace TorbeVia{
                                words=parSimb1.Substring(0,nj3).Split(chSep);
                                larg=Int32.Parse(words[0],nfo);
                                alt=Int32.Parse(words[1],nfo);
-                               int penColorBF3=Int32.Parse(words[2],nfo);
+                               int altParam=Int32.Parse(words[2],nfo);
                                // The ellipse uses the second parameter, scaled, as its width and
                                // the third, scaled, as its height, centred on the point.
                                int largCerchio=(int)(fact*alt);
-                               int altCerchio=(int)(fact*penColorBF3);
+                               int altCerchio=(int)(fact*altParam);
                                Pen p6=new Pen(colP,larg);
-                               Point ptxx3=new Point(pException.X-largCerchio/2,
-                                       pException.Y-altCerchio/2);
+                               Point ptxx3=new Point(pSchermo.X-largCerchio/2,
+                                       pSchermo.Y-altCerchio/2);
                                if(rotate){
-                               buffer.Graphics.TranslateTransform((float)pException.X,(float)pException.Y);
+                               buffer.Graphics.TranslateTransform(pSchermo.X,pSchermo.Y);
                                buffer.Graphics.RotateTransform(ang);
                                Rectangle r2=new Rectangle(-largCerchio/2,-altCerchio/2,largCerchio,altCerchio);
                                  buffer.Graphics.DrawEllipse(p6,r2);
@@ -1031,27 +1029,27 @@ namespace TorbeVia{
         // out.
         buffer.Graphics.ResetTransform();
         buffer.Graphics.TranslateTransform(-Xtrans,-Ytrans);
-        string temp3=string.Empty;
+        string titolo=string.Empty;
         // With one file loaded the title is the element name and the sheet ID. Otherwise it joins
         // the non-empty names of the joined files with " / ", up to noFilesSelected of them.
         if(noFilesSelected==1){
-            temp3=FormIniz.nameElement;
-            temp3=temp3+"  -  "+IDtavol;
+            titolo=FormIniz.nameElement;
+            titolo=titolo+"  -  "+IDtavol;
             }
          else{
          int ia1=0;
          for(int j=0;j<4;j++){
              string str1=UnioneDialog.fileUnione[j];
              if(str1!=string.Empty){
-                 if(ia1>0){temp3=temp3+" / ";
+                 if(ia1>0){titolo=titolo+" / ";
                          }
-             temp3=temp3+str1.Trim();
+             titolo=titolo+str1.Trim();
              ia1++;
              if(ia1==noFilesSelected){break;}
              }
             }
          }
-      textBox1.Text=temp3;
+      textBox1.Text=titolo;
           
     float yMetri=massimo.Y-minimo.Y;
     
@@ -1063,8 +1061,7 @@ namespace TorbeVia{
               // becomes the new starting scale.
               float yDimFoglio=1.13F*yMetri*25.4F/buffer.Graphics.DpiY;
               
-              float fatY=y*1000F/yDimFoglio;
-              fattoreScala=fatY;
+              fattoreScala=y*1000F/yDimFoglio;
               scalaIniziale=(int)fattoreScala;
         }
        else{

@@ -531,7 +531,7 @@ namespace TorbeVia
       {
         double x = (double)PL[ip1].X - PL[ip].X;
         double y = (double)PL[ip1].Y - PL[ip].Y;
-        double d1 = (double)Math.Sqrt((x * x) + (y * y));
+        double d1 = Math.Sqrt((x * x) + (y * y));
         perc = perc + d1;
         ip++;
         ip1++;
@@ -584,25 +584,25 @@ namespace TorbeVia
       if (DialogResult.OK == fg.ShowDialog())
       {
         // Open the selected file to write.
-        StreamWriter objReader = new StreamWriter(fg.FileName);
+        StreamWriter objWriter = new StreamWriter(fg.FileName);
         int nVert = vectShapes[selected_linea].nVertices;
 
         string sLine = FormIniz.nameElement;
         sLine = sLine + " " + nVert.ToString();
 
-        objReader.WriteLine(sLine);
+        objWriter.WriteLine(sLine);
 
         int j = vectShapes[selected_linea].pntpL;
 
         for (int i = 0; i < nVert; i++)
         {
           sLine = PL[j].X.ToString() + " " + PL[j].Y.ToString();
-          objReader.WriteLine(sLine);
+          objWriter.WriteLine(sLine);
 
           j++;
         }
 
-        objReader.Close();
+        objWriter.Close();
       }
     }
     /// <summary>
@@ -894,9 +894,9 @@ namespace TorbeVia
         double dx = PL[iPL].X - PL[iPL - 1].X;
         double dy = PL[iPL].Y - PL[iPL - 1].Y;
         double dz = Alt[k] - Alt[k - 1];
-        double dlen = (double)Math.Sqrt((dx * dx) + (dy * dy));
+        double dlen = Math.Sqrt((dx * dx) + (dy * dy));
         dPL[k] = dPL[k - 1] + dlen;
-        dlen = (double)Math.Sqrt((dx * dx) + (dy * dy) + (dz * dz));
+        dlen = Math.Sqrt((dx * dx) + (dy * dy) + (dz * dz));
         ddperc = ddperc + dlen;
         // dquota started from the first altitude before smoothing and adds the smoothed values
         // from vertex 1 on. It is then divided by the vertex count.
@@ -1354,5 +1354,5 @@ namespace TorbeVia
       UnioneDialog.callOpenUnione = 2;
       return 0;
     }
-  }  // End of Class ViewQ.cs
+  }  // End of Class ViewQ
 }  // End of namespace TorbeVia

@@ -64,7 +64,7 @@ namespace TorbeVia
 
 			Scarpata scarp = new Scarpata();
 
-			int ffff;
+			int posBarra;
 			switch (penType)
 			{
 				default: width = 0; break;
@@ -72,17 +72,17 @@ namespace TorbeVia
 				case 1:                                   // 1
 					// The style string is read only up to the first '/', so every case here needs
 					// a '/' in tratto; without one IndexOf gives -1 and Substring throws.
-					ffff = tratto.IndexOf('/');
-					width = float.Parse(tratto.Substring(0, ffff), nfi);
+					posBarra = tratto.IndexOf('/');
+					width = float.Parse(tratto.Substring(0, posBarra), nfi);
 					break;
 
 
 				case 11: case 12: case 13:       // 11
-					ffff = tratto.IndexOf('/');
+					posBarra = tratto.IndexOf('/');
 					// For types 11 to 13 the fields before '/' are dash, gap, offset, width in
 					// that order; for example "2,1,0.5,3/" gives a 3-pixel pen with a 2-on 1-off
 					// dash and offset 0.5.
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[3], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -90,10 +90,10 @@ namespace TorbeVia
 					break;
 
 				case 26:                          // 26
-					ffff = tratto.IndexOf('/');
+					posBarra = tratto.IndexOf('/');
 					// For type 26 there are five fields: dash, gap, woff1, woff, width; woff1
 					// drives the extra pass at the end of the method.
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[4], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -102,28 +102,28 @@ namespace TorbeVia
 					break;
 
 				case 33:                          // 33
-					ffff = tratto.IndexOf('/');
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					posBarra = tratto.IndexOf('/');
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
 					width = float.Parse(fields[2], nfi);
 					break;
 
 				case 40: case 41:             // 40
-					ffff = tratto.IndexOf('/');
-					width = float.Parse(tratto.Substring(0, ffff), nfi);
+					posBarra = tratto.IndexOf('/');
+					width = float.Parse(tratto.Substring(0, posBarra), nfi);
 					break;
 
 				case 42:                              // 42
-					ffff = tratto.IndexOf('/');
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					posBarra = tratto.IndexOf('/');
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[0], nfi);
 					pattern[0] = 0;
 					break;
 
 				case 43: case 44: case 60:             // 43
-					ffff = tratto.IndexOf('/');
-					fields = tratto.Substring(0, ffff).Split(delimiterP1);
+					posBarra = tratto.IndexOf('/');
+					fields = tratto.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[2], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -145,11 +145,11 @@ namespace TorbeVia
 
 			for (i = 0; i < nVertices; i++)
 			{
-				pp[i].X = (int)((PL[pnt].X - Xmin) * scalaX) + (int)(Xoff);
+				pp[i].X = (int)((PL[pnt].X - Xmin) * scalaX) + Xoff;
 				// Map coordinates become screen pixels by offsetting from Xmin/Ymin, scaling, then
 				// adding the pan offset; scalaY may be negative to flip the axis, so the cast
 				// truncates toward zero on either side.
-				pp[i].Y = (int)((PL[pnt].Y - Ymin) * scalaY) + (int)(Yoff);
+				pp[i].Y = (int)((PL[pnt].Y - Ymin) * scalaY) + Yoff;
 				pnt = pnt + 1;
 				Rectangle r1 = new Rectangle(pp[i].X, pp[i].Y, 4, 4);
 				if (penType == 12) { }
@@ -295,7 +295,7 @@ namespace TorbeVia
 			int pntSimb = vectShapes[ipt].pntSimb;
 			// The 6-unit box is not divided by scalaX, so its size in map units does not follow
 			// the zoom.
-			idiff = (int)(6);
+			idiff = 6;
 			int Xa = Hit.X - idiff;
 			int Ya = Hit.Y - idiff;
 			int Xb = Hit.X + idiff;
@@ -342,7 +342,7 @@ namespace TorbeVia
 
 			int pnt = vectShapes[ipt].pntpL;
 			int pntSimb = vectShapes[ipt].pntSimb;
-			idiff = (int)(6);
+			idiff = 6;
 			int Xa = Hit.X - idiff;
 			int Ya = Hit.Y - idiff;
 			int Xb = Hit.X + idiff;
@@ -1037,7 +1037,7 @@ namespace TorbeVia
 			int penType = vectA[pntSimb].codice_bordo;
 			string bordo = vectA[pntSimb].bordo;
 			float[] pattern = new float[2];
-			int ffff;
+			int posBarra;
 			float width = 0.0f;
 
 
@@ -1047,13 +1047,13 @@ namespace TorbeVia
 			{
 				default: width = 0; break;
 				case 1:                                   // 1
-					ffff = bordo.IndexOf('/');
-					width = float.Parse(bordo.Substring(0, ffff), nfi);
+					posBarra = bordo.IndexOf('/');
+					width = float.Parse(bordo.Substring(0, posBarra), nfi);
 					break;
 
 				case 5:
-					ffff = bordo.IndexOf('/');
-					fields = bordo.Substring(0, ffff).Split(delimiterP1);
+					posBarra = bordo.IndexOf('/');
+					fields = bordo.Substring(0, posBarra).Split(delimiterP1);
 					width = float.Parse(fields[2], nfi);
 					pattern[0] = float.Parse(fields[0], nfi);
 					pattern[1] = float.Parse(fields[1], nfi);
@@ -1076,8 +1076,8 @@ namespace TorbeVia
 				pp = new Point[namp];
 				for ( i = 0; i < namp; i++)
 				{
-					pp[i].X = (int)((PA[pnt].X - Xmin) * scalaX) + (int)(Xoff);
-					pp[i].Y = (int)((PA[pnt].Y - Ymin) * scalaY) + (int)(Yoff);
+					pp[i].X = (int)((PA[pnt].X - Xmin) * scalaX) + Xoff;
+					pp[i].Y = (int)((PA[pnt].Y - Ymin) * scalaY) + Yoff;
 					Rectangle r1 = new Rectangle(pp[i].X, pp[i].Y, 4, 4);
 
 					dc0.DrawEllipse(pen1, r1);

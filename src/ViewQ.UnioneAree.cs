@@ -78,10 +78,10 @@ namespace TorbeVia
             int n3 = int.Parse(sx);
             //
 
-            int nSimbA1 = n0 + n1 + n2 + n3;
+            int no_recordsA = n0 + n1 + n2 + n3;
 
-            nShapesA = nSimbA1;
-            vectShapesA = new vShapesA[nSimbA1];  // dimensiona array di strutture per il numero di shapes
+            nShapesA = no_recordsA;
+            vectShapesA = new vShapesA[no_recordsA];  // dimensiona array di strutture per il numero di shapes
             int i;
             int nA = 0;
             int nv = 0;
@@ -90,7 +90,7 @@ namespace TorbeVia
             // The reader is picked from cumulative counts. With n0=3 and n1=2, i=0..2 read from
             // data0, i=3..4 from data1 and i=5 onward from data2 or data3. A file with 0 records
             // is skipped because its range is empty.
-            for (i = 0; i < nSimbA1; i++)
+            for (i = 0; i < no_recordsA; i++)
             {
                 if (i >= n0)
                 {
@@ -230,13 +230,13 @@ namespace TorbeVia
 
             // Shape and point totals over the four files. nShapesA is replaced by this value,
             // which must equal the dbf record count or the load stops.
-            int nSimbAs = nS0 + nS1 + nS2 + nS3;
+            int nshapesS = nS0 + nS1 + nS2 + nS3;
             nPointsA = nP0 + nP1 + nP2 + nP3;
-            nShapesA = nSimbAs;
+            nShapesA = nshapesS;
 
-            if (nSimbA1 != nSimbAs)
+            if (no_recordsA != nshapesS)
             {
-                MessageBox.Show("file area_shp non congruente con dbf: " + nSimbA1.ToString() + "/  " + nSimbAs.ToString());
+                MessageBox.Show("file area_shp non congruente con dbf: " + no_recordsA.ToString() + "/  " + nshapesS.ToString());
                 return 1;
             }
 
@@ -259,7 +259,7 @@ namespace TorbeVia
             int ix, iy;
             char[] ch4 = new char[] { ':', ',', '=' };
             data = data0;
-            for (i = 0; i < nSimbA1; i++)
+            for (i = 0; i < no_recordsA; i++)
             {
                 if (i >= n0)
                 {
@@ -711,10 +711,9 @@ namespace TorbeVia
 						int.Parse(stringhe[0]);
 						vectNote[k].numID = Int32.Parse(stringhe[0]);
 						vectNote[k].denom = stringhe[1];
-						String desc1 = stringhe[2];
 						// recuperaCR is applied to the stored text field before it is kept as the
 						// note.
-						vectNote[k].note = recuperaCR(desc1);
+						vectNote[k].note = recuperaCR(stringhe[2]);
 						vectNote[k].waypoints = stringhe[3];
 						vectNote[k].foto = stringhe[4];
 						vectNote[k].num_elemento = j;    // salva il numero di elemento per poter riconoscere il proprietario
@@ -932,14 +931,14 @@ namespace TorbeVia
 			PointF punto1 = new PointF();
 			// The map is drawn rotated by alpha degrees, so the click is rotated by -alpha back
 			// into unrotated panel space.
-			double alphac = -alpha * (3.141592653589793238462643383) / 180;
+			double alphac = -alpha * Math.PI / 180;
 
-			punto1.X = (float)((float)(e.X) * Math.Cos(alphac) - (float)(e.Y) * Math.Sin(alphac)) - Xoff;
-			punto1.Y = (float)((float)(e.X) * Math.Sin(alphac) + (float)(e.Y) * Math.Cos(alphac)) - Yoff;
+			punto1.X = (float)(e.X * Math.Cos(alphac) - e.Y * Math.Sin(alphac)) - Xoff;
+			punto1.Y = (float)(e.X * Math.Sin(alphac) + e.Y * Math.Cos(alphac)) - Yoff;
 			// Converts from panel pixels to map coordinates. For example, with Xoff=0, scalaX=0.5
 			// and Xmin=1000, a rotated x of 100 becomes 1200.
-			punto.X = (float)(punto1.X / scalaX) + Xmin;
-			punto.Y = (float)(punto1.Y / scalaY) + Ymin;
+			punto.X = punto1.X / scalaX + Xmin;
+			punto.Y = punto1.Y / scalaY + Ymin;
 
 			// The selection kind codes are 1 area, 2 line, 3 text and 4 point. Any other value
 			// ignores the click.
