@@ -930,8 +930,6 @@ namespace TorbeVia
                 }
             }
             retic[jj].Y = 0;
-            retic.CopyTo(retic, 0);
-            vert.CopyTo(vert, 0);
         }
         /// <summary>
         /// Only contour and trail codes are shown: contours in black, trails in red; every other
