@@ -822,7 +822,6 @@ namespace TorbeVia
                 }
                 Int32 sp_e01 = vectShapes[ls].pntpL;
                 j = 0;
-                j = 0;
 
                 for (; j < nVertices; j++)
                 {
@@ -952,7 +951,6 @@ namespace TorbeVia
                 Int32 ipt2 = vectShapes[ls].pntSimb;
                 j = 0;
                 n = 0;
-                j = 0;
                 for (; j < nVertices; j++)
                 {
                     n = 0;

@@ -215,7 +215,7 @@ namespace TorbeVia
 			P2.X = (int)((xb - Xmin) * scalaX) + Xoff;
 			P2.Y = (int)((Hit.Y - Ymin) * scalaY) + Yoff;
 
-			Pen pen1 = new Pen(Color.Red, 3f); ;
+			Pen pen1 = new Pen(Color.Red, 3f);
 			dc0.DrawLine(pen1, P1, P2);
 
 			P1.X = (int)((Hit.X - Xmin) * scalaX) + Xoff;
@@ -244,7 +244,7 @@ namespace TorbeVia
 			P2.X = xb;
 			P2.Y = Hit.Y;
 			
-			Pen pen1 = new Pen(Color.Red, 3f); ;
+			Pen pen1 = new Pen(Color.Red, 3f);
 			buffer.Graphics.DrawLine(pen1, P1, P2);
 
 			P1.X = Hit.X;

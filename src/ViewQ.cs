@@ -574,9 +574,6 @@ namespace TorbeVia
                 retic[i].Y = rrr;
             }
             retic[i].Y = 0;
-
-            Array.Copy(retic, 0, retic, 0, retic.Length);
-            Array.Copy(vert, 0, vert, 0, vert.Length);
         }
 
         /// <summary>
